@@ -1,0 +1,59 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+using torreto;
+using torreto.IxveTia;
+using torreto.IxveTia.Web.UI;
+using torreto.IxveTia.Log;
+using torreto.IxveTia.Web.UI.WebControl;
+
+namespace torreto.Goods
+{
+	/// <summary>
+	/// FG_GoodsQuery 的摘要说明。
+	/// </summary>
+	public class FG_GoodsQuery : TORRETOModalPage
+	{
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOButtonQueryOk TORRETOButtonQueryOk1;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOButtonQueryCancel TORRETOButtonQueryCancel1;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOLabel TORRETOLabel1;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOTextBox tb_ID;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOLabel TORRETOLabel2;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOTextBox tb_Name;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOLabel TORRETOLabel4;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOLabel lb_Bdt;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOTextBox tb_Bdt;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOLabel lb_Edt;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOTextBox tb_Edt;
+		protected torreto.IxveTia.Web.UI.WebControl.TORRETOTextBoxHelp tb_Owner;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+		}
+
+		#region Web 窗体设计器生成的代码
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using torreto.IxveTia.Web.UI;
+using torreto.IxveTia.Web.UI.WebControl;
+
+namespace torreto.TORRETOMain
+{
+	/// <summary>
+	/// OperatorQuery 的摘要说明。
+	/// </summary>
+	public class OperatorQuery : TORRETOModalPage
+	{
+		protected TORRETOButtonQueryOk TORRETOButtonQueryOk1;
+		protected TORRETOButtonQueryCancel TORRETOButtonQueryCancel1;
+		protected TORRETOTextBoxHelp tb_Owner;
+		protected TORRETOLabel lb_Owner;
+		protected TORRETOLabel lb_EmployeeID;
+		protected TORRETOTextBoxHelp tb_EmployeeID;
+		protected TORRETOLabel lb_Operator;
+		protected TORRETOTextBox tb_ID;
+		protected TORRETOCheckBox cb_ActiveFlag;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{ 
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+
+	}
+}
