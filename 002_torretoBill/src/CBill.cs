@@ -14,7 +14,6 @@ using torreto.IxveTia;
 using torreto.IxveTia.Data;
 using torreto.IxveTia.Web;
 using torreto.IxveTia.Web.UI;
-using torreto.IxveTia.Algorithm;
 using torreto.MMSBase;
 
 namespace torreto.Bill

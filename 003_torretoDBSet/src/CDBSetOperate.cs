@@ -15,7 +15,7 @@ namespace torreto.DBSet
 		public CDBSetOperate()
 		{
 			DBSql = new TORRETODatabase();
-			DBSqlConvert = new WTCDBConvert(enumDbmsType.dtSQLServer);
+			DBSqlConvert = new WTCDBConvert(enumDbmsType.SQLServer);
 		}
 
 		public bool CheckDBSetLoginID(string sLoginID, string sPWD)
@@ -64,13 +64,13 @@ namespace torreto.DBSet
 			string sDatabaseFlag = string.Empty;
 			string sDbmsProvider = string.Empty;
 
-			sDbmsProvider = DBSqlConvert.ToProvider(enumDbmsType.dtSQLServer);
+			sDbmsProvider = DBSqlConvert.ToProvider(enumDbmsType.SQLServer);
 
 			//首先连接到远端的数据库服务器以判断数据库是否存在。
 			sConnectString = "Data Source="+sServerName+";Initial Catalog=master;User Id="+sMasterLoginID+";Password="+sMasterPwd+";";
 			sConnectString = "Provider="+sDbmsProvider+";"+sConnectString;
 
-			result = DBSql.Open(enumConnectType.CNNTPOleStr,sConnectString);//通过OLEDB字符串连接SQLServer
+			result = DBSql.Open(enumConnectType.OLEDB,sConnectString);//通过OLEDB字符串连接SQLServer
 			if(result == false)
 			{
 				LastError = DBSql.LastError+sConnectString;
@@ -122,7 +122,7 @@ namespace torreto.DBSet
 			sConnectString = "Data Source="+sServerName+";Initial Catalog="+sDatabaseName+";User Id="+sMasterLoginID+";Password="+sMasterPwd+";";
 			sConnectString = "Provider="+sDbmsProvider+";"+sConnectString;
 
-			result = DBSql.Open(enumConnectType.CNNTPOleStr,sConnectString);//通过OLEDB字符串连接SQLServer
+			result = DBSql.Open(enumConnectType.OLEDB,sConnectString);//通过OLEDB字符串连接SQLServer
 			if(result == false)
 			{
 				LastError = DBSql.LastError;
@@ -144,11 +144,11 @@ namespace torreto.DBSet
 			string sRow = null;
 			StreamReader SR =null;
 
-			sDbmsProvider = DBSqlConvert.ToProvider(enumDbmsType.dtSQLServer);
+			sDbmsProvider = DBSqlConvert.ToProvider(enumDbmsType.SQLServer);
 			sConnectString = "Data Source="+sServerName+";Initial Catalog="+sDatabaseName+";User Id="+sLoginID+";Password="+sPwd+";";
 			sConnectString = "Provider="+sDbmsProvider+";"+sConnectString;
 
-			result = DBSql.Open(enumConnectType.CNNTPOleStr,sConnectString);//通过OLEDB字符串连接SQLServer
+			result = DBSql.Open(enumConnectType.OLEDB,sConnectString);//通过OLEDB字符串连接SQLServer
 			if(result == false)
 			{
 				LastError = DBSql.LastError;
@@ -186,11 +186,11 @@ namespace torreto.DBSet
 			string sRow = null;
 			StreamReader SR =null;
 
-			sDbmsProvider = DBSqlConvert.ToProvider(enumDbmsType.dtSQLServer);
+			sDbmsProvider = DBSqlConvert.ToProvider(enumDbmsType.SQLServer);
 			sConnectString = "Data Source="+sServerName+";Initial Catalog="+sDatabaseName+";User Id="+sLoginID+";Password="+sPwd+";";
 			sConnectString = "Provider="+sDbmsProvider+";"+sConnectString;
 
-			result = DBSql.Open(enumConnectType.CNNTPOleStr,sConnectString);//通过OLEDB字符串连接SQLServer
+			result = DBSql.Open(enumConnectType.OLEDB,sConnectString);//通过OLEDB字符串连接SQLServer
 			if(result == false)
 			{
 				LastError = DBSql.LastError;
@@ -240,11 +240,11 @@ namespace torreto.DBSet
 			string sConnectString = string.Empty;
 			string sDbmsProvider = string.Empty;
 
-			sDbmsProvider = DBSqlConvert.ToProvider(enumDbmsType.dtSQLServer);
+			sDbmsProvider = DBSqlConvert.ToProvider(enumDbmsType.SQLServer);
 			sConnectString = "Data Source="+sServerName+";Initial Catalog="+sDatabaseName+";User Id="+sLoginID+";Password="+sPwd+";";
 			sConnectString = "Provider="+sDbmsProvider+";"+sConnectString;
 
-			result = DBSql.Open(enumConnectType.CNNTPOleStr,sConnectString);//通过OLEDB字符串连接SQLServer
+			result = DBSql.Open(enumConnectType.OLEDB,sConnectString);//通过OLEDB字符串连接SQLServer
 			if(result == false)
 			{
 				LastError = DBSql.LastError;

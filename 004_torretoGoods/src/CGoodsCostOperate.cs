@@ -5,7 +5,6 @@ namespace torreto.Goods
 	using System.Data;
 	using System.Runtime.CompilerServices;
 	using torreto.MMSBase;
-	using torreto.HtmlUI;
 	using torreto.IxveTia;
 	using torreto.IxveTia.Data;
 

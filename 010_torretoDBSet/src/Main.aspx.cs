@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 using torreto.IxveTia;
 using torreto.IxveTia.Web.UI;
 using torreto.IxveTia.Web.UI.WebControl;
-using torreto.CDBSet;
+using torreto.DBSet;
 
 #endregion
 

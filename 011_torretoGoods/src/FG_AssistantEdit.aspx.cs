@@ -5,9 +5,6 @@ using System.Web.SessionState;
 using System.Web.UI.WebControls;
 
 using torreto.IxveTia;
-using torreto.IxveTia.Database;
-using torreto.IxveTia.Sql;
-using torreto.IxveTia.Utility;
 using torreto.IxveTia.Data;
 
 namespace torreto.Goods
@@ -129,7 +126,7 @@ namespace torreto.Goods
 			else
 			{
 				MessageBox(AssistantOperate.LastError);
-				tb_ID.InputType=enumInputType.ReadOnly;
+				tb_ID.InputType=enumInputType.NotInput;
 				tb_ID.SetFocus();
 			}
 			

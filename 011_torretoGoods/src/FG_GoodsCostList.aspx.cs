@@ -9,7 +9,6 @@ using torreto.IxveTia;
 using torreto.IxveTia.Data;
 using torreto.IxveTia.Web;
 using torreto.IxveTia.Web.UI;
-using torreto.IxveTia.Database;
 
 namespace torreto.Goods
 {

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using torreto;
 using torreto.IxveTia;
 using torreto.IxveTia.Web.UI;
-using torreto.IxveTia.Log;
 using torreto.IxveTia.Web.UI.WebControl;
 
 namespace torreto.Goods

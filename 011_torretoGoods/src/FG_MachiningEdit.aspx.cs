@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using torreto;
 using torreto.IxveTia;
 using torreto.IxveTia.Web.UI;
-using torreto.IxveTia.Log;
 using torreto.IxveTia.Web.UI.WebControl;
 using torreto.IxveTia.Data;
 
@@ -111,7 +110,7 @@ namespace torreto.Goods
 			else
 			{
 				MessageBox(MachiningOperate.LastError);
-				tb_ID.InputType = enumInputType.Text;
+				tb_ID.InputType = enumInputType.OnlyAdd;
 				tb_ID.SetFocus();
 			}
 

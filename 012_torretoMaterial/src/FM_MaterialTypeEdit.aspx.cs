@@ -109,7 +109,7 @@ namespace torreto.Material
             else
             {
                 this.MessageBox(this.MaterialTypeOperate.LastError);
-                this.tb_ID.InputType = enumInputType.NoInput;
+                this.tb_ID.InputType = enumInputType.NotInput;
                 this.tb_ID.SetFocus();
             }
 

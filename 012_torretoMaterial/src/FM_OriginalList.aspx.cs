@@ -4,10 +4,8 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using torreto.IxveTia;
-using torreto.IxveTia.Biz;
 using torreto.IxveTia.Web.UI;
-using torreto.IxveTia.Util;
-using torreto.CMaterial;
+using torreto.Material;
 
 /// <summary>
 ///原料表查询

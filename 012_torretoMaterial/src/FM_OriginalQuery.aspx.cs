@@ -3,9 +3,8 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using torreto.IxveTia;
-using torreto.IxveTia.Biz;
 using torreto.IxveTia.Web.UI;
-using torreto.CMaterial;
+using torreto.Material;
 
 namespace torreto.Material
 {

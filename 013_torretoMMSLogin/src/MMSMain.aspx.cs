@@ -4,9 +4,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using torreto.IxveTia;
 using torreto.IxveTia.Data;
-using torreto.IxveTia.User;
 using torreto.IxveTia.Web.UI;
-using torreto.CMMSLogin;
+using torreto.MMSLogin;
 
 namespace torreto.MMSLogin
 {

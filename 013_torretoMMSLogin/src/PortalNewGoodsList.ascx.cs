@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI;
 using torreto.IxveTia;
 using torreto.IxveTia.Data;
-using torreto.IxveTia.User;
 using torreto.IxveTia.Web.UI;
 
 namespace torreto.MMSLogin

@@ -127,7 +127,7 @@ namespace torreto.Stock
 			else
 			{
 				MessageBox(this.InStockOperate.LastError);
-				this.tb_ID.InputType = torreto.IxveTia.Data.enumInputType.ReadOnly;
+				this.tb_ID.InputType = torreto.IxveTia.Data.enumInputType.NotInput;
 				this.tb_ID.SetFocus();
 			}
 			

@@ -13,7 +13,7 @@ using torreto.IxveTia.Web.UI;
 using torreto.IxveTia.Web.UI.WebControl;
 
 using torreto.MMSBase;
-using torreto.CStock;
+using torreto.Stock;
 
 namespace torreto.Stock
 {
@@ -125,7 +125,7 @@ namespace torreto.Stock
 			else
 			{
 				this.MessageBox(OutStockOperate.LastError);
-				this.tb_ID.InputType = enumInputType.Required;
+				this.tb_ID.InputType = enumInputType.OnlyAdd;
 				this.tb_ID.SetFocus();
 			}
 

@@ -12,7 +12,7 @@ using torreto.IxveTia.Web;
 using torreto.IxveTia.Web.UI;
 using torreto.IxveTia.Web.UI.WebControl;
 
-using torreto.CStock;
+using torreto.Stock;
 
 namespace torreto.Stock
 {

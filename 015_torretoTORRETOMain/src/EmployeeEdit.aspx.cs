@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using torreto.TORRETORule;
 using torreto.IxveTia;
 using torreto.IxveTia.Web.UI;
 
@@ -97,7 +96,7 @@ namespace torreto.TORRETOMain
         {
             string lsMaxID = string.Empty;
 
-            if ( EmployeeOperate.GetMaxID(out lsMaxID) == true )
+            if ( EmployeeOperate.GetMaxID(ref lsMaxID) == true )
             {
                 tb_ID.Text = lsMaxID;
                 tb_Name.SetFocus();
@@ -134,7 +133,7 @@ namespace torreto.TORRETOMain
             string lsEmployeeName = string.Empty;
             st_EmployeeInfo lstEmployee = new st_EmployeeInfo();
 
-            if ( EmployeeOperate.GetEmployeeInfoByID(sEmployeeID, out lstEmployee) == true )
+            if ( EmployeeOperate.GetEmployeeInfoByID(sEmployeeID, ref lstEmployee) == true )
             {
                 tb_ID.Text = lstEmployee.sID;
                 tb_Name.Text = lstEmployee.sName;
@@ -148,7 +147,7 @@ namespace torreto.TORRETOMain
                 tb_Address.Text = lstEmployee.sAddress;
                 tb_Memo.Text = lstEmployee.sMemo;
 
-                if ( EmployeeOperate.GetEmployeeNameByID(lstEmployee.sOwnerID, out lsEmployeeName) == true )
+                if ( EmployeeOperate.GetEmployeeNameByID(lstEmployee.sOwnerID, ref lsEmployeeName) == true )
                 {
                     tb_Owner.Code = lstEmployee.sOwnerID;
                     tb_Owner.Text = lsEmployeeName;

@@ -89,7 +89,7 @@ namespace torreto.TORRETOMain
                 lsFilterString += SQLQueryStr;
             }
 
-            if ( EmployeeOperate.GetEmployeeRecordSet(lsFilterString, out ltDataTable) == true )
+            if ( EmployeeOperate.GetEmployeeRecordSet(lsFilterString, ref ltDataTable) == true )
             {
                 dg_EmployeeList.DataSource = ltDataTable;
                 dg_EmployeeList.DataBind();
@@ -123,7 +123,7 @@ namespace torreto.TORRETOMain
 			lsDepartmentID = e.Item.Cells[6].Text;
 			if ( "&nbsp;" != lsDepartmentID )
 			{
-				if ( EmployeeOperate.GetSimpleDataNameByID("Department", lsDepartmentID, out lsDepartmentName) == true )
+				if ( EmployeeOperate.GetSimpleDataNameByID("Department", lsDepartmentID, ref lsDepartmentName) == true )
 				{
 					e.Item.Cells[6].Text = lsDepartmentName;
 				}
@@ -132,7 +132,7 @@ namespace torreto.TORRETOMain
 			lsOwnerID = e.Item.Cells[8].Text;
 			if ( "&nbsp;" != lsOwnerID ) 
 			{
-				if ( EmployeeOperate.GetEmployeeNameByID(lsOwnerID, out lsOwnerName) == true )
+				if ( EmployeeOperate.GetEmployeeNameByID(lsOwnerID, ref lsOwnerName) == true )
 				{
 					e.Item.Cells[8].Text = lsOwnerName;
 				}

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using torreto.TORRETORule;
 using torreto.IxveTia;
 using torreto.IxveTia.Web.UI;
 
@@ -93,7 +92,7 @@ namespace torreto.TORRETOMain
                 return;
             }
 
-            lbReturn = OperatorOperate.GetOperatorInfoByID(TORRETOAppInfo.LoginID, out lstOperator);
+            lbReturn = OperatorOperate.GetOperatorInfoByID(TORRETOAppInfo.LoginID, ref lstOperator);
             if ( lbReturn == false)
             {
                 MessageBox(OperatorOperate.LastError);

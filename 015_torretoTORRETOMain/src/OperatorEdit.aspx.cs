@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using torreto.TORRETORule;
 using torreto.IxveTia;
 using torreto.IxveTia.Web.UI;
 
@@ -109,12 +108,12 @@ namespace torreto.TORRETOMain
             string lsEmployeeName = string.Empty;
             st_OperatorInfo lstOperator = new st_OperatorInfo();
 
-            if ( OperatorOperate.GetOperatorInfoByID(sOperatorID, out lstOperator) == true )
+            if ( OperatorOperate.GetOperatorInfoByID(sOperatorID, ref lstOperator) == true )
             {
                 tb_ID.Text = lstOperator.sID;
                 tb_EmployeeID.Code = lstOperator.sEmployeeID;
 
-                if ( OperatorOperate.GetEmployeeNameByID(lstOperator.sEmployeeID, out lsEmployeeName) == true )
+                if ( OperatorOperate.GetEmployeeNameByID(lstOperator.sEmployeeID, ref lsEmployeeName) == true )
                 {
                     tb_EmployeeID.Text = lsEmployeeName;
                 }
@@ -124,7 +123,7 @@ namespace torreto.TORRETOMain
                 tb_Memo.Text = lstOperator.sMemo;
 
                 tb_Owner.Code = lstOperator.sOwnerID;
-                if ( OperatorOperate.GetEmployeeNameByID(lstOperator.sOwnerID, out lsEmployeeName) == true )
+                if ( OperatorOperate.GetEmployeeNameByID(lstOperator.sOwnerID, ref lsEmployeeName) == true )
                 {
                     tb_Owner.Text = lsEmployeeName;
                 }

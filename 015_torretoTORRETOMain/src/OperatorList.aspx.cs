@@ -107,7 +107,7 @@ namespace torreto.TORRETOMain
 				sFilterString=sFilterString+this.SQLQueryStr;
 			}
 
-			if(OperatorOperate.GetOperatorRecordSet(sFilterString,out dt))
+			if(OperatorOperate.GetOperatorRecordSet(sFilterString,ref dt))
 			{
 				this.dg_OperatorList.DataSource = dt;
 				this.dg_OperatorList.DataBind();
@@ -133,7 +133,7 @@ namespace torreto.TORRETOMain
 			sEmployeeCode=e.Item.Cells[2].Text;			
 			if("&nbsp;"!=sEmployeeCode)
 			{
-				if(this.OperatorOperate.GetEmployeeNameByID(sEmployeeCode,out sEmployeeName))
+				if(this.OperatorOperate.GetEmployeeNameByID(sEmployeeCode,ref sEmployeeName))
 				{
 					e.Item.Cells[2].Text=sEmployeeName;
 				}
@@ -151,7 +151,7 @@ namespace torreto.TORRETOMain
 			sEmployeeCode=e.Item.Cells[5].Text;			
 			if("&nbsp;"!=sEmployeeCode)
 			{
-				if(this.OperatorOperate.GetEmployeeNameByID(sEmployeeCode,out sEmployeeName))
+				if(this.OperatorOperate.GetEmployeeNameByID(sEmployeeCode,ref sEmployeeName))
 				{
 					e.Item.Cells[5].Text=sEmployeeName;
 				}

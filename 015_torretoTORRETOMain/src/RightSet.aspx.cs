@@ -40,7 +40,7 @@ namespace torreto.TORRETOMain
             OperatorOperate = new COperatorOperate(this.ConnectString,this.ConnectType,this.DbmsType);
 
 			//------------读取该操作人已有的权限------------------------	
-			OperatorOperate.GetOperatorRightRecodeSet(this.sOperatorID,out this.dtOperatorRight);
+			OperatorOperate.GetOperatorRightRecodeSet(this.sOperatorID,ref this.dtOperatorRight);
 			if(false==this.IsPostBack) //判断是否是第一次被捕叫
 			{ 
 				//设置Form的标题
@@ -103,7 +103,7 @@ namespace torreto.TORRETOMain
 				sFilterString=sFilterString+sQueryString;
 			}
 			//------------根据查询条件获取列表页面的数据集----------
-			if(OperatorOperate.GetRightRecordSet(sFilterString,out dt))
+			if(OperatorOperate.GetRightRecordSet(sFilterString,ref dt))
 			{
 				this.dg_RightList.DataSource = dt;
 				this.dg_RightList.DataBind();
@@ -143,7 +143,7 @@ namespace torreto.TORRETOMain
 			sSimpleDataID=e.Item.Cells[3].Text;			
 			if("&nbsp;"!=sSimpleDataID)
 			{
-				if(OperatorOperate.GetSimpleDataNameByID("module",sSimpleDataID,out sSimpleDataName))
+				if(OperatorOperate.GetSimpleDataNameByID("module",sSimpleDataID,ref sSimpleDataName))
 				{
 					e.Item.Cells[3].Text=sSimpleDataName;
 				}

@@ -113,7 +113,7 @@ namespace torreto.TORRETOMain
 		{
 			string sDataID=string.Empty;
 			//---------设置编号-------------------
-			if(SimpleDataOperate.GetMaxID(out sDataID))
+			if(SimpleDataOperate.GetMaxID(ref sDataID))
 			{
 				this.tb_ID.Text=sDataID;
 				//----------设置光标---------------
@@ -122,12 +122,12 @@ namespace torreto.TORRETOMain
 			else
 			{
 				this.MessageBox(this.SimpleDataOperate.LastError);
-				this.tb_ID.InputType=enumInputType.numberabc;
+				this.tb_ID.InputType=enumInputType.OnlyAdd;
 				this.tb_ID.SetFocus();
 			}
 			//------------设置类型编号---------------
 			this.tb_TypeID.Text=sTypeID;
-			if(SimpleDataOperate.GetMaxDataID(sTypeID,out sDataID))
+			if(SimpleDataOperate.GetMaxDataID(sTypeID,ref sDataID))
 			{
 				this.tb_DataID.Text=sDataID;
 			}
@@ -151,7 +151,7 @@ namespace torreto.TORRETOMain
 		{
 			string sOwner=string.Empty;
 			st_SimpleDataInfo sdi=new st_SimpleDataInfo();
-			if(SimpleDataOperate.GetSimpleDataInfoByID(sSimpleDataID,out sdi))
+			if(SimpleDataOperate.GetSimpleDataInfoByID(sSimpleDataID,ref sdi))
 			{
 				//-----------设置各个域的内容-------------------
 				this.tb_ID.Text=sdi.sID;
@@ -166,7 +166,7 @@ namespace torreto.TORRETOMain
 				}
 				else
 				{
-					if(SimpleDataOperate.GetEmployeeNameByID(sdi.sOwnerID,out sOwner))
+					if(SimpleDataOperate.GetEmployeeNameByID(sdi.sOwnerID,ref sOwner))
 					{
 						this.tb_Owner.Code=sdi.sOwnerID;
 						this.tb_Owner.Text=sOwner;

@@ -120,7 +120,7 @@ namespace torreto.TORRETOMain
             /*-----------------------------------------------*/
             // 取得数据集合
             /*-----------------------------------------------*/
-            if(!SimpleDataOperate.GetSimpleDataRecordSet (sSqlFilter, out theDataTable))
+            if(!SimpleDataOperate.GetSimpleDataRecordSet (sSqlFilter, ref theDataTable))
             {
                 this.MessageBox(SimpleDataOperate.LastError);
             }
@@ -164,7 +164,7 @@ namespace torreto.TORRETOMain
             // 根据系统账号取员工姓名
             szOwnerID = e.Item.Cells[5].Text;
             if("&nbsp;" != szOwnerID && 
-                true == SimpleDataOperate.GetEmployeeNameByID(szOwnerID, out szEmployeeName))
+                true == SimpleDataOperate.GetEmployeeNameByID(szOwnerID, ref szEmployeeName))
             {
                 e.Item.Cells[5].Text = szEmployeeName;
             }

@@ -126,7 +126,7 @@ namespace torreto.TORRETOMain
             st_SimpleTypeInfo stSimpleTypeInfo = new st_SimpleTypeInfo ();
 
             // 取简单数据类型信息
-            if(true == SimpleTypeOperate.GetSimpleTypeInfoByID (sSimpleTypeID, out stSimpleTypeInfo))
+            if(true == SimpleTypeOperate.GetSimpleTypeInfoByID (sSimpleTypeID, ref stSimpleTypeInfo))
             {
                 tb_TypeID.Text = stSimpleTypeInfo.sTypeID;
                 tb_Name.Text = stSimpleTypeInfo.sName;
@@ -141,7 +141,7 @@ namespace torreto.TORRETOMain
                     tb_Owner.Code = "系统";
                     tb_Owner.Text = "系统";
                 }
-                else if (true == SimpleTypeOperate.GetEmployeeNameByID(stSimpleTypeInfo.sOwnerID, out szEmployeeName))
+                else if (true == SimpleTypeOperate.GetEmployeeNameByID(stSimpleTypeInfo.sOwnerID, ref szEmployeeName))
                 {
                     tb_Owner.Code = stSimpleTypeInfo.sOwnerID;
                     tb_Owner.Text = szEmployeeName;

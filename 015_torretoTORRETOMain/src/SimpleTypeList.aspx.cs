@@ -121,7 +121,7 @@ namespace torreto.TORRETOMain
             /*-----------------------------------------------*/
             // 取得数据集合
             /*-----------------------------------------------*/
-            if(!SimpleTypeOperate.GetSimpleTypeRecordSet (sSqlFilter, out theDataTable))
+            if(!SimpleTypeOperate.GetSimpleTypeRecordSet (sSqlFilter, ref theDataTable))
             {
                 this.MessageBox(SimpleTypeOperate.LastError);
             }
@@ -157,7 +157,7 @@ namespace torreto.TORRETOMain
             // 模块编号转换为模块名称
             szModule = ((System.Web.UI.WebControls.TableRow)(e.Item)).Cells[2].Text;
             if( "&nbsp;" != szModule &&  
-                true == SimpleTypeOperate.GetSimpleDataNameByID("module",szModule, out szModuleName))
+                true == SimpleTypeOperate.GetSimpleDataNameByID("module",szModule, ref szModuleName))
             {
                 ((System.Web.UI.WebControls.TableRow)(e.Item)).Cells[2].Text = szModuleName;
             }
@@ -175,7 +175,7 @@ namespace torreto.TORRETOMain
             // 根据系统账号取员工姓名
             szOwnerID = e.Item.Cells[4].Text;
             if("&nbsp;" != szOwnerID && 
-               true == SimpleTypeOperate.GetEmployeeNameByID(szOwnerID, out szOwnerName))
+               true == SimpleTypeOperate.GetEmployeeNameByID(szOwnerID, ref szOwnerName))
             {
                 e.Item.Cells[4].Text = szOwnerName;
             }

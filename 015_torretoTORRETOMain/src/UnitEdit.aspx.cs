@@ -118,7 +118,7 @@ namespace torreto.TORRETOMain
 			else
 			{
 				this.MessageBox(UnitOperate.LastError);
-				this.tb_ID.InputType = enumInputType.ReadOnly;
+				this.tb_ID.InputType = enumInputType.NotInput;
 				this.tb_ID.SetFocus();
 			}
 			//清界面内容

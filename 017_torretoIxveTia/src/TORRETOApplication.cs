@@ -5,7 +5,6 @@ using System.Data;
 
 using torreto.IxveTia;
 using torreto.IxveTia.Data;
-using torreto.IxveTia.Execution;
 using torreto.IxveTia.VersionControl;
 using torreto.IxveTia.Web.UI;
 

@@ -9,7 +9,7 @@ using torreto;
 using torreto.IxveTia;
 using torreto.IxveTia.Data;
 using torreto.IxveTia.Web.UI;
-using torreto.CBill;
+using torreto.Bill;
 using torreto.Bill;
 
 namespace torreto.Bill

@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 using torreto;
 using torreto.IxveTia;
 using torreto.IxveTia.Web.UI;
-using torreto.CBill;
+using torreto.Bill;
 using torreto.MMSBase;
 
 namespace torreto.Bill

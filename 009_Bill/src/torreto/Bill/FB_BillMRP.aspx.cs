@@ -4,12 +4,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 // Out torreto Library namespace
 using torreto;
-using torreto.Data;
 using torreto.IxveTia;
 using torreto.IxveTia.Web;
 using torreto.IxveTia.Web.UI;
 using torreto.IxveTia.Web.UI.WebControl;
-using torreto.CBill;
+using torreto.Bill;
 using torreto.MMSBase;
 
 namespace torreto.Bill

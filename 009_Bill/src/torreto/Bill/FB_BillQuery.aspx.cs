@@ -3,7 +3,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 // Out torreto Library namespace
 using torreto;
-using torreto.Data;
 using torreto.IxveTia;
 using torreto.IxveTia.Web;
 using torreto.IxveTia.Web.UI;

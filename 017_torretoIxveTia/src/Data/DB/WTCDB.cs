@@ -5,35 +5,6 @@ using torreto.IxveTia.Data.DB.DBFactory;
 
 namespace torreto.IxveTia.Data.DB
 {
-	#region TORRETO Database enumeration with Bitmap Support
-	/// <summary>
-	/// TORRETO Database Connection Type enumeration with Bitmap Support
-	/// CONNECT STRING SAMPLE:
-	/// ADO:    "user id=sa;password=;Initial Catalog=wisdom;Data Source=.;Connect Timeout=15"
-	/// OLEDB:  "Provider=SQLOLEDB.1;password=;User ID=sa;Initial Catalog=wisdom;Data Source=.;Connect Timeout=15"
-	/// </summary>
-	public enum enumConnectType
-	{
-		Invalid =-1,        
-		SQLServer,         
-		OLEDB,              
-		ODBC,
-		WebService
-	}
-	#endregion TORRETO Database Connection Type enumeration with Bitmap Support
-    
-	#region TORRETO Database DBMS enumeration with Bitmap Support
-	/// <summary>
-	/// TORRETO Database DBMS Type enumeration with Bitmap Support
-	/// </summary>
-	public enum enumDbmsType
-	{
-		Invalid= -1,
-		SQLServer,
-		Oracle,
-		Access
-    }
-    #endregion TORRETO Database DBMS Type enumeration with Bitmap Support
     #region TORRETO Database Field Rule enumeration with Bitmap Support
 
     /// <summary>

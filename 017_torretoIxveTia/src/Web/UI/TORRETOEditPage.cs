@@ -16,7 +16,6 @@ using torreto.IxveTia;
 using torreto.IxveTia.Data;
 using torreto.IxveTia.Web.UI;
 using torreto.IxveTia.Web.UI.WebControl;
-using torreto.IxveTia.Execution;
 using torreto.IxveTia.VersionControl;
 using torreto.IxveTia.RightControl;
 

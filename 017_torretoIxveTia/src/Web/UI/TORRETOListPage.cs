@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using torreto.IxveTia;
 using torreto.IxveTia.Data;
 using torreto.IxveTia.Web.UI;
-using torreto.IxveTia.Execution;
 using torreto.IxveTia.VersionControl;
 using torreto.IxveTia.RightControl;
 

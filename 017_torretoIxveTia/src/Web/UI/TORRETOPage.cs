@@ -13,7 +13,6 @@ using torreto.IxveTia.Data;
 using torreto.IxveTia.Data.DB;
 using torreto.IxveTia.Web.UI.WebControl;
 using torreto.IxveTia.VersionControl;
-using torreto.IxveTia.Xml;
 
 namespace torreto.IxveTia.Web.UI
 {

@@ -8,7 +8,6 @@ using System.Resources;
 
 using torreto.IxveTia.Data;
 using torreto.IxveTia.Web.UI;
-using torreto.IxveTia.Execution;
 using torreto.IxveTia.VersionControl;
 
 namespace torreto.IxveTia.Web.UI

@@ -638,7 +638,7 @@ namespace torreto.IxveTia.Web.UI.WebControl
 		{
 			switch (DataType)
 			{
-				case enumTextBoxDataType.Char:
+				case enumTextBoxDataType.String:
 				case enumTextBoxDataType.Date:
 				case enumTextBoxDataType.DateTime:
 				case enumTextBoxDataType.Email:
