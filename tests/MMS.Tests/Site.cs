@@ -1,0 +1,220 @@
+// 测试用: 从构建好的 MMSSite/ 复制一份, 用 ./start 在空闲端口启动, 并按浏览器方式提交表单
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+namespace MMS.Tests
+{
+	[CollectionDefinition("site")]
+	public class SiteCollection : ICollectionFixture<Site> { }
+
+	/// <summary>运行中的网站(一次测试运行共用一个), 数据库经设置页面创建</summary>
+	public class Site : IDisposable
+	{
+		public static readonly string Root = FindRoot();
+		public readonly string Dir, SitePath, SqlDir, BaseUrl;
+		bool bDatabase;
+
+		public Site()
+		{
+			Dir = Path.Combine(Path.GetTempPath(), "mms-test-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+			SitePath = Path.Combine(Dir, "MMSSite");
+			SqlDir = Path.Combine(Dir, "sqlserver");
+			Copy(Path.Combine(Root, "MMSSite"), SitePath);
+			int nPort = FreePort();
+			BaseUrl = "http://127.0.0.1:" + nPort + "/MMSSite/";
+			var psi = new ProcessStartInfo(Path.Combine(Root, "start"), nPort.ToString()) { UseShellExecute = false, RedirectStandardOutput = true };
+			psi.EnvironmentVariables["MMS_SITE_DIR"] = SitePath;
+			psi.EnvironmentVariables["MMS_RUN_DIR"] = Path.Combine(Dir, "run");
+			psi.EnvironmentVariables["MMS_SQL_DIR"] = SqlDir;
+			using (var p = Process.Start(psi)) { p.StandardOutput.ReadToEnd(); p.WaitForExit(); }
+		}
+
+		/// <summary>经 FDB_Login/FDB_Main 建立数据库 MMS 并保存连接(只做一次)</summary>
+		public void EnsureDatabase()
+		{
+			if (bDatabase) return;
+			var c = new Browser(this);
+			var p = c.Get("TORRETO/DBSet/FDB_Login.aspx");
+			p = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_UserID", "DBAdmin" }, { "tb_Password", "dbadmin" } });
+			var f = new Dictionary<string, string> { { "tb_ServerName", "localhost" }, { "tb_DataBaseName", "MMS" }, { "tb_MasterLoginID", "sa" }, { "tb_MasterPwd", "" }, { "tb_DatabaseLoginID", "sa" }, { "tb_DatabasePwd", "" } };
+			p = c.Post(p, "bt_CreateDB", f);
+			Assert.Contains("数据库创建成功", p.Messages);
+			p = c.Post(p, "bt_Save", f);
+			Assert.Contains("MMSLogin", p.Action);
+			bDatabase = true;
+		}
+
+		/// <summary>以指定操作员登录, 返回登录后的浏览器</summary>
+		public Browser Login(string sUser = "Admin", string sPassword = "admin")
+		{
+			EnsureDatabase();
+			var c = new Browser(this);
+			var p = c.Get("MMS/MMSLogin/MMSLogin.aspx");
+			c.Last = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_LoginID", sUser }, { "tb_Password", sPassword } });
+			return c;
+		}
+
+		public void Dispose()
+		{
+			foreach (var sPid in new[] { "nginx.pid", "mono.pid" })
+			{
+				string sFile = Path.Combine(Dir, "run", sPid);
+				try { Process.Start("kill", File.ReadAllText(sFile).Trim()).WaitForExit(); } catch { }
+			}
+		}
+
+		static string FindRoot()
+		{
+			string s = AppDomain.CurrentDomain.BaseDirectory;
+			while (!File.Exists(Path.Combine(s, "MMS.csproj"))) s = Path.GetDirectoryName(s.TrimEnd('/'));
+			return s;
+		}
+
+		static int FreePort()
+		{
+			var l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int n = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			return n;
+		}
+
+		static void Copy(string sFrom, string sTo)
+		{
+			Directory.CreateDirectory(sTo);
+			foreach (var f in Directory.GetFiles(sFrom)) File.Copy(f, Path.Combine(sTo, Path.GetFileName(f)));
+			foreach (var d in Directory.GetDirectories(sFrom)) Copy(d, Path.Combine(sTo, Path.GetFileName(d)));
+		}
+	}
+
+	/// <summary>一个页面的应答: 网址, 内容, 表单字段</summary>
+	public class WebPage
+	{
+		public string Url, Html, Action;
+		public Dictionary<string, string> Fields = new Dictionary<string, string>();
+
+		/// <summary>页面弹出的提示框(MessageBox)文字</summary>
+		public string Messages
+		{
+			get
+			{
+				var sb = new StringBuilder();
+				foreach (Match m in Regex.Matches(Html, @"dialog\.message='((?:[^'\\]|\\.)*)'"))
+					sb.Append(m.Groups[1].Value.Replace("\\n", "\n").Replace("\\'", "'")).Append('\n');
+				return sb.ToString();
+			}
+		}
+
+		/// <summary>页面中可见的文字(去掉标签)</summary>
+		public string Text { get { return HttpUtility.HtmlDecode(Regex.Replace(Html, "<[^>]*>", " ")); } }
+
+		public WebPage(string sUrl, string sHtml)
+		{
+			Url = sUrl; Html = sHtml;
+			var mForm = Regex.Match(sHtml, @"<form[^>]*action=""([^""]*)""", RegexOptions.IgnoreCase);
+			Action = mForm.Success ? new Uri(new Uri(sUrl), HttpUtility.HtmlDecode(mForm.Groups[1].Value)).ToString() : sUrl;
+			foreach (Match m in Regex.Matches(sHtml, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
+			{
+				string sName = Attr(m.Value, "name"), sType = (Attr(m.Value, "type") ?? "text").ToLower();
+				if (sName == null || sType == "submit" || sType == "button" || sType == "image" || sType == "file") continue;
+				if ((sType == "checkbox" || sType == "radio") && !Regex.IsMatch(m.Value, @"\bchecked\b", RegexOptions.IgnoreCase)) continue;
+				Fields[sName] = Attr(m.Value, "value") ?? (sType == "checkbox" ? "on" : "");
+			}
+			foreach (Match m in Regex.Matches(sHtml, @"<textarea\b([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+			{
+				string sName = Attr(m.Groups[1].Value, "name");
+				if (sName != null) Fields[sName] = HttpUtility.HtmlDecode(m.Groups[2].Value.TrimStart('\r', '\n'));
+			}
+			foreach (Match m in Regex.Matches(sHtml, @"<select\b([^>]*)>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+			{
+				string sName = Attr(m.Groups[1].Value, "name");
+				var mSel = Regex.Match(m.Groups[2].Value, @"<option[^>]*selected[^>]*>", RegexOptions.IgnoreCase);
+				if (!mSel.Success) mSel = Regex.Match(m.Groups[2].Value, @"<option[^>]*>", RegexOptions.IgnoreCase);
+				if (sName != null && mSel.Success) Fields[sName] = Attr(mSel.Value, "value");
+			}
+		}
+
+		/// <summary>取标签的属性值</summary>
+		public static string Attr(string sTag, string sName)
+		{
+			var m = Regex.Match(sTag, @"\b" + sName + @"\s*=\s*(""([^""]*)""|'([^']*)'|([^\s>]+))", RegexOptions.IgnoreCase);
+			if (!m.Success) return null;
+			return HttpUtility.HtmlDecode(m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Success ? m.Groups[3].Value : m.Groups[4].Value);
+		}
+
+		/// <summary>按 id 找到元素的开始标签</summary>
+		public string Tag(string sId)
+		{
+			var m = Regex.Match(Html, @"<[a-z]+\b[^>]*\bid=""" + Regex.Escape(sId) + @"""[^>]*>", RegexOptions.IgnoreCase);
+			return m.Success ? m.Value : null;
+		}
+
+		/// <summary>表单中名称以 sId 结尾的字段名(控件在容器中时名称带前缀)</summary>
+		public string Name(string sId)
+		{
+			foreach (var k in Fields.Keys) if (k == sId || k.EndsWith("$" + sId)) return k;
+			return sId;
+		}
+	}
+
+	/// <summary>带会话 Cookie 的浏览器</summary>
+	public class Browser
+	{
+		readonly Site site;
+		readonly CookieContainer cookies = new CookieContainer();
+		public WebPage Last;
+
+		public Browser(Site s) { site = s; }
+
+		public WebPage Get(string sUrl)
+		{
+			return Last = Send(sUrl.StartsWith("http") ? sUrl : site.BaseUrl + sUrl, null);
+		}
+
+		/// <summary>提交页面的表单: sTarget 为 __EVENTTARGET (按钮的 UniqueID), fFields 按控件 ID 覆盖字段</summary>
+		public WebPage Post(WebPage p, string sTarget, IDictionary<string, string> fFields = null, string sArgument = "")
+		{
+			var f = new Dictionary<string, string>(p.Fields);
+			if (fFields != null) foreach (var kv in fFields) f[p.Name(kv.Key)] = kv.Value;
+			f["__EVENTTARGET"] = sTarget == null ? "" : p.Name(sTarget);
+			f["__EVENTARGUMENT"] = sArgument;
+			var sb = new StringBuilder();
+			foreach (var kv in f)
+			{
+				if (kv.Value == null) continue;
+				if (sb.Length > 0) sb.Append('&');
+				sb.Append(HttpUtility.UrlEncode(kv.Key)).Append('=').Append(HttpUtility.UrlEncode(kv.Value));
+			}
+			return Last = Send(p.Action, sb.ToString());
+		}
+
+		WebPage Send(string sUrl, string sBody)
+		{
+			var req = (HttpWebRequest)WebRequest.Create(sUrl);
+			req.CookieContainer = cookies;
+			req.Timeout = 300000;
+			req.AllowAutoRedirect = true;
+			if (sBody != null)
+			{
+				req.Method = "POST";
+				req.ContentType = "application/x-www-form-urlencoded";
+				byte[] b = Encoding.UTF8.GetBytes(sBody);
+				using (var s = req.GetRequestStream()) s.Write(b, 0, b.Length);
+			}
+			HttpWebResponse resp;
+			try { resp = (HttpWebResponse)req.GetResponse(); }
+			catch (WebException e) when (e.Response != null) { resp = (HttpWebResponse)e.Response; }
+			using (resp)
+			using (var r = new StreamReader(resp.GetResponseStream(), Encoding.UTF8))
+				return new WebPage(resp.ResponseUri.ToString(), r.ReadToEnd());
+		}
+	}
+}
