@@ -182,7 +182,7 @@ namespace CreateWebDir
 				bSuccess = false;
 			}
 			//判断虚拟目录是否已存在
-			if(im.ExistsVirDir(sVirtualDir))
+			if(!im.ExistsVirDir(sVirtualDir))
 			{ 
 				bSuccess = false;
 			}
