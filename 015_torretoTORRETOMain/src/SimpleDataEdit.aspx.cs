@@ -234,7 +234,7 @@ namespace torreto.TORRETOMain
 			//----------当open是edit方式时需要解除主表信息缓存占用--------
 			if("edit"==this.OpenType.ToLower())
 			{
-				this.SimpleDataOperate.CheckInSimpleData(this.tb_TypeID.Text);
+				this.SimpleDataOperate.CheckInSimpleData(this.tb_ID.Text);
 			}
 		}
 	}

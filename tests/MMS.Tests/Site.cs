@@ -58,7 +58,7 @@ namespace MMS.Tests
 			EnsureDatabase();
 			var c = new Browser(this);
 			var p = c.Get("MMS/MMSLogin/MMSLogin.aspx");
-			c.Last = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_LoginID", sUser }, { "tb_Password", sPassword } });
+			c.Last = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_UserID", sUser }, { "tb_Password", sPassword } });
 			return c;
 		}
 

@@ -1,0 +1,33 @@
+<%@ Page language="c#" AutoEventWireup="false" Inherits="torreto.TORRETOMain.SimpleTypeList" %>
+<%@ Register TagPrefix="cc1" Namespace="torreto.IxveTia.Web.UI.WebControl" Assembly="MMS" %>
+<html>
+<head>
+<title>简单数据类型列表</title>
+<link href="../../Resource/TORRETO/CSS/TORRETO.css" rel="stylesheet" type="text/css">
+</head>
+<body>
+<form id="Form1" method="post" runat="server">
+<cc1:TORRETOLabelTitle id="TORRETOLabelTitle1" runat="server" Text="简单数据类型列表"></cc1:TORRETOLabelTitle>
+<table>
+<tr><td><cc1:TORRETOButtonAdd id="TORRETOButtonAdd1" runat="server"></cc1:TORRETOButtonAdd>
+<cc1:TORRETOButtonEdit id="TORRETOButtonEdit1" runat="server"></cc1:TORRETOButtonEdit>
+<cc1:TORRETOButtonView id="TORRETOButtonView1" runat="server"></cc1:TORRETOButtonView>
+<cc1:TORRETOButtonDelete id="TORRETOButtonDelete1" runat="server"></cc1:TORRETOButtonDelete>
+<cc1:TORRETOButtonQuery id="TORRETOButtonQuery1" runat="server"></cc1:TORRETOButtonQuery>
+<cc1:TORRETOButtonDataSet id="TORRETOButtonDataSet1" runat="server"></cc1:TORRETOButtonDataSet>
+<cc1:TORRETOButtonPrint id="TORRETOButtonPrint1" runat="server"></cc1:TORRETOButtonPrint>
+<cc1:TORRETOButtonExit id="TORRETOButtonExit1" runat="server"></cc1:TORRETOButtonExit></td></tr>
+<tr><td><cc1:TORRETODataGrid id="dg_SimpleTypeList" runat="server" AutoGenerateColumns="False">
+<Columns>
+<asp:BoundColumn DataField="szTypeID" HeaderText="类型标识"></asp:BoundColumn>
+<asp:BoundColumn DataField="szName" HeaderText="名称"></asp:BoundColumn>
+<asp:BoundColumn DataField="szModule" HeaderText="模块"></asp:BoundColumn>
+<asp:BoundColumn DataField="szDefaultFlag" HeaderText="系统默认"></asp:BoundColumn>
+<asp:BoundColumn DataField="szOwnerID" HeaderText="维护人"></asp:BoundColumn>
+</Columns>
+</cc1:TORRETODataGrid></td></tr>
+</table>
+<input type="hidden" id="tb_QueryFilterString" runat="server">
+</form>
+</body>
+</html>
