@@ -147,7 +147,7 @@ namespace torreto.Material
             bNextItem = false;
 
             sID = stMaterialInfo.sID;
-            sID = "M" + sID;
+            sID = ("edit" == sMode) ? sID : "M" + sID;
             //文件名字特殊处理
             sPictureUrl = stMaterialInfo.sPictureUrl;
             if (String.Empty != sPictureUrl)

@@ -119,7 +119,7 @@ namespace torreto.Material
 
             // 加编码前缀
             sNewID = stOriginalInfo.sID;
-            sNewID = "C" + sNewID;
+            sNewID = ("edit" == sMode) ? sNewID : "C" + sNewID;
 
             // 文件上传 
             sPictureUrl = stOriginalInfo.sPictureUrl;

@@ -174,6 +174,8 @@ namespace torreto.Material
 				}
 				
 				this.cb_IsCanSplit.Value = MaterialInfo.sIsCanSplit;
+				//处理ComboBox控件的联动关系
+				EnableControls(this.ddl_Type.Value);
 				//材料只能是父子共存的,如果材料参却只能做成子件（即停用的方式）
 				if(( "1" == MaterialInfo.sIsCanSplit ))
 				{
@@ -195,9 +197,6 @@ namespace torreto.Material
 					this.tb_Owner.Text = sName;
 				}
 				this.tb_RecordTime.Text = MaterialInfo.sRecordTime;
-
-				//处理ComboBox控件的联动关系
-				EnableControls(this.ddl_Type.Value);
 			}
 			else
 			{

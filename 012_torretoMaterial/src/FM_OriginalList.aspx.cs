@@ -239,7 +239,7 @@ namespace torreto.Material
 			}
 
 			strAsID = this.dg_OriginalList.Items[index].Cells[0].Text;
-            isSuccess = this.OriginalOperate.CheckInOriginal(strAsID);
+            isSuccess = this.OriginalOperate.CheckOutOriginal(strAsID);
 			if ( !isSuccess )
 			{
                 this.MessageBox(this.OriginalOperate.LastError);

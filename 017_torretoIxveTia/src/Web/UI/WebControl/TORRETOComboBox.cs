@@ -447,10 +447,7 @@ namespace torreto.IxveTia.Web.UI.WebControl
 				}
 			}
 
-			if(!Enabled ) //如果不能输入
-			{
-				_ReadOnly=true;
-			}
+			_ReadOnly=!Enabled; //如果不能输入则只读
 			return ;				
 		}
 
@@ -880,10 +877,7 @@ namespace torreto.IxveTia.Web.UI.WebControl
 				this.CssClass="TextBox";
 			}
 
-			if (!Enabled)
-			{
-				_ReadOnly=true;
-			}
+			_ReadOnly=!Enabled;
 			base.Render(writer);
 			{
 				// 初始化数据

@@ -1,0 +1,28 @@
+<%@ Page language="c#" AutoEventWireup="false" Inherits="torreto.Material.FM_OriginalQuery" %>
+<%@ Register TagPrefix="cc1" Namespace="torreto.IxveTia.Web.UI.WebControl" Assembly="MMS" %>
+<html>
+<head>
+<title>原料查询</title>
+<link href="../../Resource/TORRETO/CSS/TORRETO.css" rel="stylesheet" type="text/css">
+</head>
+<body>
+<form id="Form1" method="post" runat="server">
+<table align="center">
+<tr><td><cc1:TORRETOLabel id="TORRETOLabel1" runat="server" Text="编码"></cc1:TORRETOLabel></td>
+<td><cc1:TORRETOTextBox id="tb_ID" runat="server" InputType="Other"></cc1:TORRETOTextBox></td></tr>
+<tr><td><cc1:TORRETOLabel id="TORRETOLabel2" runat="server" Text="名称"></cc1:TORRETOLabel></td>
+<td><cc1:TORRETOTextBox id="tb_Name" runat="server" InputType="Other"></cc1:TORRETOTextBox></td></tr>
+<tr><td><cc1:TORRETOLabel id="TORRETOLabel3" runat="server" Text="统计"></cc1:TORRETOLabel></td>
+<td><cc1:TORRETOComboBox id="ddl_StatType" runat="server" InputType="Other"><Items>
+<asp:ListItem Value=""></asp:ListItem>
+<asp:ListItem Value="1">是</asp:ListItem>
+<asp:ListItem Value="0">否</asp:ListItem>
+</Items></cc1:TORRETOComboBox></td></tr>
+<tr><td><cc1:TORRETOLabel id="TORRETOLabel4" runat="server" Text="录入人"></cc1:TORRETOLabel></td>
+<td><cc1:TORRETOTextBoxHelp id="tb_Owner" runat="server" InputType="Other" TableName="tblEmployee" IDField="szID" NameField="szName" IsMultiSelect="True"></cc1:TORRETOTextBoxHelp></td></tr>
+<tr><td colspan="2" align="center"><cc1:TORRETOButtonQueryOk id="TORRETOButtonQueryOk1" runat="server"></cc1:TORRETOButtonQueryOk>
+<cc1:TORRETOButtonQueryCancel id="TORRETOButtonQueryCancel1" runat="server"></cc1:TORRETOButtonQueryCancel></td></tr>
+</table>
+</form>
+</body>
+</html>
