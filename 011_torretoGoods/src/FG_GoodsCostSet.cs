@@ -246,7 +246,7 @@ namespace torreto.Goods
                 sPrice = tbCell.Text;
                 // Any row with a blank spec, wastage or price stops the whole calculation. Rows
                 // before it have already had cells 6, 9 and 18 rewritten.
-                if ( sSpec.Trim().Length <= 0 )
+                if ( sSpec.Trim().Length <= 0 || "&nbsp;" == sSpec )
                 {
                     MessageBox("请输入规格");
                     return false;

@@ -173,6 +173,7 @@ namespace torreto.Goods
 
 			// 传递参数
 			this.SetParam("asID",sID);
+			this.SetParam("asGoodsID",this.GetParam("asGoodsID"));
 			// 打开修改页面
 			this.Transfer("FG_GoodsItemEdit.aspx");
         }
@@ -194,6 +195,7 @@ namespace torreto.Goods
 
 			// 传递参数
 			this.SetParam("asID",sID);
+			this.SetParam("asGoodsID",this.GetParam("asGoodsID"));
 			// 打开查看页面
 			this.Transfer("FG_GoodsItemEdit.aspx");
         }
