@@ -248,7 +248,7 @@ namespace torreto.Stock
                     return false;
                 }
 
-                bIsOK = base.CheckIn("tblStockIn", sID_Bak);
+                bIsOK = base.CheckIn("tblStockOut", sID_Bak);
                 if (false == bIsOK)
                 {
                     base.LastError = Sqlca.LastError;

@@ -727,12 +727,12 @@ namespace torreto.MMSBase
 				// give 5 and 2, so 2.
 				if("1" == sIsCanSplit)
 				{
-					sSql = "select min(int(tblStockNow.fStockNum/tblMaterial.fNeedNum)) as fStockNum ";
+					sSql = "select min(" + (enumDbmsType.Access == SqlConvert.DbmsType ? "int" : "floor") + "(tblStockNow.fStockNum/tblMaterial.fNeedNum)) as fStockNum ";
 					sSql = sSql + "from tblStockNow, tblMaterial where ";
 					sSql = sSql + "tblMaterial.szParentMaterialID = " + SqlConvert.ToSqlString(sOMID) + " and ";
 					sSql = sSql + "tblMaterial.szID = tblStockNow.szOMID and ";
 					// Children with no need quantity are skipped so the division never uses zero.
-					sSql = sSql + "tblMaterial.fNeedNum <> null and ";
+					sSql = sSql + "tblMaterial.fNeedNum is not null and ";
 					sSql = sSql + "tblMaterial.fNeedNum <> 0";
 				}
 				else
