@@ -326,7 +326,7 @@ namespace torreto.Bill
 
                 //写单位
                 sSQLCommand = "update tblMRPInfo set szUnit = " + SqlConvert.ToSqlString(sUnit) + " where szOMID = "
-                            + SqlConvert.ToSqlString(sLabel);
+                            + SqlConvert.ToSqlString(sLabel) + " and szLoginID = " + SqlConvert.ToSqlString(TORRETOAppInfo.LoginID);
                 bRet = Sqlca.ExecuteNonQuery(sSQLCommand);
 
                 if (bRet == false)
@@ -553,7 +553,7 @@ namespace torreto.Bill
                             sSetValue = TORRETODataConvert.QuantityToString(nNum * fRealDosage);
                             sSQLCommand = "update tblMRPInfo set G" + (i + nAdjustCount).ToString() + " = "
                                         + SqlConvert.ToSqlString(sSetValue) + " where szOMID = "
-                                        + SqlConvert.ToSqlString(sLOMID);
+                                        + SqlConvert.ToSqlString(sLOMID) + " and szLoginID = " + SqlConvert.ToSqlString(TORRETOAppInfo.LoginID);
                             bRet = Sqlca.ExecuteNonQuery(sSQLCommand);
                             if (bRet == false)
                             {

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Web;
+using System.Web.UI.WebControls;
 using torreto.IxveTia.Web.UI.WebControl;
 
 namespace torreto.IxveTia.Print
@@ -32,24 +33,35 @@ namespace torreto.IxveTia.Print
 		public string PrintDataGrid(TORRETODataGrid dgPrint)
 		{
 			int i = 0;
+			DataGridItem dgHeader = null;
 			StringBuilder sbPrint = new StringBuilder();
+
+			// 自动生成的列(AutoGenerateColumns)不在Columns中, 排在其后: 其表头取自表头行
+			if (0 < dgPrint.Controls.Count && 0 < dgPrint.Controls[0].Controls.Count)
+			{
+				dgHeader = dgPrint.Controls[0].Controls[0] as DataGridItem;
+			}
+			if (null != dgHeader && ListItemType.Header != dgHeader.ItemType)
+			{
+				dgHeader = null;
+			}
 
 			sbPrint.Append("<h3 align=\"center\">" + HttpUtility.HtmlEncode(_sTitle) + "</h3>");
 			sbPrint.Append("<table border=\"1\" cellspacing=\"0\" cellpadding=\"2\" width=\"100%\"><tr>");
-			for (i = 0; i < dgPrint.Columns.Count; i++)
+			for (i = 0; i < (null == dgHeader ? dgPrint.Columns.Count : dgHeader.Cells.Count); i++)
 			{
-				if (dgPrint.Columns[i].Visible)
+				if (IsPrintColumn(dgPrint, i))
 				{
-					sbPrint.Append("<th>" + dgPrint.Columns[i].HeaderText + "</th>");
+					sbPrint.Append("<th>" + (i < dgPrint.Columns.Count ? dgPrint.Columns[i].HeaderText : dgHeader.Cells[i].Text) + "</th>");
 				}
 			}
 			sbPrint.Append("</tr>");
-			foreach (System.Web.UI.WebControls.DataGridItem dgItem in dgPrint.Items)
+			foreach (DataGridItem dgItem in dgPrint.Items)
 			{
 				sbPrint.Append("<tr>");
-				for (i = 0; i < dgPrint.Columns.Count; i++)
+				for (i = 0; i < dgItem.Cells.Count; i++)
 				{
-					if (dgPrint.Columns[i].Visible)
+					if (IsPrintColumn(dgPrint, i))
 					{
 						sbPrint.Append("<td>" + dgItem.Cells[i].Text + "</td>");
 					}
@@ -58,6 +70,14 @@ namespace torreto.IxveTia.Print
 			}
 			sbPrint.Append("</table>");
 			return sbPrint.ToString();
+		}
+
+		/// <summary>
+		/// 第 i 列是否打印: 隐藏的列不打印, 自动生成的列都打印
+		/// </summary>
+		private bool IsPrintColumn(TORRETODataGrid dgPrint, int i)
+		{
+			return i >= dgPrint.Columns.Count || dgPrint.Columns[i].Visible;
 		}
 	}
 }

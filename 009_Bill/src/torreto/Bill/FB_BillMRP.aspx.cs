@@ -54,6 +54,7 @@ namespace torreto.Bill
 		private void InitializeComponent()
 		{    
 			this.dg_MRPList.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dg_MRPList_ItemDataBound);
+			this.DataGridOfPage = this.dg_MRPList;
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
