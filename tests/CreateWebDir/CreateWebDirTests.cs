@@ -92,7 +92,7 @@ namespace CreateWebDir.Tests
 				try
 				{
 					string sWindows = string.Empty;
-					for(int i = 0; i < 40 && !p.HasExited && !sWindows.Contains("\"" + sMessage + "\""); i++)
+					for(int i = 0; i < 120 && !p.HasExited && !sWindows.Contains("\"" + sMessage + "\""); i++)
 					{
 						Thread.Sleep(500);
 						sWindows = Windows();

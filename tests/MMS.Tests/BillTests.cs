@@ -1,12 +1,7 @@
 // 订单 (MMS/Bill): 订单的列表/查询/新增(带名片)/修改/查看/删除与锁; 订单款式与总金额; 生产计划与物料需求(按登录); 打印
-using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Reflection;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -19,103 +14,23 @@ namespace MMS.Tests
 		public BillTests(Site s) { site = s; }
 
 		const string Dir = "MMS/Bill/";
-		static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
-
-		/// <summary>网格中第一格为 sID 的行 (从 0 起)</summary>
-		static int Row(WebPage p, string sID)
-		{
-			var m = Regex.Matches(p.Html, @"<tr[^>]*onmouseover[^>]*>\s*<td[^>]*>(.*?)</td>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-			for (int i = 0; i < m.Count; i++) if (m[i].Groups[1].Value == sID) return i;
-			return -1;
-		}
-
-		/// <summary>网格中第一格为 sID 的行的各格文字</summary>
-		static string[] Cells(WebPage p, string sID)
-		{
-			var l = new List<string>();
-			var mRow = Regex.Match(p.Html, @"<tr[^>]*onmouseover[^>]*>\s*<td[^>]*>" + Regex.Escape(sID) + "</td>.*?</tr>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-			foreach (Match m in Regex.Matches(mRow.Value, @"<td[^>]*>(.*?)</td>", RegexOptions.Singleline)) l.Add(System.Web.HttpUtility.HtmlDecode(Regex.Replace(m.Groups[1].Value, "<[^>]*>", "")).Trim());
-			return l.ToArray();
-		}
-
-		/// <summary>像 TORRETODataGrid.js 那样选中 sID 所在行, 再按按钮</summary>
-		static WebPage Click(Browser c, WebPage p, string sButton, string sID)
-		{
-			int n = Row(p, sID);
-			Assert.True(n >= 0, sID + " 不在列表中");
-			return c.Post(p, sButton, new Dictionary<string, string> { { "tb_selectedrow", n.ToString() } });
-		}
-
-		/// <summary>打开页面以 OpenWebForm 开的新窗口</summary>
-		static WebPage Opened(Browser c, WebPage p)
-		{
-			var m = Regex.Match(p.Html, @"OpenWebForm\(""([^""]+)""");
-			Assert.True(m.Success, p.Messages);
-			return c.Get(new Uri(new Uri(p.Url), m.Groups[1].Value).ToString());
-		}
-
-		/// <summary>打印数据隐藏域 (值中的 '>' 未转义, WebPage.Fields 取不全)</summary>
-		static string PrintData(WebPage p)
-		{
-			return System.Web.HttpUtility.HtmlDecode(Regex.Match(p.Html, @"id=""__PrintData__State"" value=""([^""]*)""").Groups[1].Value);
-		}
 
 		/// <summary>第二个操作员 (另一个登录)</summary>
 		Browser Login2()
 		{
-			Sql("insert or ignore into tblEmployee (szID, szName) values ('90000091', '订单测试员')",
+			site.Sql("insert or ignore into tblEmployee (szID, szName) values ('90000091', '订单测试员')",
 				"insert or ignore into tblOperator (szID, szPassword, szEmployeeID, szActiveFlag, szFunctionRight) values ('BillUser2', 'pw2', '90000091', '1', '00000016,00000021')");
-			var b = new Browser(site);
-			b.Post(b.Get("MMS/MMSLogin/MMSLogin.aspx"), "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_UserID", "BillUser2" }, { "tb_Password", "pw2" } });
-			return b;
-		}
-
-		/// <summary>直接在数据库替身的 SQLite 文件中执行 (款式与材料、库存、第二个操作员)</summary>
-		void Sql(params string[] aSql)
-		{
-			site.EnsureDatabase();
-			var asm = Assembly.LoadFrom(Path.Combine(site.SitePath, "bin", "Mono.Data.Sqlite.dll"));
-			using (var cn = (IDbConnection)Activator.CreateInstance(asm.GetType("Mono.Data.Sqlite.SqliteConnection"), "Data Source=" + Path.Combine(site.SitePath, "Data", "MMS_Data.mdf")))
-			{
-				cn.Open();
-				foreach (string s in aSql)
-					using (var cmd = cn.CreateCommand()) { cmd.CommandText = s; cmd.ExecuteNonQuery(); }
-			}
+			return site.Login("BillUser2", "pw2");
 		}
 
 		/// <summary>经订单列表新增订单 (可带名片图片, multipart/form-data), 回到列表</summary>
 		static WebPage AddBill(Browser c, string sID, Dictionary<string, string> fFields = null, byte[] bPicture = null)
 		{
 			var p = c.Post(c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonAdd1");
-			var f = new Dictionary<string, string>(p.Fields);
-			foreach (var kv in fFields ?? new Dictionary<string, string>()) f[p.Name(kv.Key)] = kv.Value;
-			if (f.ContainsKey("ddl_State"))
-			{
-				// TORRETOComboBox: 文本框显示名称, 隐藏域存选中项序号
-				var mItems = Regex.Matches(p.Fields["__ddl_State_Items_State"], @"\[Text\](.*?)\[/Text\]\[Value\](.*?)\[/Value\]").Cast<Match>().ToList();
-				var mItem = mItems.First(m => m.Groups[2].Value == f["ddl_State"]);
-				f["__ddl_State_SelectedIndex_State"] = mItems.IndexOf(mItem).ToString();
-				f["ddl_State"] = mItem.Groups[1].Value;
-			}
+			var f = new Dictionary<string, string>(fFields ?? new Dictionary<string, string>());
+			if (f.ContainsKey("ddl_State")) p.Combo("ddl_State", f["ddl_State"], f);
 			f["tb_ID"] = sID;
-			f["__EVENTTARGET"] = "TORRETOButtonOk1";
-			f["__EVENTARGUMENT"] = "";
-			string sBoundary = "----MMS" + Guid.NewGuid().ToString("N");
-			var ms = new MemoryStream();
-			Action<string> Write = s => { byte[] b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); };
-			foreach (var kv in f) Write("--" + sBoundary + "\r\nContent-Disposition: form-data; name=\"" + kv.Key + "\"\r\n\r\n" + kv.Value + "\r\n");
-			Write("--" + sBoundary + "\r\nContent-Disposition: form-data; name=\"objPicture\"; filename=\"" + (bPicture == null ? "" : "card.png") + "\"\r\nContent-Type: image/png\r\n\r\n");
-			ms.Write(bPicture ?? new byte[0], 0, bPicture == null ? 0 : bPicture.Length);
-			Write("\r\n--" + sBoundary + "--\r\n");
-			var req = (HttpWebRequest)WebRequest.Create(p.Action);
-			// Site.cs 的 Browser 不公开 Cookie, 只好取其私有字段以带上会话
-			req.CookieContainer = (CookieContainer)typeof(Browser).GetField("cookies", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c);
-			req.Method = "POST";
-			req.ContentType = "multipart/form-data; boundary=" + sBoundary;
-			using (var s = req.GetRequestStream()) ms.WriteTo(s);
-			using (var resp = (HttpWebResponse)req.GetResponse())
-			using (var r = new StreamReader(resp.GetResponseStream(), Encoding.UTF8))
-				return c.Last = new WebPage(resp.ResponseUri.ToString(), r.ReadToEnd());
+			return c.PostFile(p, "TORRETOButtonOk1", f, "objPicture", bPicture == null ? "" : "card.png", bPicture);
 		}
 
 		/// <summary>在订单款式列表上新增一行, 回到列表</summary>
@@ -128,18 +43,18 @@ namespace MMS.Tests
 		/// <summary>订单列表上按"款式维护"打开订单款式列表</summary>
 		static WebPage Lines(Browser c, string sBillID, out string sMessage)
 		{
-			var p = Click(c, c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonDataSet1", sBillID);
+			var p = c.Click(c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonDataSet1", null, sBillID);
 			sMessage = p.Messages;
-			return Opened(c, p);
+			return c.Open(p);
 		}
 
 		[Fact]
 		public void OrderAddWithCardQueryEditLockViewDelete()
 		{
 			var c = site.Login();
-			var p = AddBill(c, "BT31", new Dictionary<string, string> { { "tb_Custom", "客户甲" }, { "tb_Earnest", "100" }, { "tb_PreShouGoodsDate", "2024-05-01" }, { "ddl_State", "00000001" } }, Png);
-			Assert.Equal(new[] { "BT31", "", "100.00", "", "新建", "客户甲", "", "", "2024-05-01", "", "", "", "系统管理员" }, Cells(p, "BT31"));
-			Assert.Equal(Png, File.ReadAllBytes(Path.Combine(site.SitePath, "Data", "Picture", "BusCard", "BT31.png")));
+			var p = AddBill(c, "BT31", new Dictionary<string, string> { { "tb_Custom", "客户甲" }, { "tb_Earnest", "100" }, { "tb_PreShouGoodsDate", "2024-05-01" }, { "ddl_State", "00000001" } }, Site.Png);
+			Assert.Equal(new[] { "BT31", "", "100.00", "", "新建", "客户甲", "", "", "2024-05-01", "", "", "", "系统管理员" }, p.Cells(null, "BT31"));
+			Assert.Equal(Site.Png, File.ReadAllBytes(Path.Combine(site.SitePath, "Data", "Picture", "BusCard", "BT31.png")));
 			Assert.Contains("已经存在该编码的订单", AddBill(c, "BT31").Messages);
 			AddBill(c, "BT31B");
 			Assert.Contains("请选择要修改的订单记录", c.Post(c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonEdit1").Messages);
@@ -148,33 +63,33 @@ namespace MMS.Tests
 			Assert.Equal("tb_ID,tb_Sales,tb_BEarnest,tb_EEarnest,tb_BTotalMoney,tb_ETotalMoney,tb_State,tb_ShouGoodsMan,tb_BPreShouGoodsDate,tb_EPreShouGoodsDate,tb_BPrePayDate,tb_EPrePayDate,tb_BFaGoodsDate,tb_EFaGoodsDate,tb_BShouGoodsDate,tb_EShouGoodsDate,tb_BPayDate,tb_EPayDate,tb_Owner",
 				string.Join(",", Regex.Matches(c.Get(Dir + "FB_BillQuery.aspx").Html, @"<input type=""text""[^>]*\bid=""(\w+)""").Cast<Match>().Select(m => m.Groups[1].Value)));
 
-			p = c.Post(c.Get(Dir + "FB_BillList.aspx"), null, new Dictionary<string, string> { { "tb_QueryFilterString", string.Join("\t", "BT31%", "", "50", "", "", "", "00000001", "", "", "", "", "", "", "", "", "", "", "", "00000000") } });
-			Assert.Equal(0, Row(p, "BT31"));
-			Assert.Equal(-1, Row(p, "BT31B"));
+			p = c.Query(Dir + "FB_BillList.aspx", "BT31%", "", "50", "", "", "", "00000001", "", "", "", "", "", "", "", "", "", "", "", "00000000");
+			Assert.Equal(0, p.Row(null, "BT31"));
+			Assert.Equal(-1, p.Row(null, "BT31B"));
 
-			var pa = Click(c, p, "TORRETOButtonEdit1", "BT31");
+			var pa = c.Click(p, "TORRETOButtonEdit1", null, "BT31");
 			Assert.Equal("BT31", pa.Fields["tb_ID"]);
 			var b = Login2();
-			Assert.Contains("该记录正在被[系统管理员]修改", Click(b, b.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonEdit1", "BT31").Messages);
+			Assert.Contains("该记录正在被[系统管理员]修改", b.Click(b.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonEdit1", null, "BT31").Messages);
 			p = c.Post(pa, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Custom", "客户乙" } });
-			Assert.Equal("客户乙", Cells(p, "BT31")[5]);
-			var pb = Click(b, b.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonEdit1", "BT31");
+			Assert.Equal("客户乙", p.Cells(null, "BT31")[5]);
+			var pb = b.Click(b.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonEdit1", null, "BT31");
 			Assert.Equal("BT31", pb.Fields["tb_ID"]);
 			b.Post(pb, "TORRETOButtonBack1");
 
-			var v = Click(c, c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonView1", "BT31");
+			var v = c.Click(c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonView1", null, "BT31");
 			Assert.Equal("客户乙", v.Fields["tb_Custom"]);
 			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
 
-			p = Click(c, c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonDelete1", "BT31");
+			p = c.Click(c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonDelete1", null, "BT31");
 			Assert.Equal("", p.Messages);
-			Assert.Equal(-1, Row(p, "BT31"));
+			Assert.Equal(-1, p.Row(null, "BT31"));
 		}
 
 		[Fact]
 		public void OrderLinesKeepTheTotalAndTheOrderLocked()
 		{
-			Sql("insert or ignore into tblGoods (szID, szName) values ('G32A', '衬衫'), ('G32B', '长裤')");
+			site.Sql("insert or ignore into tblGoods (szID, szName) values ('G32A', '衬衫'), ('G32B', '长裤')");
 			var c = site.Login();
 			AddBill(c, "BT32");
 			string sMessage;
@@ -187,21 +102,21 @@ namespace MMS.Tests
 			Assert.Contains("该记录正在被[系统管理员]修改，只能以查看的方式打开", sMessage);
 
 			p = AddLine(c, p, "G32A", "10", "12.5");
-			Assert.Equal(new[] { "BT32", "G32A", "衬衫", "10个", "12.50元/个", "125.00元" }, Cells(p, "BT32").Take(6));
+			Assert.Equal(new[] { "BT32", "G32A", "衬衫", "10个", "12.50元/个", "125.00元" }, p.Cells(null, "BT32").Take(6));
 			p = AddLine(c, p, "G32B", "5", "20");
-			Assert.Equal("225.00", Cells(c.Get(Dir + "FB_BillList.aspx"), "BT32")[3]);
+			Assert.Equal("225.00", c.Get(Dir + "FB_BillList.aspx").Cells(null, "BT32")[3]);
 
-			var e = c.Post(p, "TORRETOButtonEdit1", new Dictionary<string, string> { { "tb_selectedrow", "0" } });
+			var e = c.Click(p, "TORRETOButtonEdit1");
 			Assert.Equal("G32A", e.Fields["tb_GoodsID"]);
 			p = c.Post(e, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Num", "20" } });
-			Assert.Equal("350.00", Cells(c.Get(Dir + "FB_BillList.aspx"), "BT32")[3]);
-			var v = c.Post(p, "TORRETOButtonView1", new Dictionary<string, string> { { "tb_selectedrow", "1" } });
+			Assert.Equal("350.00", c.Get(Dir + "FB_BillList.aspx").Cells(null, "BT32")[3]);
+			var v = c.Click(p, "TORRETOButtonView1", null, 1);
 			Assert.Equal("G32B", v.Fields["tb_GoodsID"]);
 			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
-			p = c.Post(p, "TORRETOButtonDelete1", new Dictionary<string, string> { { "tb_selectedrow", "1" } });
+			p = c.Click(p, "TORRETOButtonDelete1", null, 1);
 			Assert.Equal("", p.Messages);
-			Assert.Equal("250.00", Cells(c.Get(Dir + "FB_BillList.aspx"), "BT32")[3]);
-			Assert.Contains("数据已经被引用,不允许删除!", Click(c, c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonDelete1", "BT32").Messages);
+			Assert.Equal("250.00", c.Get(Dir + "FB_BillList.aspx").Cells(null, "BT32")[3]);
+			Assert.Contains("数据已经被引用,不允许删除!", c.Click(c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonDelete1", null, "BT32").Messages);
 
 			p = c.Post(p, "TORRETOButtonExit1");
 			Assert.Contains("refurbish(", p.Html);
@@ -212,7 +127,7 @@ namespace MMS.Tests
 		[Fact]
 		public void ProductionPlanComputesRequirementsPerLogin()
 		{
-			Sql("insert or ignore into tblOriginal (szID, szName, fSpec, szSpecUnit, szStandardUnit, szFetchUnit, szIsCollectStat) values ('CB33', '面料B33', 100, '00000015', '00000009', '00000001', '1'), ('CB33X', '辅料类B33', 1, '00000012', '00000004', '00000004', '0')",
+			site.Sql("insert or ignore into tblOriginal (szID, szName, fSpec, szSpecUnit, szStandardUnit, szFetchUnit, szIsCollectStat) values ('CB33', '面料B33', 100, '00000015', '00000009', '00000001', '1'), ('CB33X', '辅料类B33', 1, '00000012', '00000004', '00000004', '0')",
 				"insert or ignore into tblMaterial (szID, szName, fSpec, szSpecUnit, szStandardUnit, szFetchUnit, szIsCanSplit) values ('MB33', '纽扣B33', 1, '00000012', '00000004', '00000004', '0')",
 				"insert or ignore into tblGoods (szID, szName) values ('G33A', '夹克'), ('G33B', '风衣')",
 				"insert or ignore into tblGoodsItem (szID, szGoodsID, szOriginalID, szMaterialID, fUnitDosage, szSpecUnit, fNum, fWasteRate) values ('B3301', 'G33A', 'CB33', '', 1.5, '00000001', 1, 100), ('B3302', 'G33A', 'CB33X', 'MB33', 2, '00000004', 1, 100), ('B3303', 'G33B', 'CB33', '', 2, '00000001', 1, 100)",
@@ -224,46 +139,46 @@ namespace MMS.Tests
 			AddLine(c, p, "G33B", "10", "10");
 			c.Post(p, "TORRETOButtonExit1");
 
-			var ml = c.Post(c.Get(Dir + "FB_BillMPList.aspx"), null, new Dictionary<string, string> { { "tb_QueryFilterString", "BT33" } });
-			Assert.Equal(0, Row(ml, "BT33"));
-			var mp = Opened(c, Click(c, ml, "TORRETOButtonCompute1", "BT33"));
+			var ml = c.Query(Dir + "FB_BillMPList.aspx", "BT33");
+			Assert.Equal(0, ml.Row(null, "BT33"));
+			var mp = c.Open(c.Click(ml, "TORRETOButtonCompute1", null, "BT33"));
 			Assert.Contains("订单BT33的生产计划", mp.Text);
 			Assert.Contains("请在列表中选择要计算物料需求的款式", c.Post(mp, "TORRETOButtonCompute1").Messages);
 			mp = c.Post(mp, "TORRETOButton1");
 			Assert.Contains("全不选", mp.Tag("TORRETOButton1"));
-			var r = Opened(c, c.Post(mp, "TORRETOButtonCompute1"));
-			Assert.Equal(new[] { "0", "款号", "", "", "", "G33A", "G33B" }, Cells(r, "0"));
-			Assert.Equal(new[] { "1", "数量", "", "", "50", "40", "10" }, Cells(r, "1"));
-			Assert.Equal(new[] { "CB33", "面料B33", "米", "100.000", "80.000", "60.000", "20.000" }, Cells(r, "CB33"));
-			Assert.Equal(new[] { "MB33", "纽扣B33 *", "个", "50.000", "80.000", "80.000", "" }, Cells(r, "MB33"));
+			var r = c.Open(c.Post(mp, "TORRETOButtonCompute1"));
+			Assert.Equal(new[] { "0", "款号", "", "", "", "G33A", "G33B" }, r.Cells(null, "0"));
+			Assert.Equal(new[] { "1", "数量", "", "", "50", "40", "10" }, r.Cells(null, "1"));
+			Assert.Equal(new[] { "CB33", "面料B33", "米", "100.000", "80.000", "60.000", "20.000" }, r.Cells(null, "CB33"));
+			Assert.Equal(new[] { "MB33", "纽扣B33 *", "个", "50.000", "80.000", "80.000", "" }, r.Cells(null, "MB33"));
 			var pr = c.Post(r, "TORRETOButtonPrint1");
-			Assert.Matches("<h3[^>]*>.*</h3><table.*<th>编码</th>.*<td>CB33</td><td>面料B33</td>", PrintData(pr));
+			Assert.Matches("<h3[^>]*>.*</h3><table.*<th>编码</th>.*<td>CB33</td><td>面料B33</td>", pr.Fields["__PrintData__State"]);
 
 			// 另一个登录计算另一张订单: 只改写自己的需求
 			var b = Login2();
 			AddBill(b, "BT33B");
 			var pb = Lines(b, "BT33B", out sMessage);
 			AddLine(b, pb, "G33B", "5", "10");
-			mp = Opened(b, Click(b, b.Get(Dir + "FB_BillMPList.aspx"), "TORRETOButtonCompute1", "BT33B"));
-			var rb = Opened(b, b.Post(b.Post(mp, "TORRETOButton1"), "TORRETOButtonCompute1"));
-			Assert.Equal(new[] { "CB33", "面料B33", "米", "100.000", "10.000", "10.000" }, Cells(rb, "CB33"));
-			Assert.Equal(new[] { "CB33", "面料B33", "米", "100.000", "80.000", "60.000", "20.000" }, Cells(c.Get(r.Url), "CB33"));
+			mp = b.Open(b.Click(b.Get(Dir + "FB_BillMPList.aspx"), "TORRETOButtonCompute1", null, "BT33B"));
+			var rb = b.Open(b.Post(b.Post(mp, "TORRETOButton1"), "TORRETOButtonCompute1"));
+			Assert.Equal(new[] { "CB33", "面料B33", "米", "100.000", "10.000", "10.000" }, rb.Cells(null, "CB33"));
+			Assert.Equal(new[] { "CB33", "面料B33", "米", "100.000", "80.000", "60.000", "20.000" }, c.Get(r.Url).Cells(null, "CB33"));
 
 			// 计算失败时只提示, 不打开报表
-			Sql("create trigger if not exists trMRPFail before insert on tblMRPInfo when new.szLoginID = 'BillUser2' begin select raise(abort, 'MRP写入失败'); end");
+			site.Sql("create trigger if not exists trMRPFail before insert on tblMRPInfo when new.szLoginID = 'BillUser2' begin select raise(abort, 'MRP写入失败'); end");
 			try
 			{
 				var pf = b.Post(b.Post(mp, "TORRETOButton1"), "TORRETOButtonCompute1");
 				Assert.Contains("MRP写入失败", pf.Messages);
 				Assert.DoesNotContain("FB_BillMRP.aspx", pf.Html);
 			}
-			finally { Sql("drop trigger trMRPFail"); }
+			finally { site.Sql("drop trigger trMRPFail"); }
 		}
 
 		[Fact]
 		public void OrderAddStopsAtTheDemoLimit()
 		{
-			Sql(Enumerable.Range(0, 80).Select(i => "insert or ignore into tblBill (szID) values ('DEMO" + i + "')").ToArray());
+			site.Sql(Enumerable.Range(0, 80).Select(i => "insert or ignore into tblBill (szID) values ('DEMO" + i + "')").ToArray());
 			try
 			{
 				var c = site.Login();
@@ -271,7 +186,7 @@ namespace MMS.Tests
 				Assert.Contains("演示版中订单允许录入的最大记录数为80条", p.Messages);
 				Assert.Null(p.Tag("tb_Custom"));
 			}
-			finally { Sql("delete from tblBill where szID like 'DEMO%'"); }
+			finally { site.Sql("delete from tblBill where szID like 'DEMO%'"); }
 		}
 
 		[Fact]
@@ -280,7 +195,7 @@ namespace MMS.Tests
 			var c = site.Login();
 			AddBill(c, "BT35", new Dictionary<string, string> { { "tb_Custom", "打印客户" } });
 			var p = c.Post(c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonPrint1");
-			string sData = PrintData(p);
+			string sData = p.Fields["__PrintData__State"];
 			Assert.Contains("<h3 align=\"center\">订单列表</h3>", sData);
 			Assert.Matches("<th>订单号</th><th>销售员</th>.*<td>BT35</td>.*<td>打印客户</td>", sData);
 			Assert.Contains("OBJPrint()", p.Html);

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 namespace MMS.Tests
@@ -17,58 +16,16 @@ namespace MMS.Tests
 		const string Dir = "MMS/Goods/";
 		static bool bMaterials;
 
-		/// <summary>表格 sGrid 的数据行, 每行为各单元格的文字 (文本框取其值)</summary>
-		static List<string[]> Rows(WebPage p, string sGrid)
-		{
-			int n = p.Html.IndexOf("id=\"" + sGrid + "\"");
-			string s = p.Html.Substring(n, p.Html.IndexOf("id=\"" + sGrid + "_tb_selectedrow\"") - n);
-			return Regex.Matches(s, @"<tr[^>]*onmouseover[^>]*>(.*?)</tr>", RegexOptions.Singleline).Cast<Match>()
-				.Select(r => Regex.Matches(r.Groups[1].Value, @"<td[^>]*>(.*?)</td>", RegexOptions.Singleline).Cast<Match>()
-					.Select(m => HttpUtility.HtmlDecode(Regex.Replace(m.Groups[1].Value, @"<input[^>]*value=""([^""]*)""[^>]*>|<[^>]*>", "$1")).Trim()).ToArray()).ToList();
-		}
-
-		static int Row(WebPage p, string sGrid, string sKey, int nCol = 0)
-		{
-			return Rows(p, sGrid).FindIndex(r => r[nCol] == sKey);
-		}
-
-		/// <summary>像 TORRETODataGrid.js 那样选中第 nCol 列为 sKey 的行, 再按按钮</summary>
-		static WebPage Click(Browser c, WebPage p, string sButton, string sGrid, string sKey, int nCol = 0, Dictionary<string, string> f = null)
-		{
-			int n = Row(p, sGrid, sKey, nCol);
-			Assert.True(n >= 0, sKey + " 不在列表中");
-			f = f ?? new Dictionary<string, string>();
-			f[sGrid + "$tb_selectedrow"] = n.ToString();
-			return c.Post(p, sButton, f);
-		}
-
-		/// <summary>TORRETOComboBox 选中值为 sValue 的项</summary>
-		static Dictionary<string, string> Combo(WebPage p, string sId, string sValue, Dictionary<string, string> f)
-		{
-			var m = Regex.Matches(p.Fields["__" + sId + "_Items_State"], @"\[Text\](.*?)\[/Text\]\[Value\](.*?)\[/Value\]").Cast<Match>().ToList();
-			int i = m.FindIndex(x => x.Groups[2].Value == sValue);
-			f["__" + sId + "_SelectedIndex_State"] = i.ToString();
-			f[sId] = m[i].Groups[1].Value;
-			return f;
-		}
-
 		/// <summary>表格 sGrid 中名为 ...$sBox 的第 nRow 行文本框的字段名</summary>
 		static string Box(WebPage p, string sGrid, string sBox, int nRow)
 		{
 			return Regex.Matches(p.Html, "name=\"(" + sGrid + @"\$[^""]*\$" + sBox + ")\"").Cast<Match>().ElementAt(nRow).Groups[1].Value;
 		}
 
-		/// <summary>打开页面脚本 OpenWebForm 弹出的窗口</summary>
-		static WebPage Popup(Browser c, WebPage p)
-		{
-			var m = Regex.Match(p.Html, "OpenWebForm\\(\"([^\"]*)\"");
-			Assert.True(m.Success, p.Messages);
-			return c.Get(new Uri(new Uri(p.Url), m.Groups[1].Value).ToString());
-		}
-
+		/// <summary>款式列表页按款号过滤</summary>
 		static WebPage List(Browser c, string sPage, string sID)
 		{
-			return c.Post(c.Get(Dir + sPage), null, new Dictionary<string, string> { { "tb_QueryFilterString", sID + "\t\t\t\t" } });
+			return c.Query(Dir + sPage, sID + "\t\t\t\t");
 		}
 
 		/// <summary>经原辅料页面建原料 CGD, 规格 50米/卷 价格 20元/米 的材料 MGD1 (领料单位米) 与 MGD2 (领料单位卷), 无规格的 MGD3</summary>
@@ -84,16 +41,16 @@ namespace MMS.Tests
 			foreach (var m in new[] { "GD1", "GD2", "GD3" })
 			{
 				p = c.Post(c.Get("MMS/Material/FM_MaterialList.aspx"), "TORRETOButtonAdd1");
-				c.Post(p, "TORRETOButtonOk1", Combo(p, "ddl_Type", m == "GD3" ? "00000001" : sType, new Dictionary<string, string> { { "tb_ID", m }, { "tb_Name", "材料" + m } }));
+				c.Post(p, "TORRETOButtonOk1", p.Combo("ddl_Type", m == "GD3" ? "00000001" : sType, new Dictionary<string, string> { { "tb_ID", m }, { "tb_Name", "材料" + m } }));
 			}
-			c.Post(Click(c, c.Get("MMS/Material/FM_MaterialTypeList.aspx"), "TORRETOButtonEdit1", "dg_MaterialTypeList", sType), "TORRETOButtonOk1", new Dictionary<string, string> { { "cb_IsMetal", "on" } });
+			c.Post(c.Click(c.Get("MMS/Material/FM_MaterialTypeList.aspx"), "TORRETOButtonEdit1", "dg_MaterialTypeList", sType), "TORRETOButtonOk1", new Dictionary<string, string> { { "cb_IsMetal", "on" } });
 			foreach (var m in new[] { "MGD1", "MGD2" })
 			{
-				p = c.Post(c.Get("MMS/Material/FM_MaterialList.aspx"), null, new Dictionary<string, string> { { "tb_QueryFilterString", m + "\t\t\t" } });
-				p = Click(c, p, "TORRETOButtonEdit1", "dg_MaterialList", m, 1);
+				p = c.Query("MMS/Material/FM_MaterialList.aspx", m + "\t\t\t");
+				p = c.Click(p, "TORRETOButtonEdit1", "dg_MaterialList", m, 1);
 				string sUnit = m == "MGD1" ? "00000001" : "00000009";
 				var f = new Dictionary<string, string> { { "tb_Spec", "50" }, { "tb_Price", "20" } };
-				Combo(p, "ddl_StandardUnit", sUnit, f); Combo(p, "ddl_FetchUnit", sUnit, f); Combo(p, "ddl_SpecUnit", "00000015", f); Combo(p, "ddl_PriceUnit", "00000011", f);
+				p.Combo("ddl_StandardUnit", sUnit, f); p.Combo("ddl_FetchUnit", sUnit, f); p.Combo("ddl_SpecUnit", "00000015", f); p.Combo("ddl_PriceUnit", "00000011", f);
 				Assert.Equal("", c.Post(p, "TORRETOButtonOk1", f).Messages);
 			}
 			bMaterials = true;
@@ -105,11 +62,11 @@ namespace MMS.Tests
 			Materials(c);
 			var p = c.Post(c.Get(Dir + "FG_GoodsList.aspx"), "TORRETOButtonAdd1");
 			p = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", sID }, { "tb_Name", "款式" + sID } });
-			var l = Popup(c, Click(c, List(c, "FG_GoodsList.aspx", sID), "TORRETOButtonDataSet1", "dg_GoodsList", sID));
+			var l = c.Open(c.Click(List(c, "FG_GoodsList.aspx", sID), "TORRETOButtonDataSet1", "dg_GoodsList", sID));
 			foreach (var a in aLine)
 			{
 				p = c.Post(l, "TORRETOButtonAdd1");
-				l = c.Post(p, "TORRETOButtonOk1", Combo(p, "ddl_SpecUnit", "00000002", new Dictionary<string, string> { { "__tb_OriginalID_State", "CGD" }, { "__tb_MaterialID_State", a[0] }, { "tb_Width", a[1] }, { "tb_Length", a[2] }, { "tb_Num", a[3] }, { "tb_WasteRate", a[4] } }));
+				l = c.Post(p, "TORRETOButtonOk1", p.Combo("ddl_SpecUnit", "00000002", new Dictionary<string, string> { { "__tb_OriginalID_State", "CGD" }, { "__tb_MaterialID_State", a[0] }, { "tb_Width", a[1] }, { "tb_Length", a[2] }, { "tb_Num", a[3] }, { "tb_WasteRate", a[4] } }));
 				Assert.Equal("", l.Messages);
 			}
 			return l;
@@ -117,7 +74,7 @@ namespace MMS.Tests
 
 		static WebPage CostSet(Browser c, string sID)
 		{
-			return Popup(c, Click(c, List(c, "FG_GoodsCostList.aspx", sID), "TORRETOButtonCost1", "dg_GoodsList", sID));
+			return c.Open(c.Click(List(c, "FG_GoodsCostList.aspx", sID), "TORRETOButtonCost1", "dg_GoodsList", sID));
 		}
 
 		[Fact]
@@ -129,33 +86,33 @@ namespace MMS.Tests
 			Assert.Contains("已经存在该款号的款式", c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "GS1" } }).Messages);
 
 			p = List(c, "FG_GoodsList.aspx", "GS1");
-			Assert.Equal(new[] { "GS1", "款式GS1", "", "系统管理员" }, Rows(p, "dg_GoodsList").Single().Take(4));
-			p = Click(c, p, "TORRETOButtonEdit1", "dg_GoodsList", "GS1");
+			Assert.Equal(new[] { "GS1", "款式GS1", "", "系统管理员" }, p.Rows("dg_GoodsList").Single().Take(4));
+			p = c.Click(p, "TORRETOButtonEdit1", "dg_GoodsList", "GS1");
 			Assert.Contains("readonly", p.Tag("tb_ID"));
 			p = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Name", "改名款" }, { "tb_Memo", "备注甲" } });
-			Assert.Equal(new[] { "GS1", "改名款", "备注甲" }, Rows(List(c, "FG_GoodsList.aspx", "GS1"), "dg_GoodsList").Single().Take(3));
+			Assert.Equal(new[] { "GS1", "改名款", "备注甲" }, List(c, "FG_GoodsList.aspx", "GS1").Rows("dg_GoodsList").Single().Take(3));
 			Assert.Equal(new[] { "tb_ID", "tb_Name", "tb_Bdt", "tb_Edt", "tb_Owner" }, Regex.Matches(c.Get(Dir + "FG_GoodsQuery.aspx").Html, "<input[^>]*type=\"text\"[^>]*id=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
-			Func<string, IEnumerable<string>> Query = s => Rows(c.Post(c.Get(Dir + "FG_GoodsList.aspx"), null, new Dictionary<string, string> { { "tb_QueryFilterString", s } }), "dg_GoodsList").Select(r => r[0]);
+			Func<string, IEnumerable<string>> Query = s => c.Query(Dir + "FG_GoodsList.aspx", s).Rows("dg_GoodsList").Select(r => r[0]);
 			Assert.Equal(new[] { "GS1" }, Query("GS%\t改名款\t2000-01-01\t2099-12-31\t00000000"));
 			Assert.Empty(Query("GS%\t改名款\t\t\t12345678"));
 
-			var v = Click(c, List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonView1", "dg_GoodsList", "GS1");
+			var v = c.Click(List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonView1", "dg_GoodsList", "GS1");
 			Assert.Equal("改名款", v.Fields["tb_Name"]);
 			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
 
-			p = Click(c, List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonCopy1", "dg_GoodsList", "GS1");
+			p = c.Click(List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonCopy1", "dg_GoodsList", "GS1");
 			Assert.Equal("GS1", p.Fields["tb_ID"]);
 			Assert.DoesNotContain("readonly", p.Tag("tb_ID"));
 			p = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "GS2" } });
-			var l = Popup(c, Click(c, List(c, "FG_GoodsList.aspx", "GS2"), "TORRETOButtonDataSet1", "dg_GoodsList", "GS2"));
-			Assert.Equal(new[] { "材料GD1", "1.00*120.00(厘米)", "2" }, Rows(l, "dg_GoodsItemList").Single().Skip(3).Take(3));
+			var l = c.Open(c.Click(List(c, "FG_GoodsList.aspx", "GS2"), "TORRETOButtonDataSet1", "dg_GoodsList", "GS2"));
+			Assert.Equal(new[] { "材料GD1", "1.00*120.00(厘米)", "2" }, l.Rows("dg_GoodsItemList").Single().Skip(3).Take(3));
 
 			// 删除在浏览器中被演示版挡住, 这里按确认后的提交来试
-			Assert.Contains("数据已经被引用,不允许删除!", Click(c, List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonDelete1", "dg_GoodsList", "GS1").Messages);
+			Assert.Contains("数据已经被引用,不允许删除!", c.Click(List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonDelete1", "dg_GoodsList", "GS1").Messages);
 			c.Post(c.Post(c.Get(Dir + "FG_GoodsList.aspx"), "TORRETOButtonAdd1"), "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "GS3" } });
-			p = Click(c, List(c, "FG_GoodsList.aspx", "GS3"), "TORRETOButtonDelete1", "dg_GoodsList", "GS3");
+			p = c.Click(List(c, "FG_GoodsList.aspx", "GS3"), "TORRETOButtonDelete1", "dg_GoodsList", "GS3");
 			Assert.Equal("", p.Messages);
-			Assert.Empty(Rows(List(c, "FG_GoodsList.aspx", "GS3"), "dg_GoodsList"));
+			Assert.Empty(List(c, "FG_GoodsList.aspx", "GS3").Rows("dg_GoodsList"));
 		}
 
 		[Fact]
@@ -164,21 +121,21 @@ namespace MMS.Tests
 			var c = site.Login();
 			var l = Style(c, "GI1", new[] { "MGD1", "1", "120", "2", "" });
 			Assert.Contains("款式GI1的材料列表", l.Text);
-			Assert.Equal(new[] { "成本类别", "CGD", "材料GD1", "1.00*120.00(厘米)", "2", "120.000厘米", "240.000" }, Rows(l, "dg_GoodsItemList").Single().Skip(1));
+			Assert.Equal(new[] { "成本类别", "CGD", "材料GD1", "1.00*120.00(厘米)", "2", "120.000厘米", "240.000" }, l.Rows("dg_GoodsItemList").Single().Skip(1));
 			var p = c.Post(l, "TORRETOButtonAdd1");
-			p = c.Post(p, "TORRETOButtonOk1", Combo(p, "ddl_SpecUnit", "00000002", new Dictionary<string, string> { { "__tb_OriginalID_State", "CGD" }, { "__tb_MaterialID_State", "MGD1" }, { "tb_Num", "1" } }));
+			p = c.Post(p, "TORRETOButtonOk1", p.Combo("ddl_SpecUnit", "00000002", new Dictionary<string, string> { { "__tb_OriginalID_State", "CGD" }, { "__tb_MaterialID_State", "MGD1" }, { "tb_Num", "1" } }));
 			Assert.Contains("已经为该款式设置了该材料", p.Messages);
 
-			string sID = Rows(l, "dg_GoodsItemList")[0][0];
-			var v = Click(c, l, "TORRETOButtonView1", "dg_GoodsItemList", sID);
+			string sID = l.Rows("dg_GoodsItemList")[0][0];
+			var v = c.Click(l, "TORRETOButtonView1", "dg_GoodsItemList", sID);
 			Assert.Equal(new[] { "GI1", "材料GD1", "100" }, new[] { v.Fields["tb_GoodsID"], v.Fields["tb_MaterialName"], v.Fields["tb_WasteRate"] });
 			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
-			p = Click(c, l, "TORRETOButtonEdit1", "dg_GoodsItemList", sID);
+			p = c.Click(l, "TORRETOButtonEdit1", "dg_GoodsItemList", sID);
 			l = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Width", "2" }, { "tb_Num", "3" } });
-			Assert.Equal(new[] { "2.00*120.00(厘米)", "3", "240.000厘米", "720.000" }, Rows(l, "dg_GoodsItemList").Single().Skip(4));
+			Assert.Equal(new[] { "2.00*120.00(厘米)", "3", "240.000厘米", "720.000" }, l.Rows("dg_GoodsItemList").Single().Skip(4));
 
-			l = Click(c, l, "TORRETOButtonDelete1", "dg_GoodsItemList", sID);
-			Assert.Empty(Rows(l, "dg_GoodsItemList"));
+			l = c.Click(l, "TORRETOButtonDelete1", "dg_GoodsItemList", sID);
+			Assert.Empty(l.Rows("dg_GoodsItemList"));
 			Assert.Equal("GI1", c.Post(l, "TORRETOButtonAdd1").Fields["tb_GoodsID"]);
 			Assert.Contains("CloseWebForm();", c.Post(l, "TORRETOButtonExit1").Html);
 		}
@@ -193,18 +150,18 @@ namespace MMS.Tests
 			bool bUnit = sList.Contains("Assistant");
 			var p = c.Post(c.Get(Dir + sList), "TORRETOButtonAdd1");
 			string sID = p.Fields["tb_ID"];
-			var f = Combo(p, "ddl_Type", "00000001", new Dictionary<string, string> { { "tb_Name", "条目" + sGrid }, { "tb_Memo", "甲" } });
-			if (bUnit) Combo(p, "ddl_Unit", "00000004", f);
+			var f = p.Combo("ddl_Type", "00000001", new Dictionary<string, string> { { "tb_Name", "条目" + sGrid }, { "tb_Memo", "甲" } });
+			if (bUnit) p.Combo("ddl_Unit", "00000004", f);
 			p = c.Post(p, "TORRETOButtonOk1", f);
-			var r = Rows(p, sGrid)[Row(p, sGrid, sID, 1)];
+			var r = p.Cells(sGrid, sID, 1);
 			Assert.Equal(bUnit ? new[] { sTypeName, sID, "条目" + sGrid, "个", "甲", "系统管理员" } : new[] { sTypeName, sID, "条目" + sGrid, "甲", "系统管理员" }, r);
 
-			p = c.Post(Click(c, p, "TORRETOButtonEdit1", sGrid, sID, 1), "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Name", "改名" + sGrid } });
-			var v = Click(c, p, "TORRETOButtonView1", sGrid, sID, 1);
+			p = c.Post(c.Click(p, "TORRETOButtonEdit1", sGrid, sID, 1), "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Name", "改名" + sGrid } });
+			var v = c.Click(p, "TORRETOButtonView1", sGrid, sID, 1);
 			Assert.Equal("改名" + sGrid, v.Fields["tb_Name"]);
 			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
-			p = Click(c, p, "TORRETOButtonDelete1", sGrid, sID, 1);
-			Assert.Equal(-1, Row(p, sGrid, sID, 1));
+			p = c.Click(p, "TORRETOButtonDelete1", sGrid, sID, 1);
+			Assert.Equal(-1, p.Row(sGrid, sID, 1));
 		}
 
 		[Fact]
@@ -215,14 +172,14 @@ namespace MMS.Tests
 			foreach (var a in new[] { new[] { "FG_AssistantList.aspx", "成本辅料" }, new[] { "FG_MachiningList.aspx", "成本加工" } })
 			{
 				var e = c.Post(c.Get(Dir + a[0]), "TORRETOButtonAdd1");
-				c.Post(e, "TORRETOButtonOk1", Combo(e, "ddl_Type", "00000002", new Dictionary<string, string> { { "tb_Name", a[1] } }));
+				c.Post(e, "TORRETOButtonOk1", e.Combo("ddl_Type", "00000002", new Dictionary<string, string> { { "tb_Name", a[1] } }));
 			}
 			var p = CostSet(c, "GC1");
 			Assert.Contains("款式GC1的成本维护", p.Text);
 			p = c.Post(p, "TORRETOButtonCost1");
-			Assert.Equal(new[] { "成本类别", "CGD", "材料GD1", "240.000厘米", "50.00米/卷", "110", "", "20.00", "元/米", "" }, Rows(p, "dg_GoodsItemCost")[Row(p, "dg_GoodsItemCost", "材料GD1", 2)]);
-			var f = new Dictionary<string, string> { { Box(p, "dg_AssistantCost", "tb_Money", Row(p, "dg_AssistantCost", "成本辅料", 1)), "6.2" },
-				{ Box(p, "dg_MachiningCost", "tb_Money", Row(p, "dg_MachiningCost", "成本加工", 1)), "10" },
+			Assert.Equal(new[] { "成本类别", "CGD", "材料GD1", "240.000厘米", "50.00米/卷", "110", "", "20.00", "元/米", "" }, p.Cells("dg_GoodsItemCost", "材料GD1", 2));
+			var f = new Dictionary<string, string> { { Box(p, "dg_AssistantCost", "tb_Money", p.Row("dg_AssistantCost", "成本辅料", 1)), "6.2" },
+				{ Box(p, "dg_MachiningCost", "tb_Money", p.Row("dg_MachiningCost", "成本加工", 1)), "10" },
 				{ "tb_Sell", "1" }, { "tb_Manage", "2" }, { "tb_Logistics", "3" }, { "rbl_OutOperator", "*" }, { "tb_OutWarp", "1.5" }, { "rbl_TaxOperator", "+" }, { "tb_TaxWarp", "6" } };
 			p = c.Post(p, "TORRETOButtonOk1", f);
 			Assert.Contains("保存款式GC1的成本信息成功。", p.Messages);
@@ -230,11 +187,11 @@ namespace MMS.Tests
 
 			var l = List(c, "FG_GoodsCostList.aspx", "GC1");
 			Assert.Contains("QueryPage=\"FG_GoodsQuery.aspx\"", l.Tag("TORRETOButtonQuery1"));
-			Assert.Equal(new[] { "96.00", "144.00", "150.00" }, Rows(l, "dg_GoodsList").Single().Skip(3).Take(3));
-			Assert.Equal("款式GC1", Click(c, l, "TORRETOButtonView1", "dg_GoodsList", "GC1").Fields["tb_Name"]);
+			Assert.Equal(new[] { "96.00", "144.00", "150.00" }, l.Rows("dg_GoodsList").Single().Skip(3).Take(3));
+			Assert.Equal("款式GC1", c.Click(l, "TORRETOButtonView1", "dg_GoodsList", "GC1").Fields["tb_Name"]);
 			p = CostSet(c, "GC1");
-			Assert.Equal("6.2", Rows(p, "dg_AssistantCost")[Row(p, "dg_AssistantCost", "成本辅料", 1)][4]);
-			var r = Popup(c, c.Post(p, "TORRETOButtonDataSet1"));
+			Assert.Equal("6.2", p.Cells("dg_AssistantCost", "成本辅料", 1)[4]);
+			var r = c.Open(c.Post(p, "TORRETOButtonDataSet1"));
 			Assert.Contains("150.00 144.00 96.00 90.00 10.00 1.00 2.00 3.00", Regex.Replace(r.Text, @"\s+", " "));
 			Assert.Contains("成本类别 MGD2 材料GD2 100.000厘米 50.000米/卷 105 0.021卷 20.00元/米 21.00 合计 73.80", Regex.Replace(r.Text, @"\s+", " "));
 			Assert.Contains("Print(); return false;", r.Tag("TORRETOButtonPrint1"));
@@ -248,9 +205,10 @@ namespace MMS.Tests
 			var c = site.Login();
 			Style(c, "GR1", new[] { "MGD1", "1", "50", "1", "" }, new[] { "MGD2", "1", "250", "2", "120" });
 			var p = c.Post(CostSet(c, "GR1"), "TORRETOButtonCompute1", new Dictionary<string, string> { { "rbl_OutOperator", "/" }, { "tb_OutWarp", "0" }, { "rbl_TaxOperator", "-" }, { "tb_TaxWarp", "30" } });
-			var a = Rows(p, "dg_GoodsItemCost");
-			Assert.Equal(new[] { "0.500米", "10.00" }, new[] { a[Row(p, "dg_GoodsItemCost", "材料GD1", 2)][6], a[Row(p, "dg_GoodsItemCost", "材料GD1", 2)][9] });
-			Assert.Equal(new[] { "0.120卷", "120.00" }, new[] { a[Row(p, "dg_GoodsItemCost", "材料GD2", 2)][6], a[Row(p, "dg_GoodsItemCost", "材料GD2", 2)][9] });
+			var a = p.Cells("dg_GoodsItemCost", "材料GD1", 2);
+			Assert.Equal(new[] { "0.500米", "10.00" }, new[] { a[6], a[9] });
+			a = p.Cells("dg_GoodsItemCost", "材料GD2", 2);
+			Assert.Equal(new[] { "0.120卷", "120.00" }, new[] { a[6], a[9] });
 			Assert.Equal(new[] { "130", "1", "130", "100" }, new[] { "tb_AllCost", "tb_OutWarp", "tb_OutFactoryCost", "tb_MarketCost" }.Select(s => p.Fields[s]));
 			p = c.Post(p, "TORRETOButtonCompute1", new Dictionary<string, string> { { "rbl_OutOperator", "+" }, { "tb_OutWarp", "20" }, { "rbl_TaxOperator", "/" }, { "tb_TaxWarp", "2" } });
 			Assert.Equal(new[] { "150", "75" }, new[] { "tb_OutFactoryCost", "tb_MarketCost" }.Select(s => p.Fields[s]));

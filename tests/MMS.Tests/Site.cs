@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -19,6 +20,8 @@ namespace MMS.Tests
 	public class Site : IDisposable
 	{
 		public static readonly string Root = FindRoot();
+		/// <summary>1×1 的 PNG 图片 (上传测试用)</summary>
+		public static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
 		public readonly string Dir, SitePath, SqlDir, BaseUrl;
 		bool bDatabase;
 
@@ -60,6 +63,24 @@ namespace MMS.Tests
 			var p = c.Get("MMS/MMSLogin/MMSLogin.aspx");
 			c.Last = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_UserID", sUser }, { "tb_Password", sPassword } });
 			return c;
+		}
+
+		/// <summary>直接在数据库替身的 SQLite 文件中 (经网站 bin 中的 Mono.Data.Sqlite) 以一个事务执行 aSql, 返回最后一句的结果</summary>
+		public object Sql(params string[] aSql)
+		{
+			EnsureDatabase();
+			var psi = new ProcessStartInfo("sqlite3", "-bail \"" + Path.Combine(SitePath, "Data", "MMS_Data.mdf") + "\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, StandardOutputEncoding = Encoding.UTF8 };
+			using (var p = Process.Start(psi))
+			{
+				var w = new StreamWriter(p.StandardInput.BaseStream, new UTF8Encoding(false));
+				w.Write(".timeout 30000\nbegin;\n" + string.Join(";\n", aSql) + ";\ncommit;\n");
+				w.Close();
+				string sOut = p.StandardOutput.ReadToEnd(), sError = p.StandardError.ReadToEnd();
+				p.WaitForExit();
+				Assert.True(p.ExitCode == 0, sError);
+				sOut = sOut.Trim();
+				return sOut.Length == 0 ? null : sOut.Substring(sOut.LastIndexOf('\n') + 1);
+			}
 		}
 
 		public void Dispose()
@@ -121,7 +142,7 @@ namespace MMS.Tests
 			Url = sUrl; Html = sHtml;
 			var mForm = Regex.Match(sHtml, @"<form[^>]*action=""([^""]*)""", RegexOptions.IgnoreCase);
 			Action = mForm.Success ? new Uri(new Uri(sUrl), HttpUtility.HtmlDecode(mForm.Groups[1].Value)).ToString() : sUrl;
-			foreach (Match m in Regex.Matches(sHtml, @"<input\b[^>]*>", RegexOptions.IgnoreCase))
+			foreach (Match m in Regex.Matches(sHtml, @"<input\b(?:[^>""']|""[^""]*""|'[^']*')*>", RegexOptions.IgnoreCase))
 			{
 				string sName = Attr(m.Value, "name"), sType = (Attr(m.Value, "type") ?? "text").ToLower();
 				if (sName == null || sType == "submit" || sType == "button" || sType == "image" || sType == "file") continue;
@@ -163,6 +184,41 @@ namespace MMS.Tests
 			foreach (var k in Fields.Keys) if (k == sId || k.EndsWith("$" + sId)) return k;
 			return sId;
 		}
+
+		/// <summary>表格 sGrid (为 null 时整个页面) 的数据行, 每行为各单元格的文字 (文本框取其值)</summary>
+		public List<string[]> Rows(string sGrid = null)
+		{
+			int n = sGrid == null ? 0 : Html.IndexOf("id=\"" + sGrid + "\"");
+			string s = sGrid == null ? Html : Html.Substring(n, Html.IndexOf("id=\"" + sGrid + "_tb_selectedrow\"") - n);
+			return Regex.Matches(s, @"<tr[^>]*onmouseover[^>]*>(.*?)</tr>", RegexOptions.Singleline).Cast<Match>()
+				.Select(r => Regex.Matches(r.Groups[1].Value, @"<td[^>]*>(.*?)</td>", RegexOptions.Singleline).Cast<Match>()
+					.Select(m => HttpUtility.HtmlDecode(Regex.Replace(m.Groups[1].Value, @"<input[^>]*value=""([^""]*)""[^>]*>|<[^>]*>", "$1")).Trim()).ToArray()).ToList();
+		}
+
+		/// <summary>表格 sGrid 中第 nCol 列 (小于 0 时任一列) 为 sKey 的数据行序号 (从 0 起, 没有时为 -1)</summary>
+		public int Row(string sGrid, string sKey, int nCol = 0)
+		{
+			return Rows(sGrid).FindIndex(r => nCol < 0 ? r.Contains(sKey) : r[nCol] == sKey);
+		}
+
+		/// <summary>表格 sGrid 中第 nCol 列 (小于 0 时任一列) 为 sKey 的行的各单元格文字 (没有时为 null)</summary>
+		public string[] Cells(string sGrid, string sKey, int nCol = 0)
+		{
+			int n = Row(sGrid, sKey, nCol);
+			return n < 0 ? null : Rows(sGrid)[n];
+		}
+
+		/// <summary>TORRETOComboBox sId 选中值为 sValue 的项: 在 f (为 null 时新建) 中填可见文字与选中序号隐藏域, 返回 f</summary>
+		public Dictionary<string, string> Combo(string sId, string sValue, Dictionary<string, string> f = null)
+		{
+			f = f ?? new Dictionary<string, string>();
+			var m = Regex.Matches(Fields["__" + sId + "_Items_State"], @"\[Text\](.*?)\[/Text\]\[Value\](.*?)\[/Value\]").Cast<Match>().ToList();
+			int i = m.FindIndex(x => x.Groups[2].Value == sValue);
+			Assert.True(i >= 0, sId + " 中没有 " + sValue);
+			f["__" + sId + "_SelectedIndex_State"] = i.ToString();
+			f[sId] = m[i].Groups[1].Value;
+			return f;
+		}
 	}
 
 	/// <summary>带会话 Cookie 的浏览器</summary>
@@ -176,38 +232,88 @@ namespace MMS.Tests
 
 		public WebPage Get(string sUrl)
 		{
-			return Last = Send(sUrl.StartsWith("http") ? sUrl : site.BaseUrl + sUrl, null);
+			return Last = Send(sUrl.StartsWith("http") ? sUrl : site.BaseUrl + sUrl, null, null);
 		}
 
 		/// <summary>提交页面的表单: sTarget 为 __EVENTTARGET (按钮的 UniqueID), fFields 按控件 ID 覆盖字段</summary>
 		public WebPage Post(WebPage p, string sTarget, IDictionary<string, string> fFields = null, string sArgument = "")
 		{
+			var sb = new StringBuilder();
+			foreach (var kv in Form(p, sTarget, fFields, sArgument))
+			{
+				if (sb.Length > 0) sb.Append('&');
+				sb.Append(HttpUtility.UrlEncode(kv.Key)).Append('=').Append(HttpUtility.UrlEncode(kv.Value));
+			}
+			return Last = Send(p.Action, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes(sb.ToString()));
+		}
+
+		/// <summary>同 Post, 但以 multipart/form-data 提交, 并在文件字段 sFileField 上传名为 sFileName 的文件 bFile (null 时为空)</summary>
+		public WebPage PostFile(WebPage p, string sTarget, IDictionary<string, string> fFields, string sFileField, string sFileName, byte[] bFile)
+		{
+			string sBoundary = "----MMS" + Guid.NewGuid().ToString("N");
+			var sb = new StringBuilder();
+			foreach (var kv in Form(p, sTarget, fFields, ""))
+				sb.Append("--" + sBoundary + "\r\nContent-Disposition: form-data; name=\"" + kv.Key + "\"\r\n\r\n" + kv.Value + "\r\n");
+			sb.Append("--" + sBoundary + "\r\nContent-Disposition: form-data; name=\"" + sFileField + "\"; filename=\"" + sFileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+			byte[] b = Encoding.UTF8.GetBytes(sb.ToString()).Concat(bFile ?? new byte[0]).Concat(Encoding.UTF8.GetBytes("\r\n--" + sBoundary + "--\r\n")).ToArray();
+			return Last = Send(p.Action, "multipart/form-data; boundary=" + sBoundary, b);
+		}
+
+		/// <summary>像 TORRETODataGrid.js 那样选中表格 sGrid (为 null 时页面中唯一的表格) 的第 nRow 行 (隐藏域 sGrid$tb_selectedrow), 再按按钮 sButton</summary>
+		public WebPage Click(WebPage p, string sButton, string sGrid = null, int nRow = 0)
+		{
+			return Post(p, sButton, new Dictionary<string, string> { { (sGrid == null ? "" : sGrid + "$") + "tb_selectedrow", nRow.ToString() } });
+		}
+
+		/// <summary>选中表格 sGrid 中第 nCol 列 (小于 0 时任一列) 为 sKey 的行, 再按按钮 sButton</summary>
+		public WebPage Click(WebPage p, string sButton, string sGrid, string sKey, int nCol = 0)
+		{
+			int n = p.Row(sGrid, sKey, nCol);
+			Assert.True(n >= 0, sKey + " 不在列表中");
+			return Click(p, sButton, sGrid, n);
+		}
+
+		/// <summary>像查询页返回那样, 把以 Tab 连接的条件 aFilter 写入列表页的 tb_QueryFilterString 提交 (__EVENTTARGET 为空)</summary>
+		public WebPage Query(WebPage p, params string[] aFilter)
+		{
+			return Post(p, null, new Dictionary<string, string> { { "tb_QueryFilterString", string.Join("\t", aFilter) } });
+		}
+
+		/// <summary>打开列表页 sUrl, 按条件 aFilter 查询</summary>
+		public WebPage Query(string sUrl, params string[] aFilter)
+		{
+			return Query(Get(sUrl), aFilter);
+		}
+
+		/// <summary>打开页面脚本 OpenWebForm 弹出的窗口</summary>
+		public WebPage Open(WebPage p)
+		{
+			var m = Regex.Match(p.Html, @"OpenWebForm\(""([^""]*)""");
+			Assert.True(m.Success, p.Messages);
+			return Get(new Uri(new Uri(p.Url), HttpUtility.HtmlDecode(m.Groups[1].Value)).ToString());
+		}
+
+		/// <summary>要提交的字段: 页面的字段按控件 ID 以 fFields 覆盖 (值为 null 的不提交), 加上 __EVENTTARGET 与 __EVENTARGUMENT</summary>
+		static IEnumerable<KeyValuePair<string, string>> Form(WebPage p, string sTarget, IDictionary<string, string> fFields, string sArgument)
+		{
 			var f = new Dictionary<string, string>(p.Fields);
 			if (fFields != null) foreach (var kv in fFields) f[p.Name(kv.Key)] = kv.Value;
 			f["__EVENTTARGET"] = sTarget == null ? "" : p.Name(sTarget);
 			f["__EVENTARGUMENT"] = sArgument;
-			var sb = new StringBuilder();
-			foreach (var kv in f)
-			{
-				if (kv.Value == null) continue;
-				if (sb.Length > 0) sb.Append('&');
-				sb.Append(HttpUtility.UrlEncode(kv.Key)).Append('=').Append(HttpUtility.UrlEncode(kv.Value));
-			}
-			return Last = Send(p.Action, sb.ToString());
+			return f.Where(kv => kv.Value != null);
 		}
 
-		WebPage Send(string sUrl, string sBody)
+		WebPage Send(string sUrl, string sContentType, byte[] bBody)
 		{
 			var req = (HttpWebRequest)WebRequest.Create(sUrl);
 			req.CookieContainer = cookies;
 			req.Timeout = 300000;
 			req.AllowAutoRedirect = true;
-			if (sBody != null)
+			if (bBody != null)
 			{
 				req.Method = "POST";
-				req.ContentType = "application/x-www-form-urlencoded";
-				byte[] b = Encoding.UTF8.GetBytes(sBody);
-				using (var s = req.GetRequestStream()) s.Write(b, 0, b.Length);
+				req.ContentType = sContentType;
+				using (var s = req.GetRequestStream()) s.Write(bBody, 0, bBody.Length);
 			}
 			HttpWebResponse resp;
 			try { resp = (HttpWebResponse)req.GetResponse(); }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 namespace MMS.Tests
@@ -17,46 +16,6 @@ namespace MMS.Tests
 		const string Dir = "MMS/Stock/";
 		const string Meter = "00000001", Centimeter = "00000002", Roll = "00000009", Piece = "00000004";
 
-		/// <summary>表格 sGrid 的数据行, 每行为各单元格的文字</summary>
-		static List<string[]> Rows(WebPage p, string sGrid)
-		{
-			int n = p.Html.IndexOf("id=\"" + sGrid + "\"");
-			string s = p.Html.Substring(n, p.Html.IndexOf("id=\"" + sGrid + "_tb_selectedrow\"") - n);
-			return Regex.Matches(s, @"<tr[^>]*onmouseover[^>]*>(.*?)</tr>", RegexOptions.Singleline).Cast<Match>()
-				.Select(r => Regex.Matches(r.Groups[1].Value, @"<td[^>]*>(.*?)</td>", RegexOptions.Singleline).Cast<Match>()
-					.Select(m => HttpUtility.HtmlDecode(Regex.Replace(m.Groups[1].Value, "<[^>]*>", "")).Trim()).ToArray()).ToList();
-		}
-
-		/// <summary>表格中第 nCol 列为 sKey 的行 (没有时为 null)</summary>
-		static string[] Row(WebPage p, string sGrid, string sKey, int nCol = 0)
-		{
-			return Rows(p, sGrid).FirstOrDefault(r => r[nCol] == sKey);
-		}
-
-		/// <summary>像 TORRETODataGrid.js 那样选中第 nCol 列为 sKey 的行, 再按按钮</summary>
-		static WebPage Click(Browser c, WebPage p, string sButton, string sGrid, string sKey, int nCol = 0)
-		{
-			int n = Rows(p, sGrid).FindIndex(r => r[nCol] == sKey);
-			Assert.True(n >= 0, sKey + " 不在列表中");
-			return c.Post(p, sButton, new Dictionary<string, string> { { sGrid + "$tb_selectedrow", n.ToString() } });
-		}
-
-		/// <summary>TORRETOComboBox 选中值为 sValue 的项</summary>
-		static Dictionary<string, string> Combo(WebPage p, string sId, string sValue, Dictionary<string, string> f)
-		{
-			var m = Regex.Matches(p.Fields["__" + sId + "_Items_State"], @"\[Text\](.*?)\[/Text\]\[Value\](.*?)\[/Value\]").Cast<Match>().ToList();
-			int i = m.FindIndex(x => x.Groups[2].Value == sValue);
-			f["__" + sId + "_SelectedIndex_State"] = i.ToString();
-			f[sId] = m[i].Groups[1].Value;
-			return f;
-		}
-
-		/// <summary>列表页按查询页返回的以 Tab 分隔的条件过滤</summary>
-		static WebPage Query(Browser c, string sList, string sFilter)
-		{
-			return c.Post(c.Get(Dir + sList), null, new Dictionary<string, string> { { "tb_QueryFilterString", sFilter } });
-		}
-
 		/// <summary>经原辅料页面建材料 M{tag}A (库存单位米, 规格 50米/卷), 套件 M{tag}K 及其子件 M{tag}C (组装需量 2), 无单位的 M{tag}N</summary>
 		static void Materials(Browser c, string sTag)
 		{
@@ -67,19 +26,19 @@ namespace MMS.Tests
 			foreach (var m in "AKCN")
 			{
 				p = c.Post(c.Get("MMS/Material/FM_MaterialList.aspx"), "TORRETOButtonAdd1");
-				c.Post(p, "TORRETOButtonOk1", Combo(p, "ddl_Type", sType, new Dictionary<string, string> { { "tb_ID", sTag + m }, { "tb_Name", "材料" + sTag + m } }));
+				c.Post(p, "TORRETOButtonOk1", p.Combo("ddl_Type", sType, new Dictionary<string, string> { { "tb_ID", sTag + m }, { "tb_Name", "材料" + sTag + m } }));
 			}
-			c.Post(Click(c, c.Get("MMS/Material/FM_MaterialTypeList.aspx"), "TORRETOButtonEdit1", "dg_MaterialTypeList", sType), "TORRETOButtonOk1", new Dictionary<string, string> { { "cb_IsMetal", "on" } });
+			c.Post(c.Click(c.Get("MMS/Material/FM_MaterialTypeList.aspx"), "TORRETOButtonEdit1", "dg_MaterialTypeList", sType), "TORRETOButtonOk1", new Dictionary<string, string> { { "cb_IsMetal", "on" } });
 			foreach (var m in "AKC")
 			{
 				string sID = "M" + sTag + m;
-				p = c.Post(c.Get("MMS/Material/FM_MaterialList.aspx"), null, new Dictionary<string, string> { { "tb_QueryFilterString", sID + "\t\t\t" } });
-				p = Click(c, p, "TORRETOButtonEdit1", "dg_MaterialList", sID, 1);
+				p = c.Query("MMS/Material/FM_MaterialList.aspx", sID + "\t\t\t");
+				p = c.Click(p, "TORRETOButtonEdit1", "dg_MaterialList", sID, 1);
 				var f = new Dictionary<string, string> { { "tb_Spec", "50" }, { "tb_Price", "2" } };
-				Combo(p, "ddl_StandardUnit", Meter, f); Combo(p, "ddl_FetchUnit", Meter, f); Combo(p, "ddl_SpecUnit", "00000015", f); Combo(p, "ddl_PriceUnit", "00000011", f);
+				p.Combo("ddl_StandardUnit", Meter, f); p.Combo("ddl_FetchUnit", Meter, f); p.Combo("ddl_SpecUnit", "00000015", f); p.Combo("ddl_PriceUnit", "00000011", f);
 				if (m == 'K') f["cb_IsCanSplit"] = "on";
 				if (m == 'C') { f["__tb_ParentMaterialID_State"] = "M" + sTag + "K"; f["tb_ParentMaterialID"] = "材料" + sTag + "K"; f["tb_NeedNum"] = "2"; }
-				Assert.NotNull(Row(c.Post(p, "TORRETOButtonOk1", f), "dg_MaterialList", sID, 1));
+				Assert.NotNull(c.Post(p, "TORRETOButtonOk1", f).Cells("dg_MaterialList", sID, 1));
 			}
 		}
 
@@ -89,7 +48,7 @@ namespace MMS.Tests
 			var p = c.Post(c.Get(Dir + "FS_InStockList.aspx"), "TORRETOButtonAdd1");
 			var f = new Dictionary<string, string> { { "__tb_OMID_State", sOMID }, { "tb_OMID", "材料" + sOMID.Substring(1) }, { "tb_InNum", sNum } };
 			if (fMore != null) fMore(p, f);
-			return c.Post(p, "TORRETOButtonOk1", Combo(p, "ddl_InNumUnit", sUnit, f));
+			return c.Post(p, "TORRETOButtonOk1", p.Combo("ddl_InNumUnit", sUnit, f));
 		}
 
 		/// <summary>经出库单列表新增一张出库单, 返回提交后的页面</summary>
@@ -97,13 +56,13 @@ namespace MMS.Tests
 		{
 			var p = c.Post(c.Get(Dir + "FS_OutStockList.aspx"), "TORRETOButtonAdd1");
 			var f = new Dictionary<string, string> { { "__tb_OMID_State", sOMID }, { "tb_OMID", "材料" + sOMID.Substring(1) }, { "tb_OutNum", sNum } };
-			return c.Post(p, "TORRETOButtonOk1", Combo(p, "ddl_OutNumUnit", sUnit, f));
+			return c.Post(p, "TORRETOButtonOk1", p.Combo("ddl_OutNumUnit", sUnit, f));
 		}
 
 		/// <summary>现存量列表中 sOMID 的库存数量一列 (没有该行时为 null)</summary>
 		static string Now(Browser c, string sOMID)
 		{
-			var r = Row(Query(c, "FS_NowStockList.aspx", sOMID + "\t\t"), "dg_NowStockList", sOMID);
+			var r = c.Query(Dir + "FS_NowStockList.aspx", sOMID + "\t\t").Cells("dg_NowStockList", sOMID);
 			return r == null ? null : r[2];
 		}
 
@@ -115,10 +74,10 @@ namespace MMS.Tests
 			string sToday = DateTime.Now.ToString("yyyy-MM-dd");
 			InStock(c, "MSIA", "10", Meter, (p, f) =>
 			{
-				f["tb_InPrice"] = "2"; Combo(p, "ddl_InPriceUnit", "00000011", f); Combo(p, "ddl_PositionID", "00000001", f);
+				f["tb_InPrice"] = "2"; p.Combo("ddl_InPriceUnit", "00000011", f); p.Combo("ddl_PositionID", "00000001", f);
 				f["__tb_InEmployeeID_State"] = "00000000"; f["tb_InEmployeeID"] = "系统管理员";
 			});
-			var r = Rows(Query(c, "FS_InStockList.aspx", "%\tMSIA\t\t\t\t\t\t"), "dg_InStockList").Single();
+			var r = c.Query(Dir + "FS_InStockList.aspx", "%\tMSIA\t\t\t\t\t\t").Rows("dg_InStockList").Single();
 			Assert.Equal(new[] { "MSIA", "材料SIA", "10.000", "米" }, r.Skip(1).Take(4));
 			Assert.Equal(new[] { "元/米", "面料仓库", sToday, "系统管理员" }, r.Skip(6).Take(4));
 			Assert.Equal("10.000", Now(c, "MSIA"));
@@ -128,16 +87,16 @@ namespace MMS.Tests
 			InStock(c, "MSIA", "500", Centimeter);
 			Assert.Equal("115.000", Now(c, "MSIA"));
 
-			var v = Click(c, Query(c, "FS_InStockList.aspx", r[0] + "\t\t\t\t\t\t\t"), "TORRETOButtonEdit1", "dg_InStockList", r[0]);
+			var v = c.Click(c.Query(Dir + "FS_InStockList.aspx", r[0] + "\t\t\t\t\t\t\t"), "TORRETOButtonEdit1", "dg_InStockList", r[0]);
 			c.Post(v, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ManufacturerName", "甲厂" } });
-			v = Click(c, Query(c, "FS_InStockList.aspx", r[0] + "\t\t\t\t\t\t\t"), "TORRETOButtonView1", "dg_InStockList", r[0]);
+			v = c.Click(c.Query(Dir + "FS_InStockList.aspx", r[0] + "\t\t\t\t\t\t\t"), "TORRETOButtonView1", "dg_InStockList", r[0]);
 			Assert.Equal(new[] { "材料SIA", "甲厂" }, new[] { v.Fields["tb_OMID"], v.Fields["tb_ManufacturerName"] });
 			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
 			Assert.Equal("115.000", Now(c, "MSIA"));
 
-			Assert.Equal(3, Rows(Query(c, "FS_InStockList.aspx", "%\t\t\tMSIA\t" + sToday + "\t" + sToday + "\t\t00000000"), "dg_InStockList").Count);
-			Assert.Equal(r[0], Rows(Query(c, "FS_InStockList.aspx", "%\t\t00000001\tMSIA\t\t\t00000000\t"), "dg_InStockList").Single()[0]);
-			Assert.Empty(Rows(Query(c, "FS_InStockList.aspx", "%\tMSIA\t00000002\t\t\t\t\t"), "dg_InStockList"));
+			Assert.Equal(3, c.Query(Dir + "FS_InStockList.aspx", "%\t\t\tMSIA\t" + sToday + "\t" + sToday + "\t\t00000000").Rows("dg_InStockList").Count);
+			Assert.Equal(r[0], c.Query(Dir + "FS_InStockList.aspx", "%\t\t00000001\tMSIA\t\t\t00000000\t").Rows("dg_InStockList").Single()[0]);
+			Assert.Empty(c.Query(Dir + "FS_InStockList.aspx", "%\tMSIA\t00000002\t\t\t\t\t").Rows("dg_InStockList"));
 
 			// 单位须与材料的规格单位有关联; 有价格须有价格单位
 			Assert.Contains("数量单位、价格单位和原材料的规格单位之间必须要有关联", InStock(c, "MSIA", "1", Piece).Messages);
@@ -156,7 +115,7 @@ namespace MMS.Tests
 			OutStock(c, "MSOA", "4");
 			Assert.Contains("出库数量不能大于库存数量", OutStock(c, "MSOA", "7").Messages);
 			Assert.Equal("6.000", Now(c, "MSOA"));
-			var r = Rows(Query(c, "FS_OutStockList.aspx", "%\tMSOA\t\t\t\t\t"), "dg_OutStockList").Single();
+			var r = c.Query(Dir + "FS_OutStockList.aspx", "%\tMSOA\t\t\t\t\t").Rows("dg_OutStockList").Single();
 			Assert.Equal(new[] { "MSOA", "材料SOA", "4.000", "米", sToday, "", "系统管理员" }, r.Skip(1));
 
 			var p = c.Post(c.Get(Dir + "FS_OutStockList.aspx"), "TORRETOButtonAdd1");
@@ -166,16 +125,15 @@ namespace MMS.Tests
 			// 修改时加锁, 保存后解锁: 第二个操作员随后可以修改
 			p = c.Post(c.Get("TORRETO/TORRETOMain/OperatorList.aspx"), "TORRETOButtonAdd1");
 			c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "StockOp2" }, { "tb_Password", "pw2" }, { "__tb_EmployeeID_State", "00000000" }, { "tb_EmployeeID", "系统管理员" }, { "cb_ActiveFlag", "on" } });
-			var b = new Browser(site);
-			b.Post(b.Get("MMS/MMSLogin/MMSLogin.aspx"), "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_UserID", "StockOp2" }, { "tb_Password", "pw2" } });
+			var b = site.Login("StockOp2", "pw2");
 			string sOne = r[0] + "\t\t\t\t\t\t";
-			p = Click(c, Query(c, "FS_OutStockList.aspx", sOne), "TORRETOButtonEdit1", "dg_OutStockList", r[0]);
-			Assert.Contains("该记录正在被[系统管理员]修改", Click(b, Query(b, "FS_OutStockList.aspx", sOne), "TORRETOButtonEdit1", "dg_OutStockList", r[0]).Messages);
+			p = c.Click(c.Query(Dir + "FS_OutStockList.aspx", sOne), "TORRETOButtonEdit1", "dg_OutStockList", r[0]);
+			Assert.Contains("该记录正在被[系统管理员]修改", b.Click(b.Query(Dir + "FS_OutStockList.aspx", sOne), "TORRETOButtonEdit1", "dg_OutStockList", r[0]).Messages);
 			c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Memo", "领用" } });
-			p = Click(b, Query(b, "FS_OutStockList.aspx", sOne), "TORRETOButtonEdit1", "dg_OutStockList", r[0]);
+			p = b.Click(b.Query(Dir + "FS_OutStockList.aspx", sOne), "TORRETOButtonEdit1", "dg_OutStockList", r[0]);
 			Assert.Equal(r[0], p.Fields["tb_ID"]);
 			b.Post(p, "TORRETOButtonBack1");
-			p = Click(c, Query(c, "FS_OutStockList.aspx", sOne), "TORRETOButtonView1", "dg_OutStockList", r[0]);
+			p = c.Click(c.Query(Dir + "FS_OutStockList.aspx", sOne), "TORRETOButtonView1", "dg_OutStockList", r[0]);
 			Assert.Equal("领用", p.Fields["tb_Memo"]);
 			Assert.Contains("disabled", p.Tag("TORRETOButtonOk1"));
 
@@ -185,7 +143,7 @@ namespace MMS.Tests
 			OutStock(c, "MSOA", "5");
 			Assert.Null(Now(c, "MSOA"));
 			Assert.Contains("仓库中没有指定的原材料", OutStock(c, "MSOA", "1").Messages);
-			Assert.Equal(3, Rows(Query(c, "FS_OutStockList.aspx", "%\t\tMSOA\t" + sToday + "\t" + sToday + "\t\t00000000"), "dg_OutStockList").Count);
+			Assert.Equal(3, c.Query(Dir + "FS_OutStockList.aspx", "%\t\tMSOA\t" + sToday + "\t" + sToday + "\t\t00000000").Rows("dg_OutStockList").Count);
 		}
 
 		[Fact]
@@ -194,7 +152,7 @@ namespace MMS.Tests
 			var c = site.Login();
 			Materials(c, "SK");
 			InStock(c, "MSKK", "3", Meter);
-			var l = Rows(Query(c, "FS_NowStockList.aspx", "MSK%\t\t"), "dg_NowStockList");
+			var l = c.Query(Dir + "FS_NowStockList.aspx", "MSK%\t\t").Rows("dg_NowStockList");
 			Assert.Equal(new[] { "MSKC", "材料SKC", "*(6.000 + 0.000) 6.000", "米", "系统管理员", "MSKK" }, l[0]);
 			Assert.Equal(new[] { "MSKK", "材料SKK", "**    3.000", "米", "系统管理员", "" }, l[1]);
 			OutStock(c, "MSKK", "1");
@@ -203,7 +161,7 @@ namespace MMS.Tests
 			Assert.Equal("2", c.Post(p, "bt_getnowstocknum", new Dictionary<string, string> { { "__tb_OMID_State", "MSKK" }, { "tb_OMID", "材料SKK" } }).Fields["tb_NowNum"]);
 			Assert.Contains("出库数量不能大于库存数量", OutStock(c, "MSKK", "3").Messages);
 			OutStock(c, "MSKK", "2");
-			Assert.Empty(Rows(Query(c, "FS_NowStockList.aspx", "MSK%\t\t"), "dg_NowStockList"));
+			Assert.Empty(c.Query(Dir + "FS_NowStockList.aspx", "MSK%\t\t").Rows("dg_NowStockList"));
 		}
 
 		[Fact]
@@ -214,7 +172,7 @@ namespace MMS.Tests
 			InStock(c, "MSNA", "8", Meter);
 			InStock(c, "MSNK", "1", Meter);
 			Assert.Contains("现存量列表", c.Get(Dir + "FS_NowStockList.aspx").Text);
-			Func<string, string> Ids = s => string.Join(",", Rows(Query(c, "FS_NowStockList.aspx", s), "dg_NowStockList").Select(x => x[0]));
+			Func<string, string> Ids = s => string.Join(",", c.Query(Dir + "FS_NowStockList.aspx", s).Rows("dg_NowStockList").Select(x => x[0]));
 			Assert.Equal("MSNA,MSNC,MSNK", Ids("MSN%\t\t"));
 			Assert.Equal("MSNA,MSNK", Ids("%\tMSNA,MSNK\t"));
 			Assert.Equal("MSNA,MSNC,MSNK", Ids("MSN%\t\t00000000"));

@@ -22,32 +22,6 @@ namespace MMS.Tests
 			return f;
 		}
 
-		/// <summary>选中表格第 n 行 (TORRETODataGrid.js 写入的隐藏域)</summary>
-		static Dictionary<string, string> Row(int n = 0) { return F("tb_selectedrow", n.ToString()); }
-
-		/// <summary>表格各数据行各列的文字</summary>
-		static List<string[]> Rows(WebPage p)
-		{
-			return Regex.Matches(p.Html, @"<tr class=""OtherRow""[^>]*>(.*?)</tr>", RegexOptions.Singleline).Cast<Match>()
-				.Select(r => Regex.Matches(r.Groups[1].Value, @"<td[^>]*>(.*?)</td>", RegexOptions.Singleline).Cast<Match>()
-					.Select(d => HttpUtility.HtmlDecode(Regex.Replace(d.Groups[1].Value, "<[^>]*>", "")).Trim()).ToArray()).ToList();
-		}
-
-		/// <summary>列表页按查询页返回的条件 (Tab 分隔, 编码空时为 '%') 过滤</summary>
-		static WebPage Query(Browser c, WebPage p, params string[] a) { return c.Post(p, null, F("tb_QueryFilterString", string.Join("\t", a))); }
-
-		static WebPage List(Browser c, string sPage, params string[] a) { return Query(c, c.Get(Dir + sPage), a); }
-
-		/// <summary>页面脚本 OpenWebForm 打开的网址</summary>
-		static string Opened(WebPage p) { return Dir + HttpUtility.HtmlDecode(Regex.Match(p.Html, @"OpenWebForm\(""([^""]*)""").Groups[1].Value); }
-
-		Browser Login(string sUser, string sPassword)
-		{
-			var c = new Browser(site);
-			c.Last = c.Post(c.Get("MMS/MMSLogin/MMSLogin.aspx"), "TORRETOButtonOk1", F("tb_UserID", sUser, "tb_Password", sPassword));
-			return c;
-		}
-
 		/// <summary>经操作员列表新增操作员 (员工 00000000), 返回列表页</summary>
 		static WebPage AddOperator(Browser c, string sID, string sPassword, params string[] a)
 		{
@@ -66,17 +40,17 @@ namespace MMS.Tests
 			var l = c.Post(e, "TORRETOButtonOk1", f);
 			f["tb_ID"] = "00000000";
 			Assert.Contains("已经存在该编码的员工", c.Post(c.Post(l, "TORRETOButtonAdd1"), "TORRETOButtonOk1", f).Messages);
-			l = Query(c, l, sID, "SD员工甲", "女");
-			Assert.Equal(new[] { sID, "SD员工甲", "女" }, Rows(l).Single().Take(3));
-			Assert.Equal("技术部", Rows(l)[0][6]);
-			l = c.Post(c.Post(l, "TORRETOButtonEdit1", Row()), "TORRETOButtonOk1", F("tb_Name", "SD员工乙"));
-			var v = c.Post(Query(c, l, sID), "TORRETOButtonView1", Row());
+			l = c.Query(l, sID, "SD员工甲", "女");
+			Assert.Equal(new[] { sID, "SD员工甲", "女" }, l.Rows().Single().Take(3));
+			Assert.Equal("技术部", l.Rows()[0][6]);
+			l = c.Post(c.Click(l, "TORRETOButtonEdit1"), "TORRETOButtonOk1", F("tb_Name", "SD员工乙"));
+			var v = c.Click(c.Query(l, sID), "TORRETOButtonView1");
 			Assert.Equal("SD员工乙", v.Fields["tb_Name"]);
 			Assert.Equal("1990-05-06", v.Fields["tb_Birthday"]);
 			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
-			l = Query(c, c.Post(v, "TORRETOButtonBack1"), sID);
-			Assert.Empty(Rows(c.Post(l, "TORRETOButtonDelete1", Row())));
-			Assert.Contains("系统默认的员工，不能删除", c.Post(Query(c, l, "00000000"), "TORRETOButtonDelete1", Row()).Messages);
+			l = c.Query(c.Post(v, "TORRETOButtonBack1"), sID);
+			Assert.Empty(c.Click(l, "TORRETOButtonDelete1").Rows());
+			Assert.Contains("系统默认的员工，不能删除", c.Click(c.Query(l, "00000000"), "TORRETOButtonDelete1").Messages);
 		}
 
 		[Fact]
@@ -85,25 +59,25 @@ namespace MMS.Tests
 			var c = site.Login();
 			var l = AddOperator(c, "SDOper", "pw", "cbl_FunctionRight$0", "on", "tb_Memo", "备注一");
 			Assert.Contains("已经存在该编码的操作员", AddOperator(c, "SDOper", "x").Messages);
-			l = Query(c, l, "SDOper");
-			Assert.Equal(new[] { "SDOper", "********", "系统管理员", "是", "备注一" }, Rows(l).Single().Take(5));
-			var e = c.Post(l, "TORRETOButtonEdit1", Row());
+			l = c.Query(l, "SDOper");
+			Assert.Equal(new[] { "SDOper", "********", "系统管理员", "是", "备注一" }, l.Rows().Single().Take(5));
+			var e = c.Click(l, "TORRETOButtonEdit1");
 			Assert.Contains("SetPasswordText('pw')", e.Html);
 			Assert.Equal("on", e.Fields["cbl_FunctionRight$0"]);
 			l = c.Post(e, "TORRETOButtonOk1", F("tb_Password", "pw", "cb_ActiveFlag", null, "cbl_FunctionRight$1", "on"));
-			l = Query(c, l, "SDOper");
-			Assert.Equal("否", Rows(l)[0][3]);
-			var v = c.Post(l, "TORRETOButtonView1", Row());
+			l = c.Query(l, "SDOper");
+			Assert.Equal("否", l.Rows()[0][3]);
+			var v = c.Click(l, "TORRETOButtonView1");
 			Assert.Equal(new[] { "cbl_FunctionRight$0", "cbl_FunctionRight$1" }, v.Fields.Keys.Where(k => k.StartsWith("cbl_")));
-			Assert.Contains("系统默认操作员,不能删除", c.Post(Query(c, l, "Admin"), "TORRETOButtonDelete1", Row()).Messages);
-			Assert.Empty(Rows(c.Post(l, "TORRETOButtonDelete1", Row())));
+			Assert.Contains("系统默认操作员,不能删除", c.Click(c.Query(l, "Admin"), "TORRETOButtonDelete1").Messages);
+			Assert.Empty(c.Click(l, "TORRETOButtonDelete1").Rows());
 		}
 
 		[Fact]
 		public void OperatorRights()
 		{
 			var c = site.Login();
-			var r = c.Get(Opened(c.Post(Query(c, AddOperator(c, "SDRight", "pw"), "SDRight"), "TORRETOButtonDataSet1", Row())));
+			var r = c.Open(c.Click(c.Query(AddOperator(c, "SDRight", "pw"), "SDRight"), "TORRETOButtonDataSet1"));
 			Assert.Contains("asOpenType=add", r.Url);
 			var lBox = Regex.Matches(r.Html, @"name=""([^""]*cb_Right)""").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
 			Assert.Contains("__doPostBack('TORRETOButtonExit1'", HttpUtility.HtmlDecode(r.Tag("TORRETOButtonExit1")));
@@ -112,11 +86,11 @@ namespace MMS.Tests
 			Assert.Equal(new[] { lBox[0], lBox[2] }, r.Fields.Keys.Where(k => k.EndsWith("cb_Right")));
 			Assert.Equal(lBox.Count, c.Post(r, "TORRETOButtonSelectAll").Fields.Keys.Count(k => k.EndsWith("cb_Right")));
 			// 权限窗口打开时该操作员被占用, 退出(回发)时解除
-			var o = Login("SDRight", "pw");
-			var lo = List(o, "OperatorList.aspx", "SDRight");
-			Assert.Contains("该记录正在被[系统管理员]修改", o.Post(lo, "TORRETOButtonEdit1", Row()).Messages);
+			var o = site.Login("SDRight", "pw");
+			var lo = o.Query(Dir + "OperatorList.aspx", "SDRight");
+			Assert.Contains("该记录正在被[系统管理员]修改", o.Click(lo, "TORRETOButtonEdit1").Messages);
 			Assert.Contains("CloseWebForm()", c.Post(r, "TORRETOButtonExit1").Html);
-			Assert.Equal("SDRight", o.Post(lo, "TORRETOButtonEdit1", Row()).Fields["tb_ID"]);
+			Assert.Equal("SDRight", o.Click(lo, "TORRETOButtonEdit1").Fields["tb_ID"]);
 		}
 
 		[Fact]
@@ -126,25 +100,25 @@ namespace MMS.Tests
 			var f = F("tb_TypeID", "SDColor", "tb_Name", "颜色", "ddl_Module", "成衣", "__ddl_Module_SelectedIndex_State", "3");
 			var l = c.Post(c.Post(c.Get(Dir + "SimpleTypeList.aspx"), "TORRETOButtonAdd1"), "TORRETOButtonOk1", f);
 			Assert.Contains("已经存在该标识的简单数据类型", c.Post(c.Post(l, "TORRETOButtonAdd1"), "TORRETOButtonOk1", f).Messages);
-			l = c.Post(c.Post(Query(c, l, "SDColor"), "TORRETOButtonEdit1", Row()), "TORRETOButtonOk1", F("tb_Name", "颜色二"));
-			l = Query(c, l, "SD%", "颜色二", "00000003");
-			Assert.Equal(new[] { "SDColor", "颜色二", "成衣", "否", "系统管理员" }, Rows(l).Single());
-			Assert.Equal("成衣", c.Post(l, "TORRETOButtonView1", Row()).Fields["ddl_Module"]);
+			l = c.Post(c.Click(c.Query(l, "SDColor"), "TORRETOButtonEdit1"), "TORRETOButtonOk1", F("tb_Name", "颜色二"));
+			l = c.Query(l, "SD%", "颜色二", "00000003");
+			Assert.Equal(new[] { "SDColor", "颜色二", "成衣", "否", "系统管理员" }, l.Rows().Single());
+			Assert.Equal("成衣", c.Click(l, "TORRETOButtonView1").Fields["ddl_Module"]);
 			// 类型的数据维护
-			string sData = Opened(c.Post(l, "TORRETOButtonDataSet1", Row()));
-			var d = c.Get(sData);
+			var d = c.Open(c.Click(l, "TORRETOButtonDataSet1"));
+			string sData = d.Url;
 			foreach (var s in new[] { "红色", "蓝色" })
 				d = c.Post(c.Post(d, "TORRETOButtonAdd1"), "TORRETOButtonOk1", F("tb_Name", s));
-			Assert.Equal(new[] { "SDColor", "00000001", "红色", "SDColor", "00000002", "蓝色" }, Rows(d).SelectMany(r => r.Skip(1).Take(3)));
-			d = c.Post(c.Post(Query(c, d, "%", "蓝色"), "TORRETOButtonEdit1", Row()), "TORRETOButtonOk1", F("tb_Name", "深蓝"));
-			Assert.Equal("深蓝", c.Post(Query(c, d, "00000002"), "TORRETOButtonView1", Row()).Fields["tb_Name"]);
+			Assert.Equal(new[] { "SDColor", "00000001", "红色", "SDColor", "00000002", "蓝色" }, d.Rows().SelectMany(r => r.Skip(1).Take(3)));
+			d = c.Post(c.Click(c.Query(d, "%", "蓝色"), "TORRETOButtonEdit1"), "TORRETOButtonOk1", F("tb_Name", "深蓝"));
+			Assert.Equal("深蓝", c.Click(c.Query(d, "00000002"), "TORRETOButtonView1").Fields["tb_Name"]);
 			// 有数据的类型不能删除 (deletecheck.xml); 系统默认的类型不能删除
-			Assert.Contains("数据已经被引用,不允许删除!", c.Post(l, "TORRETOButtonDelete1", Row()).Messages);
-			Assert.Contains("系统默认的简单数据类型，不允许删除", c.Post(Query(c, l, "Department"), "TORRETOButtonDelete1", Row()).Messages);
+			Assert.Contains("数据已经被引用,不允许删除!", c.Click(l, "TORRETOButtonDelete1").Messages);
+			Assert.Contains("系统默认的简单数据类型，不允许删除", c.Click(c.Query(l, "Department"), "TORRETOButtonDelete1").Messages);
 			d = c.Get(sData);
-			for (int i = 0; i < 2; i++) d = c.Post(d, "TORRETOButtonDelete1", Row());
-			Assert.Empty(Rows(d));
-			Assert.Empty(Rows(c.Post(l, "TORRETOButtonDelete1", Row())));
+			for (int i = 0; i < 2; i++) d = c.Click(d, "TORRETOButtonDelete1");
+			Assert.Empty(d.Rows());
+			Assert.Empty(c.Click(l, "TORRETOButtonDelete1").Rows());
 		}
 
 		[Fact]
@@ -156,13 +130,13 @@ namespace MMS.Tests
 			Assert.Null(e.Tag("tb_SplitUnit1"));
 			Assert.Contains("换算单位必须设置'换算数量'和'基本单位'", c.Post(e, "TORRETOButtonOk1", F("tb_Name", "SD半米")).Messages);
 			var l = c.Post(e, "TORRETOButtonOk1", F("tb_Name", "SD半米", "tb_ConversionNum", "0.5", "__tb_BaseUnit_State", "00000001"));
-			l = c.Post(c.Post(Query(c, l, "%", "SD半米"), "TORRETOButtonEdit1", Row()), "TORRETOButtonOk1", F("tb_ConversionNum", "0.25"));
-			l = Query(c, l, "%", "SD半米", "2", "00000001");
-			Assert.Equal(new[] { "SD半米", "换算", "", "", "", "0.25000000", "米" }, Rows(l).Single().Skip(1).Take(7));
-			Assert.Equal("米", c.Post(l, "TORRETOButtonView1", Row()).Fields["tb_BaseUnit"]);
+			l = c.Post(c.Click(c.Query(l, "%", "SD半米"), "TORRETOButtonEdit1"), "TORRETOButtonOk1", F("tb_ConversionNum", "0.25"));
+			l = c.Query(l, "%", "SD半米", "2", "00000001");
+			Assert.Equal(new[] { "SD半米", "换算", "", "", "", "0.25000000", "米" }, l.Rows().Single().Skip(1).Take(7));
+			Assert.Equal("米", c.Click(l, "TORRETOButtonView1").Fields["tb_BaseUnit"]);
 			// 被其他单位引用的单位不能删除 (deletecheck.xml)
-			Assert.Contains("数据已经被引用,不允许删除!", c.Post(Query(c, l, "00000001"), "TORRETOButtonDelete1", Row()).Messages);
-			Assert.Empty(Rows(c.Post(l, "TORRETOButtonDelete1", Row())));
+			Assert.Contains("数据已经被引用,不允许删除!", c.Click(c.Query(l, "00000001"), "TORRETOButtonDelete1").Messages);
+			Assert.Empty(c.Click(l, "TORRETOButtonDelete1").Rows());
 		}
 
 		[Fact]
@@ -170,13 +144,13 @@ namespace MMS.Tests
 		{
 			var c = site.Login();
 			AddOperator(c, "SDLock", "pw");
-			var o = Login("SDLock", "pw");
+			var o = site.Login("SDLock", "pw");
 			const string sList = "SimpleDataList.aspx?asTypeID=PayType&asOpenType=list&asSql=szTypeID%3d%27PayType%27";
-			var e = c.Post(List(c, sList, "00000001"), "TORRETOButtonEdit1", Row());
-			var od = List(o, sList, "00000001");
-			Assert.Contains("该记录正在被[系统管理员]修改", o.Post(od, "TORRETOButtonEdit1", Row()).Messages);
+			var e = c.Click(c.Query(Dir + sList, "00000001"), "TORRETOButtonEdit1");
+			var od = o.Query(Dir + sList, "00000001");
+			Assert.Contains("该记录正在被[系统管理员]修改", o.Click(od, "TORRETOButtonEdit1").Messages);
 			c.Post(e, "TORRETOButtonBack1");
-			var oe = o.Post(od, "TORRETOButtonEdit1", Row());
+			var oe = o.Click(od, "TORRETOButtonEdit1");
 			Assert.Equal("", oe.Messages);
 			Assert.Equal("PayType", oe.Fields["tb_TypeID"]);
 			o.Post(oe, "TORRETOButtonBack1");
@@ -186,26 +160,26 @@ namespace MMS.Tests
 		public void ModifyPasswordThenLogin()
 		{
 			AddOperator(site.Login(), "SDPass", "old1");
-			var o = Login("SDPass", "old1");
+			var o = site.Login("SDPass", "old1");
 			var p = o.Get(Dir + "ModifyPassword.aspx");
 			Assert.Equal("SDPass", p.Fields["tb_ID"]);
 			Assert.Contains("旧密码输入不正确", o.Post(p, "TORRETOButtonOk1", F("tb_OldPassword", "bad", "tb_NewPassword1", "new1", "tb_NewPassword2", "new1")).Messages);
 			Assert.Contains("新密码与确认密码不一样", o.Post(p, "TORRETOButtonOk1", F("tb_OldPassword", "old1", "tb_NewPassword1", "new1", "tb_NewPassword2", "new2")).Messages);
 			Assert.Contains("密码修改成功", o.Post(p, "TORRETOButtonOk1", F("tb_OldPassword", "old1", "tb_NewPassword1", "new1", "tb_NewPassword2", "new1")).Messages);
-			Assert.Contains("密码错误", Login("SDPass", "old1").Last.Messages);
-			Assert.Equal("SDPass", Login("SDPass", "new1").Get(Dir + "ModifyPassword.aspx").Fields["tb_ID"]);
+			Assert.Contains("密码错误", site.Login("SDPass", "old1").Last.Messages);
+			Assert.Equal("SDPass", site.Login("SDPass", "new1").Get(Dir + "ModifyPassword.aspx").Fields["tb_ID"]);
 		}
 
 		[Fact]
 		public void OnlineUsers()
 		{
 			AddOperator(site.Login(), "SDOnline", "pw");
-			var o = Login("SDOnline", "pw");
+			var o = site.Login("SDOnline", "pw");
 			var p = o.Get(Dir + "OnlineUserList.aspx");
 			int nPages = int.Parse(Regex.Match(p.Html, @"页/共<font color = '#ff0000'>(\d+)</font>页").Groups[1].Value);
 			if (nPages > 1) p = o.Post(p, "dg_OnlineUserList", null, "ChangePageIndex:" + (nPages - 1));
-			var r = Rows(p).Last();
-			Assert.Equal(new[] { Rows(p).Count.ToString(), "SDOnline", "系统管理员" }, r.Take(3));
+			var r = p.Rows().Last();
+			Assert.Equal(new[] { p.Rows().Count.ToString(), "SDOnline", "系统管理员" }, r.Take(3));
 		}
 	}
 }
