@@ -88,9 +88,12 @@ namespace MMS.Tests
 			foreach (var sPid in new[] { "nginx.pid", "mono.pid" })
 			{
 				string sFile = Path.Combine(Dir, "run", sPid);
-				try { Process.Start("kill", File.ReadAllText(sFile).Trim()).WaitForExit(); } catch { }
+				try { kill(int.Parse(File.ReadAllText(sFile).Trim()), 15); } catch { }
 			}
 		}
+
+		[System.Runtime.InteropServices.DllImport("libc")]
+		static extern int kill(int nPid, int nSignal);
 
 		static string FindRoot()
 		{
