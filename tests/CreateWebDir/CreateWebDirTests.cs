@@ -33,7 +33,7 @@ namespace CreateWebDir.Tests
 			WriteMetabase(true, "<Key Location='" + ROOT + "/MMSSite' Class='IIsWebVirtualDir'><Property Name='Path'>/old</Property></Key>"
 				+ "<Key Location='" + ROOT + "/MMSSite/Old' Class='IIsWebDirectory' />");
 			string sSite = Path.Combine(sDir, "MMSSite");
-			using(Process p = Start("MMSSite \"" + sSite + "\""))
+			using(Process p = Start("MMSSite \"" + sSite + "\"", true))
 			{
 				bool bClosed = p.WaitForExit(30000);
 				if(!bClosed)
@@ -76,12 +76,23 @@ namespace CreateWebDir.Tests
 				+ sKeys + "</Metabase>");
 		}
 
-		private Process Start(string sArgs)
+		// Mono 6.8 on this machine now and then dies of SIGSEGV while starting a form (exit code 128 + signal,
+		// before anything is written); such a start is tried again, up to three times.
+		private Process Start(string sArgs, bool bWait = false)
 		{
-			ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CreateWebDir.exe") + "\" " + sArgs);
-			psi.UseShellExecute = false;
-			psi.EnvironmentVariables["MMS_IIS_METABASE"] = sMetabase;
-			return Process.Start(psi);
+			string sExe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../001_CreateWebDir/bin/CreateWebDir.exe"));
+			for(int i = 0; ; i++)
+			{
+				ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + sExe + "\" " + sArgs);
+				psi.UseShellExecute = false;
+				psi.EnvironmentVariables["MMS_IIS_METABASE"] = sMetabase;
+				Process p = Process.Start(psi);
+				if(!(bWait ? p.WaitForExit(30000) : p.WaitForExit(1500)) || p.ExitCode < 128 || i == 2)
+				{
+					return p;
+				}
+				p.Dispose();
+			}
 		}
 
 		// The form stays open with the message (first label) and the manual-creation hint.
