@@ -10,7 +10,6 @@ using torreto.IxveTia;
 using torreto.IxveTia.Data;
 using torreto.IxveTia.Web.UI;
 using torreto.Bill;
-using torreto.Bill;
 
 namespace torreto.Bill
 {
