@@ -70,7 +70,7 @@ namespace CreateWebDir
 		/// </summary>
 		public void DeleteVirDir(string sVirDir)
 		{
-			DirectoryEntry de = deRoot.Children.Find(sVirDir, "IIsWebVirtualDir");
+			DirectoryEntry de = deRoot.Children.Find(sVirDir);
 			deRoot.Children.Remove(de);
 		}
 

@@ -137,11 +137,17 @@ namespace System.DirectoryServices
 			return new DirectoryEntry(deParent.Location + "/" + name, schemaClassName);
 		}
 
+		/// <summary>The child key of any class.</summary>
+		public DirectoryEntry Find(string name)
+		{
+			return Find(name, null);
+		}
+
 		public DirectoryEntry Find(string name, string schemaClassName)
 		{
 			string sLoc = deParent.Location + "/" + name;
 			XmlElement xeKey = Metabase.Bind(Metabase.Load(), sLoc);
-			if(!String.Equals(xeKey.GetAttribute("Class"), schemaClassName, StringComparison.OrdinalIgnoreCase))
+			if(schemaClassName != null && !String.Equals(xeKey.GetAttribute("Class"), schemaClassName, StringComparison.OrdinalIgnoreCase))
 			{
 				throw new COMException("The key is not of class " + schemaClassName + ": " + sLoc, unchecked((int)0x80070003));
 			}

@@ -27,10 +27,13 @@ namespace CreateWebDir.Tests
 			Directory.Delete(sDir, true);
 		}
 
-		[Fact]
-		public void TwoArgumentsReplaceTheVirtualDirectoryAndCloseTheForm()
+		// IIS keeps an IIsWebDirectory key for a plain folder; it is replaced like a virtual directory.
+		[Theory]
+		[InlineData("IIsWebVirtualDir")]
+		[InlineData("IIsWebDirectory")]
+		public void TwoArgumentsReplaceTheExistingKeyAndCloseTheForm(string sClass)
 		{
-			WriteMetabase(true, "<Key Location='" + ROOT + "/MMSSite' Class='IIsWebVirtualDir'><Property Name='Path'>/old</Property></Key>"
+			WriteMetabase(true, "<Key Location='" + ROOT + "/MMSSite' Class='" + sClass + "'><Property Name='Path'>/old</Property></Key>"
 				+ "<Key Location='" + ROOT + "/MMSSite/Old' Class='IIsWebDirectory' />");
 			string sSite = Path.Combine(sDir, "MMSSite");
 			using(Process p = Start("MMSSite \"" + sSite + "\"", true))
@@ -41,6 +44,7 @@ namespace CreateWebDir.Tests
 					p.Kill();
 				}
 				Assert.True(bClosed, "the form did not close");
+				Assert.Equal(0, p.ExitCode);
 			}
 			XmlDocument doc = new XmlDocument();
 			doc.Load(sMetabase);

@@ -79,7 +79,7 @@ namespace MMS.Tests
 
 			var v = c.Click(c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonView1", null, "BT31");
 			Assert.Equal("客户乙", v.Fields["tb_Custom"]);
-			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
+			Assert.True(v.Disabled("TORRETOButtonOk1"));
 
 			p = c.Click(c.Get(Dir + "FB_BillList.aspx"), "TORRETOButtonDelete1", null, "BT31");
 			Assert.Equal("", p.Messages);
@@ -98,7 +98,7 @@ namespace MMS.Tests
 			Assert.Contains("订单BT32的款式列表", p.Text);
 			Assert.Contains("__doPostBack", p.Tag("TORRETOButtonExit1"));
 			var b = Login2();
-			Assert.Contains("disabled", Lines(b, "BT32", out sMessage).Tag("TORRETOButtonAdd1"));
+			Assert.True(Lines(b, "BT32", out sMessage).Disabled("TORRETOButtonAdd1"));
 			Assert.Contains("该记录正在被[系统管理员]修改，只能以查看的方式打开", sMessage);
 
 			p = AddLine(c, p, "G32A", "10", "12.5");
@@ -112,7 +112,7 @@ namespace MMS.Tests
 			Assert.Equal("350.00", c.Get(Dir + "FB_BillList.aspx").Cells(null, "BT32")[3]);
 			var v = c.Click(p, "TORRETOButtonView1", null, 1);
 			Assert.Equal("G32B", v.Fields["tb_GoodsID"]);
-			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
+			Assert.True(v.Disabled("TORRETOButtonOk1"));
 			p = c.Click(p, "TORRETOButtonDelete1", null, 1);
 			Assert.Equal("", p.Messages);
 			Assert.Equal("250.00", c.Get(Dir + "FB_BillList.aspx").Cells(null, "BT32")[3]);

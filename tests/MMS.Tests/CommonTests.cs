@@ -14,6 +14,7 @@ namespace MMS.Tests
 		{
 			var c = new Browser(site);
 			Assert.Contains("会话丢失", c.Get("TORRETO/RaldeDex/ErrorPage.aspx?asErrorID=0001&asErrorText=" + System.Uri.EscapeDataString("会话丢失")).Text);
+			Assert.Equal("text/html; charset=utf-8", c.Last.ContentType);
 			Assert.Contains("系统错误，请联系软件供应商获得技术支持", c.Get("TORRETO/RaldeDex/ErrorPage.aspx?asErrorID=0001").Text);
 		}
 

@@ -98,7 +98,7 @@ namespace MMS.Tests
 
 			var v = c.Click(List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonView1", "dg_GoodsList", "GS1");
 			Assert.Equal("改名款", v.Fields["tb_Name"]);
-			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
+			Assert.True(v.Disabled("TORRETOButtonOk1"));
 
 			p = c.Click(List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonCopy1", "dg_GoodsList", "GS1");
 			Assert.Equal("GS1", p.Fields["tb_ID"]);
@@ -129,7 +129,7 @@ namespace MMS.Tests
 			string sID = l.Rows("dg_GoodsItemList")[0][0];
 			var v = c.Click(l, "TORRETOButtonView1", "dg_GoodsItemList", sID);
 			Assert.Equal(new[] { "GI1", "材料GD1", "100" }, new[] { v.Fields["tb_GoodsID"], v.Fields["tb_MaterialName"], v.Fields["tb_WasteRate"] });
-			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
+			Assert.True(v.Disabled("TORRETOButtonOk1"));
 			p = c.Click(l, "TORRETOButtonEdit1", "dg_GoodsItemList", sID);
 			l = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Width", "2" }, { "tb_Num", "3" } });
 			Assert.Equal(new[] { "2.00*120.00(厘米)", "3", "240.000厘米", "720.000" }, l.Rows("dg_GoodsItemList").Single().Skip(4));
@@ -159,7 +159,7 @@ namespace MMS.Tests
 			p = c.Post(c.Click(p, "TORRETOButtonEdit1", sGrid, sID, 1), "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Name", "改名" + sGrid } });
 			var v = c.Click(p, "TORRETOButtonView1", sGrid, sID, 1);
 			Assert.Equal("改名" + sGrid, v.Fields["tb_Name"]);
-			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
+			Assert.True(v.Disabled("TORRETOButtonOk1"));
 			p = c.Click(p, "TORRETOButtonDelete1", sGrid, sID, 1);
 			Assert.Equal(-1, p.Row(sGrid, sID, 1));
 		}

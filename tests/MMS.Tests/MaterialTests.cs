@@ -59,7 +59,7 @@ namespace MMS.Tests
 
 			var v = c.Click(p, "TORRETOButtonView1", null, sID, -1);
 			Assert.Equal("测试类别乙", v.Fields["tb_Name"]);
-			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
+			Assert.True(v.Disabled("TORRETOButtonOk1"));
 
 			p = c.Click(c.Get(Dir + "FM_MaterialTypeList.aspx"), "TORRETOButtonDelete1", null, sID, -1);
 			Assert.Equal("", p.Messages);
@@ -94,7 +94,7 @@ namespace MMS.Tests
 			Assert.Equal(-1, p.Row(null, "MJ21X", -1));
 			var v = c.Click(p, "TORRETOButtonView1", null, "MJ21", -1);
 			Assert.Equal("测试纽扣", v.Fields["tb_Name"]);
-			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
+			Assert.True(v.Disabled("TORRETOButtonOk1"));
 			Assert.Contains("Data/Picture/Material/MJ21.png", v.Tag("img_PicturePreView"));
 
 			p = c.Click(p, "TORRETOButtonEdit1", null, "MJ21", -1);
@@ -198,30 +198,30 @@ namespace MMS.Tests
 		[Fact]
 		public void SplittableMaterialsAndTheirChildren()
 		{
-			// 新增页换成金属类别后单位框仍为只读 (TORRETOComboBox 禁用后不再恢复可选), 故先以非金属类别新增, 再把类别改为金属后修改
+			// 新增页选了金属类别后, 规格、价格、单位与可拆分都可输入
 			var c = site.Login();
-			string sType = AddMaterialType(c, "测试类别己", "904", false);
-			AddMaterial(c, "SPLIT", "可拆分材料", sType);
-			AddMaterial(c, "CHILD", "子件材料", sType);
-			var p = c.Click(c.Get(Dir + "FM_MaterialTypeList.aspx"), "TORRETOButtonEdit1", null, sType, -1);
-			c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "cb_IsMetal", "on" } });
-
-			p = c.Click(c.Query(Dir + "FM_MaterialList.aspx", "MSPLIT\t\t\t"), "TORRETOButtonEdit1", null, "MSPLIT", -1);
-			Assert.DoesNotContain("disabled", p.Tag("cb_IsCanSplit"));
-			var f = p.Combo("ddl_StandardUnit", "00000001");
-			p.Combo("ddl_FetchUnit", "00000001", f);
-			p.Combo("ddl_SpecUnit", "00000015", f);
-			p.Combo("ddl_PriceUnit", "00000011", f);
-			f["tb_Spec"] = "50";
-			f["tb_Price"] = "3.5";
-			f["cb_IsCanSplit"] = "on";
-			p = c.Post(p, "TORRETOButtonOk1", f);
-			Assert.Equal("是", p.Cells(null, "MSPLIT", -1)[4]);
+			string sType = AddMaterialType(c, "测试类别己", "904", true);
+			WebPage p = null;
+			foreach (string sCode in new[] { "SPLIT", "CHILD" })
+			{
+				p = c.Post(c.Get(Dir + "FM_MaterialList.aspx"), "TORRETOButtonAdd1");
+				p = c.Post(p, "ddl_Type", p.Combo("ddl_Type", sType));
+				Assert.False(p.Disabled("cb_IsCanSplit"));
+				var f = p.Combo("ddl_StandardUnit", "00000001", new Dictionary<string, string> { { "tb_ID", sCode }, { "tb_Name", sCode == "SPLIT" ? "可拆分材料" : "子件材料" } });
+				p.Combo("ddl_FetchUnit", "00000001", f);
+				p.Combo("ddl_SpecUnit", "00000015", f);
+				p.Combo("ddl_PriceUnit", "00000011", f);
+				f["tb_Spec"] = sCode == "SPLIT" ? "50" : "20";
+				f["tb_Price"] = "3.5";
+				if (sCode == "SPLIT") f["cb_IsCanSplit"] = "on";
+				p = c.Post(p, "TORRETOButtonOk1", f);
+			}
+			Assert.Equal("是", c.Query(Dir + "FM_MaterialList.aspx", "MSPLIT\t\t\t").Cells(null, "MSPLIT", -1)[4]);
 
 			// 可拆分的材料修改时不能再取消可拆分或指定父件
 			p = c.Click(c.Query(Dir + "FM_MaterialList.aspx", "MSPLIT\t\t\t"), "TORRETOButtonEdit1", null, "MSPLIT", -1);
 			Assert.Equal("米/卷", p.Fields["ddl_SpecUnit"]);
-			Assert.Contains("disabled", p.Tag("cb_IsCanSplit"));
+			Assert.True(p.Disabled("cb_IsCanSplit"));
 			Assert.Contains("readonly", p.Tag("tb_NeedNum"));
 			Assert.Null(p.Tag("tb_ParentMaterialID_HelpButton"));
 			c.Post(p, "TORRETOButtonBack1");
@@ -229,7 +229,7 @@ namespace MMS.Tests
 			// 子件: 取父件的规格、价格和单位; 有父件时必须输入组装需量
 			p = c.Click(c.Query(Dir + "FM_MaterialList.aspx", "MCHILD\t\t\t"), "TORRETOButtonEdit1", null, "MCHILD", -1);
 			p = c.Post(p, "bt_getparentMaterialinfo", new Dictionary<string, string> { { "__tb_ParentMaterialID_State", "MSPLIT" } });
-			Assert.Equal("元/米", p.Fields["ddl_PriceUnit"]);
+			Assert.Equal("50.00", p.Fields["tb_Spec"]);
 			Assert.Contains("请输入组装需量", c.Post(p, "TORRETOButtonOk1").Messages);
 			p = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_NeedNum", "2" } });
 			Assert.Equal(new[] { "", "可拆分材料", "2" }, p.Cells(null, "MCHILD", -1).Skip(4).Take(3));

@@ -122,7 +122,7 @@ namespace MMS.Tests
 	/// <summary>一个页面的应答: 网址, 内容, 表单字段</summary>
 	public class WebPage
 	{
-		public string Url, Html, Action;
+		public string Url, Html, Action, ContentType;
 		public Dictionary<string, string> Fields = new Dictionary<string, string>();
 
 		/// <summary>页面弹出的提示框(MessageBox)文字</summary>
@@ -179,6 +179,12 @@ namespace MMS.Tests
 		{
 			var m = Regex.Match(Html, @"<[a-z]+\b[^>]*\bid=""" + Regex.Escape(sId) + @"""[^>]*>", RegexOptions.IgnoreCase);
 			return m.Success ? m.Value : null;
+		}
+
+		/// <summary>元素 sId 带 disabled 属性 (按钮的 onclick 脚本中也有 this.disabled, 不算)</summary>
+		public bool Disabled(string sId)
+		{
+			return Regex.IsMatch(Tag(sId), @"\sdisabled=""disabled""");
 		}
 
 		/// <summary>表单中名称以 sId 结尾的字段名(控件在容器中时名称带前缀)</summary>
@@ -323,7 +329,7 @@ namespace MMS.Tests
 			catch (WebException e) when (e.Response != null) { resp = (HttpWebResponse)e.Response; }
 			using (resp)
 			using (var r = new StreamReader(resp.GetResponseStream(), Encoding.UTF8))
-				return new WebPage(resp.ResponseUri.ToString(), r.ReadToEnd());
+				return new WebPage(resp.ResponseUri.ToString(), r.ReadToEnd()) { ContentType = resp.ContentType };
 		}
 	}
 }

@@ -91,7 +91,7 @@ namespace MMS.Tests
 			c.Post(v, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ManufacturerName", "甲厂" } });
 			v = c.Click(c.Query(Dir + "FS_InStockList.aspx", r[0] + "\t\t\t\t\t\t\t"), "TORRETOButtonView1", "dg_InStockList", r[0]);
 			Assert.Equal(new[] { "材料SIA", "甲厂" }, new[] { v.Fields["tb_OMID"], v.Fields["tb_ManufacturerName"] });
-			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
+			Assert.True(v.Disabled("TORRETOButtonOk1"));
 			Assert.Equal("115.000", Now(c, "MSIA"));
 
 			Assert.Equal(3, c.Query(Dir + "FS_InStockList.aspx", "%\t\t\tMSIA\t" + sToday + "\t" + sToday + "\t\t00000000").Rows("dg_InStockList").Count);
@@ -135,7 +135,7 @@ namespace MMS.Tests
 			b.Post(p, "TORRETOButtonBack1");
 			p = c.Click(c.Query(Dir + "FS_OutStockList.aspx", sOne), "TORRETOButtonView1", "dg_OutStockList", r[0]);
 			Assert.Equal("领用", p.Fields["tb_Memo"]);
-			Assert.Contains("disabled", p.Tag("TORRETOButtonOk1"));
+			Assert.True(p.Disabled("TORRETOButtonOk1"));
 
 			// 100 厘米按 1 米出库; 出完时现存量行删除, 再出库则没有该材料
 			OutStock(c, "MSOA", "100", Centimeter);

@@ -47,7 +47,7 @@ namespace MMS.Tests
 			var v = c.Click(c.Query(l, sID), "TORRETOButtonView1");
 			Assert.Equal("SD员工乙", v.Fields["tb_Name"]);
 			Assert.Equal("1990-05-06", v.Fields["tb_Birthday"]);
-			Assert.Contains("disabled", v.Tag("TORRETOButtonOk1"));
+			Assert.True(v.Disabled("TORRETOButtonOk1"));
 			l = c.Query(c.Post(v, "TORRETOButtonBack1"), sID);
 			Assert.Empty(c.Click(l, "TORRETOButtonDelete1").Rows());
 			Assert.Contains("系统默认的员工，不能删除", c.Click(c.Query(l, "00000000"), "TORRETOButtonDelete1").Messages);
