@@ -20,6 +20,7 @@ namespace MMS.Tests
 		{
 			site.Sql("insert or ignore into tblEmployee (szID, szName) values ('90000091', '订单测试员')",
 				"insert or ignore into tblOperator (szID, szPassword, szEmployeeID, szActiveFlag, szFunctionRight) values ('BillUser2', 'pw2', '90000091', '1', '00000016,00000021')");
+			site.GrantRights("BillUser2", "FB_BillList.aspx", "FB_BillMPList.aspx");
 			return site.Login("BillUser2", "pw2");
 		}
 

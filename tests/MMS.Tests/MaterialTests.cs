@@ -149,6 +149,7 @@ namespace MMS.Tests
 		{
 			site.Sql("insert or ignore into tblEmployee (szID, szName) values ('90000002', '测试员二')",
 				"insert or ignore into tblOperator (szID, szPassword, szEmployeeID, szActiveFlag, szFunctionRight) values ('MatUser2', 'pw2', '90000002', '1', '00000010,00000012')");
+			site.GrantRights("MatUser2", "FM_OriginalList.aspx", "FM_MaterialList.aspx");
 			var a = site.Login();
 			var b = site.Login("MatUser2", "pw2");
 			AddOriginal(a, "LOCK", "锁定测试原料");

@@ -65,6 +65,17 @@ namespace MMS.Tests
 			return c;
 		}
 
+		/// <summary>以 Admin 在权限设置(RightSet)中授予操作员 sOperator 页面权限 aRightID, 再退出该窗口</summary>
+		public void GrantRights(string sOperator, params string[] aRightID)
+		{
+			var c = Login();
+			var r = c.Open(c.Click(c.Query("TORRETO/TORRETOMain/OperatorList.aspx", sOperator), "TORRETOButtonDataSet1", null, sOperator));
+			var lBox = Regex.Matches(r.Html, @"name=""([^""]*cb_Right)""").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+			var f = aRightID.ToDictionary(sRightID => lBox[r.Row("dg_RightList", sRightID, 1)], sRightID => "on");
+			Assert.Contains("权限设置成功", c.Post(r, "TORRETOButtonOk1", f).Messages);
+			c.Post(r, "TORRETOButtonExit1");
+		}
+
 		/// <summary>直接在数据库替身的 SQLite 文件中 (经网站 bin 中的 Mono.Data.Sqlite) 以一个事务执行 aSql, 返回最后一句的结果</summary>
 		public object Sql(params string[] aSql)
 		{

@@ -125,6 +125,7 @@ namespace MMS.Tests
 			// 修改时加锁, 保存后解锁: 第二个操作员随后可以修改
 			p = c.Post(c.Get("TORRETO/TORRETOMain/OperatorList.aspx"), "TORRETOButtonAdd1");
 			c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "StockOp2" }, { "tb_Password", "pw2" }, { "__tb_EmployeeID_State", "00000000" }, { "tb_EmployeeID", "系统管理员" }, { "cb_ActiveFlag", "on" } });
+			site.GrantRights("StockOp2", "FS_OutStockList.aspx");
 			var b = site.Login("StockOp2", "pw2");
 			string sOne = r[0] + "\t\t\t\t\t\t";
 			p = c.Click(c.Query(Dir + "FS_OutStockList.aspx", sOne), "TORRETOButtonEdit1", "dg_OutStockList", r[0]);

@@ -81,16 +81,30 @@ namespace MMS.Tests
 			Assert.Contains("asOpenType=add", r.Url);
 			var lBox = Regex.Matches(r.Html, @"name=""([^""]*cb_Right)""").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
 			Assert.Contains("__doPostBack('TORRETOButtonExit1'", HttpUtility.HtmlDecode(r.Tag("TORRETOButtonExit1")));
-			Assert.Contains("权限设置成功", c.Post(r, "TORRETOButtonOk1", F(lBox[0], "on", lBox[2], "on")).Messages);
+			int n = r.Row("dg_RightList", "OperatorList.aspx", 1);
+			Assert.Contains("权限设置成功", c.Post(r, "TORRETOButtonOk1", F(lBox[0], "on", lBox[n], "on")).Messages);
 			r = c.Get(r.Url);
-			Assert.Equal(new[] { lBox[0], lBox[2] }, r.Fields.Keys.Where(k => k.EndsWith("cb_Right")));
+			Assert.Equal(new[] { lBox[0], lBox[n] }, r.Fields.Keys.Where(k => k.EndsWith("cb_Right")));
 			Assert.Equal(lBox.Count, c.Post(r, "TORRETOButtonSelectAll").Fields.Keys.Count(k => k.EndsWith("cb_Right")));
-			// 权限窗口打开时该操作员被占用, 退出(回发)时解除
+			// 权限窗口打开时该操作员被占用, 退出(回发)时解除; 已授予的页面可以打开
 			var o = site.Login("SDRight", "pw");
 			var lo = o.Query(Dir + "OperatorList.aspx", "SDRight");
 			Assert.Contains("该记录正在被[系统管理员]修改", o.Click(lo, "TORRETOButtonEdit1").Messages);
 			Assert.Contains("CloseWebForm()", c.Post(r, "TORRETOButtonExit1").Html);
 			Assert.Equal("SDRight", o.Click(lo, "TORRETOButtonEdit1").Fields["tb_ID"]);
+		}
+
+		[Fact]
+		public void ListPagesOpenOnlyWithTheirRight()
+		{
+			AddOperator(site.Login(), "SDPage", "pw");
+			site.GrantRights("SDPage", "FS_InStockList.aspx");
+			var o = site.Login("SDPage", "pw");
+			var p = o.Get("MMS/Stock/FS_InStockList.aspx");
+			Assert.NotNull(p.Tag("dg_InStockList"));
+			Assert.All(new[] { "Add", "Edit", "View", "Query", "Print", "Exit" }, s => Assert.False(p.Disabled("TORRETOButton" + s + "1")));
+			Assert.Contains("当前操作员没有此页面权限", o.Get(Dir + "EmployeeList.aspx").Text);
+			Assert.Contains("/ErrorPage.aspx", o.Last.Url);
 		}
 
 		[Fact]

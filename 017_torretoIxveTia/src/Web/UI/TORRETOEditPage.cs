@@ -26,6 +26,10 @@ namespace torreto.IxveTia.Web.UI
 		protected override void OnInit(EventArgs e)
 		{
 			base.OnInit(e);
+			if (IsNeedRightControl)
+			{
+				RightControl();
+			}
 		}
 
 		protected override void OnLoad(EventArgs e)

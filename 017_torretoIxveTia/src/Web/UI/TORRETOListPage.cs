@@ -45,6 +45,10 @@ namespace torreto.IxveTia.Web.UI
 					CallScriptDirect("closeMain","try{javascript:window.opener.ExitWindow()}catch(e){}");
 				}
 			}
+			if (IsNeedRightControl)
+			{
+				RightControl();
+			}
 		}
 
 		protected override void OnLoad(EventArgs e)
