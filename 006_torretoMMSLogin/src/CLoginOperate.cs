@@ -1,3 +1,4 @@
+using System.Data;
 using Microsoft.Win32;
 using torreto.IxveTia.Data;
 using torreto.MMSBase;
@@ -150,6 +151,20 @@ namespace torreto.MMSLogin
 			}
 			
 			sFunctionRight = sValue;
+			return true;
+		}
+		public bool GetNewGoodsList(ref DataTable dtGoods)
+		{
+			bool bRes = false;
+			string sSQL = string.Empty;
+
+			sSQL	= "select szID, szName from tblGoods order by dtRecordTime desc";
+			bRes = Sqlca.GetDataTable(sSQL,ref dtGoods);
+			if(!bRes)
+			{
+				LastError = Sqlca.LastError;
+				return false;
+			}
 			return true;
 		}
 	} // End class

@@ -329,7 +329,7 @@ namespace torreto.Goods
 					GoodsCostOperate.GetOriginalNameByID(sFeild,ref sName);
 				}
 				celRpt=new HtmlTableCell();
-				celRpt.InnerText=sName;
+				celRpt.InnerText=new torreto.IxveTia.Data.DB.WTCDBConvert().ToHtmlDecodeString(sName);
 				celRpt.Align="left";
 				rowRpt.Cells.Add(celRpt);
 

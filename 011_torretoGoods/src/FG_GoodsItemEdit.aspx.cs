@@ -167,13 +167,13 @@ namespace torreto.Goods
             this.tb_OriginalID.Text          = stGoodsItemInfo.sOriginalID;       
             if (true == GoodsItemOperate.GetOriginalNameByID(stGoodsItemInfo.sOriginalID, ref sName))
             {
-                this.tb_OriginalName.Text    = sName;       
+                this.tb_OriginalName.Text    = new torreto.IxveTia.Data.DB.WTCDBConvert().ToHtmlDecodeString(sName);       
             }
             this.tb_MaterialID.Code          = stGoodsItemInfo.sMaterialID;       
             this.tb_MaterialID.Text          = stGoodsItemInfo.sMaterialID;       
             if (true == GoodsItemOperate.GetMaterialNameByID(stGoodsItemInfo.sMaterialID, ref sName))
             {
-                this.tb_MaterialName.Text    = sName;       
+                this.tb_MaterialName.Text    = new torreto.IxveTia.Data.DB.WTCDBConvert().ToHtmlDecodeString(sName);       
             }
             this.tb_Width.Text                = stGoodsItemInfo.sWidth;       
             this.tb_Length.Text               = stGoodsItemInfo.sLength;       

@@ -186,7 +186,7 @@ namespace torreto.Material
 				if ( MaterialOperate.GetMaterialNameByID ( MaterialInfo.sParentMaterialID , ref sName ) )
 				{
 					this.tb_ParentMaterialID.Code = MaterialInfo.sParentMaterialID;
-					this.tb_ParentMaterialID.Text = sName;
+					this.tb_ParentMaterialID.Text = new torreto.IxveTia.Data.DB.WTCDBConvert().ToHtmlDecodeString(sName);
 				}
 				this.tb_NeedNum.Text = MaterialInfo.sNeedNum;
 				this.tb_Memo.Text = MaterialInfo.sMemo;

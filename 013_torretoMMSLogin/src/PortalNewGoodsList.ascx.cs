@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
@@ -24,6 +25,20 @@ namespace torreto.MMSLogin
 		#region Web Form Designer generated code
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			DataTable dtGoods = null;
+			TORRETOPage page = (TORRETOPage)this.Page;
+			CLoginOperate LoginOperate = new CLoginOperate(page.ConnectString, page.ConnectType, page.DbmsType);
+
+			//最新的十个款式: 款号与名称(按存储的HTML编码)
+			if(!LoginOperate.GetNewGoodsList(ref dtGoods))
+			{
+				LastError = LoginOperate.LastError;
+				return;
+			}
+			for(int i = 0; i < dtGoods.Rows.Count && i < 10; i++)
+			{
+				divInnertext += dtGoods.Rows[i]["szID"].ToString() + "&nbsp;" + dtGoods.Rows[i]["szName"].ToString() + "<br>";
+			}
 		}
 
 		protected override void OnInit(System.EventArgs e)

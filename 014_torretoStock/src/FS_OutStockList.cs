@@ -193,7 +193,7 @@ namespace torreto.Stock
 			iIndex = this.dg_OutStockList.SelectedIndex;
 			if(-1 == iIndex)
 			{
-				MessageBox("请选择要查看的入库单记录");
+				MessageBox("请选择要查看的出库单记录");
 				return;
 			}
 

@@ -33,6 +33,8 @@ namespace torreto.TORRETOMain
 
         protected torreto.IxveTia.Web.UI.WebControl.TORRETOTextBox tb_Name;
 
+        private CEmployeeOperate EmployeeOperate;
+
         /// <summary>
         /// 打开Page时执行的动作
         /// </summary>
@@ -40,6 +42,11 @@ namespace torreto.TORRETOMain
         /// <param name="e"></param>
         private void Page_Load(object sender, System.EventArgs e)
         {
+            // 初始化数据操作类
+            EmployeeOperate = new CEmployeeOperate(ConnectString, ConnectType, DbmsType);
+
+            // 部门下拉框
+            EmployeeOperate.SetSimpleDataToComboBox("Department", ddl_DepartmentID);
         }
 
 

@@ -33,24 +33,22 @@ namespace MMS.Tests
 		{
 			if (bMaterials) return;
 			var p = c.Post(c.Get("MMS/Material/FM_OriginalList.aspx"), "TORRETOButtonAdd1");
-			c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "GD" }, { "tb_Name", "成本原料" } });
-			// 新增材料时单位框不可输入 (原辅料页面的问题), 故先以非金属类别新增, 再把类别改为金属, 修改时设单位
+			c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "GD" }, { "tb_Name", "成本原料&丙" } });
+			// 金属类别的材料在新增页选了类别后输入规格、价格和单位
 			p = c.Post(c.Get("MMS/Material/FM_MaterialTypeList.aspx"), "TORRETOButtonAdd1");
 			string sType = p.Fields["tb_ID"];
-			c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Name", "成本类别" }, { "tb_Sequence", "971" } });
+			c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Name", "成本类别" }, { "tb_Sequence", "971" }, { "cb_IsMetal", "on" } });
 			foreach (var m in new[] { "GD1", "GD2", "GD3" })
 			{
 				p = c.Post(c.Get("MMS/Material/FM_MaterialList.aspx"), "TORRETOButtonAdd1");
-				c.Post(p, "TORRETOButtonOk1", p.Combo("ddl_Type", m == "GD3" ? "00000001" : sType, new Dictionary<string, string> { { "tb_ID", m }, { "tb_Name", "材料" + m } }));
-			}
-			c.Post(c.Click(c.Get("MMS/Material/FM_MaterialTypeList.aspx"), "TORRETOButtonEdit1", "dg_MaterialTypeList", sType), "TORRETOButtonOk1", new Dictionary<string, string> { { "cb_IsMetal", "on" } });
-			foreach (var m in new[] { "MGD1", "MGD2" })
-			{
-				p = c.Query("MMS/Material/FM_MaterialList.aspx", m + "\t\t\t");
-				p = c.Click(p, "TORRETOButtonEdit1", "dg_MaterialList", m, 1);
-				string sUnit = m == "MGD1" ? "00000001" : "00000009";
-				var f = new Dictionary<string, string> { { "tb_Spec", "50" }, { "tb_Price", "20" } };
-				p.Combo("ddl_StandardUnit", sUnit, f); p.Combo("ddl_FetchUnit", sUnit, f); p.Combo("ddl_SpecUnit", "00000015", f); p.Combo("ddl_PriceUnit", "00000011", f);
+				var f = p.Combo("ddl_Type", m == "GD3" ? "00000001" : sType, new Dictionary<string, string> { { "tb_ID", m }, { "tb_Name", "材料" + m + "&丙" } });
+				if (m != "GD3")
+				{
+					p = c.Post(p, "ddl_Type", f);
+					string sUnit = m == "GD1" ? "00000001" : "00000009";
+					f = new Dictionary<string, string> { { "tb_Spec", "50" }, { "tb_Price", "20" } };
+					p.Combo("ddl_StandardUnit", sUnit, f); p.Combo("ddl_FetchUnit", sUnit, f); p.Combo("ddl_SpecUnit", "00000015", f); p.Combo("ddl_PriceUnit", "00000011", f);
+				}
 				Assert.Equal("", c.Post(p, "TORRETOButtonOk1", f).Messages);
 			}
 			bMaterials = true;
@@ -82,6 +80,7 @@ namespace MMS.Tests
 		{
 			var c = site.Login();
 			Style(c, "GS1", new[] { "MGD1", "1", "120", "2", "110" });
+			Assert.Contains("最新款式 GS1 款式GS1", Regex.Replace(c.Get("MMS/MMSLogin/MMSMain.aspx").Text, @"\s+", " "));
 			var p = c.Post(c.Get(Dir + "FG_GoodsList.aspx"), "TORRETOButtonAdd1");
 			Assert.Contains("已经存在该款号的款式", c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "GS1" } }).Messages);
 
@@ -105,7 +104,7 @@ namespace MMS.Tests
 			Assert.DoesNotContain("readonly", p.Tag("tb_ID"));
 			p = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "GS2" } });
 			var l = c.Open(c.Click(List(c, "FG_GoodsList.aspx", "GS2"), "TORRETOButtonDataSet1", "dg_GoodsList", "GS2"));
-			Assert.Equal(new[] { "材料GD1", "1.00*120.00(厘米)", "2" }, l.Rows("dg_GoodsItemList").Single().Skip(3).Take(3));
+			Assert.Equal(new[] { "材料GD1&丙", "1.00*120.00(厘米)", "2" }, l.Rows("dg_GoodsItemList").Single().Skip(3).Take(3));
 
 			// 删除在浏览器中被演示版挡住, 这里按确认后的提交来试
 			Assert.Contains("数据已经被引用,不允许删除!", c.Click(List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonDelete1", "dg_GoodsList", "GS1").Messages);
@@ -121,14 +120,14 @@ namespace MMS.Tests
 			var c = site.Login();
 			var l = Style(c, "GI1", new[] { "MGD1", "1", "120", "2", "" });
 			Assert.Contains("款式GI1的材料列表", l.Text);
-			Assert.Equal(new[] { "成本类别", "CGD", "材料GD1", "1.00*120.00(厘米)", "2", "120.000厘米", "240.000" }, l.Rows("dg_GoodsItemList").Single().Skip(1));
+			Assert.Equal(new[] { "成本类别", "CGD", "材料GD1&丙", "1.00*120.00(厘米)", "2", "120.000厘米", "240.000" }, l.Rows("dg_GoodsItemList").Single().Skip(1));
 			var p = c.Post(l, "TORRETOButtonAdd1");
 			p = c.Post(p, "TORRETOButtonOk1", p.Combo("ddl_SpecUnit", "00000002", new Dictionary<string, string> { { "__tb_OriginalID_State", "CGD" }, { "__tb_MaterialID_State", "MGD1" }, { "tb_Num", "1" } }));
 			Assert.Contains("已经为该款式设置了该材料", p.Messages);
 
 			string sID = l.Rows("dg_GoodsItemList")[0][0];
 			var v = c.Click(l, "TORRETOButtonView1", "dg_GoodsItemList", sID);
-			Assert.Equal(new[] { "GI1", "材料GD1", "100" }, new[] { v.Fields["tb_GoodsID"], v.Fields["tb_MaterialName"], v.Fields["tb_WasteRate"] });
+			Assert.Equal(new[] { "GI1", "成本原料&丙", "材料GD1&丙", "100" }, new[] { v.Fields["tb_GoodsID"], v.Fields["tb_OriginalName"], v.Fields["tb_MaterialName"], v.Fields["tb_WasteRate"] });
 			Assert.True(v.Disabled("TORRETOButtonOk1"));
 			p = c.Click(l, "TORRETOButtonEdit1", "dg_GoodsItemList", sID);
 			l = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Width", "2" }, { "tb_Num", "3" } });
@@ -177,7 +176,7 @@ namespace MMS.Tests
 			var p = CostSet(c, "GC1");
 			Assert.Contains("款式GC1的成本维护", p.Text);
 			p = c.Post(p, "TORRETOButtonCost1");
-			Assert.Equal(new[] { "成本类别", "CGD", "材料GD1", "240.000厘米", "50.00米/卷", "110", "", "20.00", "元/米", "" }, p.Cells("dg_GoodsItemCost", "材料GD1", 2));
+			Assert.Equal(new[] { "成本类别", "CGD", "材料GD1&丙", "240.000厘米", "50.00米/卷", "110", "", "20.00", "元/米", "" }, p.Cells("dg_GoodsItemCost", "材料GD1&丙", 2));
 			var f = new Dictionary<string, string> { { Box(p, "dg_AssistantCost", "tb_Money", p.Row("dg_AssistantCost", "成本辅料", 1)), "6.2" },
 				{ Box(p, "dg_MachiningCost", "tb_Money", p.Row("dg_MachiningCost", "成本加工", 1)), "10" },
 				{ "tb_Sell", "1" }, { "tb_Manage", "2" }, { "tb_Logistics", "3" }, { "rbl_OutOperator", "*" }, { "tb_OutWarp", "1.5" }, { "rbl_TaxOperator", "+" }, { "tb_TaxWarp", "6" } };
@@ -193,7 +192,7 @@ namespace MMS.Tests
 			Assert.Equal("6.2", p.Cells("dg_AssistantCost", "成本辅料", 1)[4]);
 			var r = c.Open(c.Post(p, "TORRETOButtonDataSet1"));
 			Assert.Contains("150.00 144.00 96.00 90.00 10.00 1.00 2.00 3.00", Regex.Replace(r.Text, @"\s+", " "));
-			Assert.Contains("成本类别 MGD2 材料GD2 100.000厘米 50.000米/卷 105 0.021卷 20.00元/米 21.00 合计 73.80", Regex.Replace(r.Text, @"\s+", " "));
+			Assert.Contains("成本类别 MGD2 材料GD2&丙 100.000厘米 50.000米/卷 105 0.021卷 20.00元/米 21.00 合计 73.80", Regex.Replace(r.Text, @"\s+", " "));
 			Assert.Contains("Print(); return false;", r.Tag("TORRETOButtonPrint1"));
 			Assert.Contains("refurbish();", c.Post(p, "TORRETOButtonExit1").Html);
 		}
@@ -205,9 +204,9 @@ namespace MMS.Tests
 			var c = site.Login();
 			Style(c, "GR1", new[] { "MGD1", "1", "50", "1", "" }, new[] { "MGD2", "1", "250", "2", "120" });
 			var p = c.Post(CostSet(c, "GR1"), "TORRETOButtonCompute1", new Dictionary<string, string> { { "rbl_OutOperator", "/" }, { "tb_OutWarp", "0" }, { "rbl_TaxOperator", "-" }, { "tb_TaxWarp", "30" } });
-			var a = p.Cells("dg_GoodsItemCost", "材料GD1", 2);
+			var a = p.Cells("dg_GoodsItemCost", "材料GD1&丙", 2);
 			Assert.Equal(new[] { "0.500米", "10.00" }, new[] { a[6], a[9] });
-			a = p.Cells("dg_GoodsItemCost", "材料GD2", 2);
+			a = p.Cells("dg_GoodsItemCost", "材料GD2&丙", 2);
 			Assert.Equal(new[] { "0.120卷", "120.00" }, new[] { a[6], a[9] });
 			Assert.Equal(new[] { "130", "1", "130", "100" }, new[] { "tb_AllCost", "tb_OutWarp", "tb_OutFactoryCost", "tb_MarketCost" }.Select(s => p.Fields[s]));
 			p = c.Post(p, "TORRETOButtonCompute1", new Dictionary<string, string> { { "rbl_OutOperator", "+" }, { "tb_OutWarp", "20" }, { "rbl_TaxOperator", "/" }, { "tb_TaxWarp", "2" } });

@@ -208,7 +208,7 @@ namespace MMS.Tests
 				p = c.Post(c.Get(Dir + "FM_MaterialList.aspx"), "TORRETOButtonAdd1");
 				p = c.Post(p, "ddl_Type", p.Combo("ddl_Type", sType));
 				Assert.False(p.Disabled("cb_IsCanSplit"));
-				var f = p.Combo("ddl_StandardUnit", "00000001", new Dictionary<string, string> { { "tb_ID", sCode }, { "tb_Name", sCode == "SPLIT" ? "可拆分材料" : "子件材料" } });
+				var f = p.Combo("ddl_StandardUnit", "00000001", new Dictionary<string, string> { { "tb_ID", sCode }, { "tb_Name", sCode == "SPLIT" ? "可拆分&材料" : "子件材料" } });
 				p.Combo("ddl_FetchUnit", "00000001", f);
 				p.Combo("ddl_SpecUnit", "00000015", f);
 				p.Combo("ddl_PriceUnit", "00000011", f);
@@ -233,7 +233,10 @@ namespace MMS.Tests
 			Assert.Equal("50.00", p.Fields["tb_Spec"]);
 			Assert.Contains("请输入组装需量", c.Post(p, "TORRETOButtonOk1").Messages);
 			p = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_NeedNum", "2" } });
-			Assert.Equal(new[] { "", "可拆分材料", "2" }, p.Cells(null, "MCHILD", -1).Skip(4).Take(3));
+			Assert.Equal(new[] { "", "可拆分&材料", "2" }, p.Cells(null, "MCHILD", -1).Skip(4).Take(3));
+			p = c.Click(c.Query(Dir + "FM_MaterialList.aspx", "MCHILD\t\t\t"), "TORRETOButtonEdit1", null, "MCHILD", -1);
+			Assert.Equal("可拆分&材料", p.Fields["tb_ParentMaterialID"]);
+			c.Post(p, "TORRETOButtonBack1");
 		}
 
 		[Fact]

@@ -19,23 +19,21 @@ namespace MMS.Tests
 		/// <summary>经原辅料页面建材料 M{tag}A (库存单位米, 规格 50米/卷), 套件 M{tag}K 及其子件 M{tag}C (组装需量 2), 无单位的 M{tag}N</summary>
 		static void Materials(Browser c, string sTag)
 		{
-			// 新增时材料的单位框不可输入 (见材料页面的报告), 故以非金属类别新增, 再把类别改为金属, 修改时设单位
+			// 金属类别的材料在新增页选了类别后输入规格、价格和单位; N 为普通类别, 无单位
 			var p = c.Post(c.Get("MMS/Material/FM_MaterialTypeList.aspx"), "TORRETOButtonAdd1");
 			string sType = p.Fields["tb_ID"];
-			c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Name", "库存类别" + sTag }, { "tb_Sequence", "98" + (int)sTag[1] } });
+			c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_Name", "库存类别" + sTag }, { "tb_Sequence", "98" + (int)sTag[1] }, { "cb_IsMetal", "on" } });
 			foreach (var m in "AKCN")
 			{
-				p = c.Post(c.Get("MMS/Material/FM_MaterialList.aspx"), "TORRETOButtonAdd1");
-				c.Post(p, "TORRETOButtonOk1", p.Combo("ddl_Type", sType, new Dictionary<string, string> { { "tb_ID", sTag + m }, { "tb_Name", "材料" + sTag + m } }));
-			}
-			c.Post(c.Click(c.Get("MMS/Material/FM_MaterialTypeList.aspx"), "TORRETOButtonEdit1", "dg_MaterialTypeList", sType), "TORRETOButtonOk1", new Dictionary<string, string> { { "cb_IsMetal", "on" } });
-			foreach (var m in "AKC")
-			{
 				string sID = "M" + sTag + m;
-				p = c.Query("MMS/Material/FM_MaterialList.aspx", sID + "\t\t\t");
-				p = c.Click(p, "TORRETOButtonEdit1", "dg_MaterialList", sID, 1);
-				var f = new Dictionary<string, string> { { "tb_Spec", "50" }, { "tb_Price", "2" } };
-				p.Combo("ddl_StandardUnit", Meter, f); p.Combo("ddl_FetchUnit", Meter, f); p.Combo("ddl_SpecUnit", "00000015", f); p.Combo("ddl_PriceUnit", "00000011", f);
+				p = c.Post(c.Get("MMS/Material/FM_MaterialList.aspx"), "TORRETOButtonAdd1");
+				var f = p.Combo("ddl_Type", m == 'N' ? "00000001" : sType, new Dictionary<string, string> { { "tb_ID", sTag + m }, { "tb_Name", "材料" + sTag + m } });
+				if (m != 'N')
+				{
+					p = c.Post(p, "ddl_Type", f);
+					f = new Dictionary<string, string> { { "tb_Spec", "50" }, { "tb_Price", "2" } };
+					p.Combo("ddl_StandardUnit", Meter, f); p.Combo("ddl_FetchUnit", Meter, f); p.Combo("ddl_SpecUnit", "00000015", f); p.Combo("ddl_PriceUnit", "00000011", f);
+				}
 				if (m == 'K') f["cb_IsCanSplit"] = "on";
 				if (m == 'C') { f["__tb_ParentMaterialID_State"] = "M" + sTag + "K"; f["tb_ParentMaterialID"] = "材料" + sTag + "K"; f["tb_NeedNum"] = "2"; }
 				Assert.NotNull(c.Post(p, "TORRETOButtonOk1", f).Cells("dg_MaterialList", sID, 1));
@@ -118,6 +116,7 @@ namespace MMS.Tests
 			var r = c.Query(Dir + "FS_OutStockList.aspx", "%\tMSOA\t\t\t\t\t").Rows("dg_OutStockList").Single();
 			Assert.Equal(new[] { "MSOA", "材料SOA", "4.000", "米", sToday, "", "系统管理员" }, r.Skip(1));
 
+			Assert.Contains("请选择要查看的出库单记录", c.Post(c.Get(Dir + "FS_OutStockList.aspx"), "TORRETOButtonView1").Messages);
 			var p = c.Post(c.Get(Dir + "FS_OutStockList.aspx"), "TORRETOButtonAdd1");
 			p = c.Post(p, "bt_getnowstocknum", new Dictionary<string, string> { { "__tb_OMID_State", "MSOA" }, { "tb_OMID", "材料SOA" } });
 			Assert.Equal(new[] { "6", "米" }, new[] { p.Fields["tb_NowNum"], p.Fields["tb_NowNumUnit"] });

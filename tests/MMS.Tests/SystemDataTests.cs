@@ -43,6 +43,9 @@ namespace MMS.Tests
 			l = c.Query(l, sID, "SD员工甲", "女");
 			Assert.Equal(new[] { sID, "SD员工甲", "女" }, l.Rows().Single().Take(3));
 			Assert.Equal("技术部", l.Rows()[0][6]);
+			c.Get(Dir + "EmployeeQuery.aspx").Combo("ddl_DepartmentID", "00000002");
+			Assert.Equal(sID, c.Query(l, sID, "", "", "00000002").Rows().Single()[0]);
+			Assert.Empty(c.Query(l, sID, "", "", "00000001").Rows());
 			l = c.Post(c.Click(l, "TORRETOButtonEdit1"), "TORRETOButtonOk1", F("tb_Name", "SD员工乙"));
 			var v = c.Click(c.Query(l, sID), "TORRETOButtonView1");
 			Assert.Equal("SD员工乙", v.Fields["tb_Name"]);
