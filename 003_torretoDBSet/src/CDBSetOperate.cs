@@ -163,6 +163,12 @@ namespace torreto.DBSet
 				{						
 					sSQL = sRow;					
 					result = DBSql.ExecuteNonQuery(sSQL); 
+					if( result == false )
+					{
+						LastError = DBSql.LastError;
+						DBSql.Close();
+						return false;
+					}
 				}
 			}
 			else
