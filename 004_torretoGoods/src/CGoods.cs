@@ -682,10 +682,17 @@ namespace torreto.Goods
             //款号
             if (nCount > 0)
             {
-                // The code clause is always emitted when any input is present. Every later clause
+                // A first condition is always emitted when any input is present. Every later clause
                 // starts with " and ", so it relies on this first condition existing.
                 sTmp = SqlConvert.ToSqlString(sValues[0]);
-                sQueryFilter = "tblGoods.szID like " + sTmp;
+                if ("null" != sTmp && "''" != sTmp)
+                {
+                    sQueryFilter = "tblGoods.szID like " + sTmp;
+                }
+                else
+                {
+                    sQueryFilter = "1 = 1";
+                }
             }
 
             //款名
