@@ -355,7 +355,7 @@ namespace torreto.Stock
 					{
 						sSqlString = "update tblStockNow set ";  
 						sSqlString = sSqlString + "szOMName = " + stInfo.sOMName + ",";
-						sSqlString = sSqlString + "fStockNum = fStockNum + " + sStockNum + ",";
+						sSqlString = sSqlString + "fStockNum = fStockNum + " + SqlConvert.ToSqlNumber(sStockNum) + ",";
 						sSqlString = sSqlString + "szMemo = " + stInfo.sMemo + "," ;
 						sSqlString = sSqlString + "szOwnerID = " + stInfo.sOwnerID + ",";
 						sSqlString = sSqlString + "dtRecordTime = " + stInfo.sRecordTime;
@@ -504,7 +504,7 @@ namespace torreto.Stock
 						{
 							sSqlString = "update tblStockNow set ";  
 							sSqlString = sSqlString + "szOMName = " + stInfo.sOMName + ",";
-							sSqlString = sSqlString + "fStockNum = fStockNum + " + sStockNum + ",";
+							sSqlString = sSqlString + "fStockNum = fStockNum + " + SqlConvert.ToSqlNumber(sStockNum) + ",";
 							sSqlString = sSqlString + "szMemo = " + stInfo.sMemo + "," ;
 							sSqlString = sSqlString + "szOwnerID = " + stInfo.sOwnerID + ",";
 							sSqlString = sSqlString + "dtRecordTime = " + stInfo.sRecordTime;
@@ -752,6 +752,11 @@ namespace torreto.Stock
 					sTmpString = SqlConvert.ToInSqlString(sTmpString);
 					sSqlString = sSqlString + " and tblStockNow.szOwnerID in " + sTmpString;
 				}
+			}
+
+			if (sSqlString.StartsWith(" and "))
+			{
+				sSqlString = sSqlString.Substring(5);
 			}
 
 			return sSqlString;
