@@ -129,8 +129,7 @@ namespace torreto.TORRETOMain
                 }
 
                 tb_RecordTime.Text = lstOperator.sRecordTime;
-                string lsScriptPassword = (lstOperator.sPassword + string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
-                CallScriptFunction("SetPasswordText", "'" + lsScriptPassword + "'");
+                CallScriptFunction("SetPasswordText", "''");
 
                 //管理员不能更改权限
                 if ( "Admin" == lstOperator.sID )
@@ -159,6 +158,15 @@ namespace torreto.TORRETOMain
             st_OperatorInfo lstOperator = new st_OperatorInfo();
             lstOperator.sID = tb_ID.Value;
             lstOperator.sPassword = tb_Password.Value;
+            //修改时密码为空则保留原密码
+            if ( (lstOperator.sPassword + string.Empty).Length == 0 && "edit" == OpenType.ToLower() )
+            {
+                st_OperatorInfo lstStoredOperator = new st_OperatorInfo();
+                if ( OperatorOperate.GetOperatorInfoByID(lstOperator.sID, ref lstStoredOperator) == true )
+                {
+                    lstOperator.sPassword = lstStoredOperator.sPassword;
+                }
+            }
             lstOperator.sEmployeeID = tb_EmployeeID.Code;
             lstOperator.sActiveFlag = cb_ActiveFlag.Value;
             lstOperator.sMemo = tb_Memo.Value;

@@ -65,9 +65,10 @@ namespace MMS.Tests
 			l = c.Query(l, "SDOper");
 			Assert.Equal(new[] { "SDOper", "********", "系统管理员", "是", "备注一" }, l.Rows().Single().Take(5));
 			var e = c.Click(l, "TORRETOButtonEdit1");
-			Assert.Contains("SetPasswordText('pw')", e.Html);
+			Assert.Contains("SetPasswordText('')", e.Html);
 			Assert.Equal("on", e.Fields["cbl_FunctionRight$0"]);
-			l = c.Post(e, "TORRETOButtonOk1", F("tb_Password", "pw", "cb_ActiveFlag", null, "cbl_FunctionRight$1", "on"));
+			l = c.Post(e, "TORRETOButtonOk1", F("tb_Password", "", "cb_ActiveFlag", null, "cbl_FunctionRight$1", "on"));
+			Assert.Equal("pw", site.Sql("select szPassword from tblOperator where szID = 'SDOper'"));
 			l = c.Query(l, "SDOper");
 			Assert.Equal("否", l.Rows()[0][3]);
 			var v = c.Click(l, "TORRETOButtonView1");
