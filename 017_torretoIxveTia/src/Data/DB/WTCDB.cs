@@ -354,7 +354,7 @@ namespace torreto.IxveTia.Data.DB
 					}
 				}
 				iDbCommand = _WTCDBFactory.WTCDB.CreateCommand(sQuerySql, iDbConnection);
-                iDbCommand.Transaction = iDbTransaction;
+                iDbCommand.Transaction = _bIsInTransaction ? iDbTransaction : null;
 				objReturn = iDbCommand.ExecuteScalar();
 			}
 			catch(Exception e)
@@ -412,14 +412,9 @@ namespace torreto.IxveTia.Data.DB
 					}
 				}                
 				iDbCommand = _WTCDBFactory.WTCDB.CreateCommand(sSql, iDbConnection);
-                iDbCommand.Transaction = iDbTransaction;
+                iDbCommand.Transaction = _bIsInTransaction ? iDbTransaction : null;
 
 				nRetRecordCount = iDbCommand.ExecuteNonQuery();
-                if (-1 == nRetRecordCount)
-                {
-                    LastError = "非法的数据库操纵语句";
-                    return false;
-                }
                 nAffectRowCount = nRetRecordCount;
             }
 			catch(Exception e)
@@ -521,7 +516,7 @@ namespace torreto.IxveTia.Data.DB
 				}
 
 				iDbCommand = _WTCDBFactory.WTCDB.CreateCommand(sSelectSQL, iDbConnection);
-                iDbCommand.Transaction = iDbTransaction;
+                iDbCommand.Transaction = _bIsInTransaction ? iDbTransaction : null;
 
 				iDbDataAdapter = _WTCDBFactory.WTCDB.CreateDataAdapter(iDbCommand);
 
