@@ -387,7 +387,7 @@ namespace torreto.IxveTia.Data.DB
             {
                 return "null";
             }
-            return dNumber.ToString();
+            return dNumber.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         #endregion
 
