@@ -807,6 +807,7 @@ namespace torreto.IxveTia
 			// 用并集方式来处理数据
 			for( i=0; i<dv.Count; i++ )
 			{
+				sIDValue = szLastIDValue;
 				szRefTable = dv[i]["reftable"].ToString();	
 				szRefColumn = dv[i]["refcolumn"].ToString();
 				szRefWhere = dv[i]["refwhere"].ToString();
