@@ -631,7 +631,7 @@ namespace torreto.IxveTia.Web.UI
 				if (myState[2] != null)
 					_nvcSysParam = myState[2] as NameValueCollection;
 				if (myState[3] != null)
-					_sConnectString = (string)myState[3];
+					_sConnectString = string.Empty;
 				if (myState[4] != null)
 					_enumConnectType =(enumConnectType)myState[4];
 				if (myState[5] != null)
@@ -667,7 +667,7 @@ namespace torreto.IxveTia.Web.UI
 			myState[0] = baseState;
 			myState[1] = _sSQLFilter;
 			myState[2] = _nvcSysParam;
-			myState[3] = _sConnectString;
+			myState[3] = null;
 			myState[4] = _enumConnectType;
 			myState[5] = _enumDbmsType;
 			myState[6] = _sBackPage;
@@ -1097,8 +1097,8 @@ namespace torreto.IxveTia.Web.UI
 			{
 				return;
 			}
-			nParamTagPos = sQueryString.IndexOf(sKey);
-			if(1 <= nParamTagPos)
+			nParamTagPos = ("&" + sQueryString).IndexOf("&" + sKey + "=");
+			if(0 <= nParamTagPos)
 			{
 				sTagSeg = sQueryString.Substring(nParamTagPos, sQueryString.Length - nParamTagPos);
 				nParamValueBegin = nParamTagPos + sTagSeg.IndexOf('=') + 1;
@@ -1759,6 +1759,11 @@ namespace torreto.IxveTia.Web.UI
 				if(objLogFile.Length>1048576)
 				{
 					//将文件按日期备份,并重新写文件
+					if(File.Exists(sBackupFilePath))
+					{
+						sBackupFilePath = GetRootPath() + @"Log\ExceptionLog" 
+							+ System.DateTime.Now.ToString("yyyy-MM-ddHHmmss") + ".txt";
+					}
 					objLogFile.MoveTo(sBackupFilePath);
 					//日志文件大于1M时, 重新写
 					oSW=File.CreateText(sLogFilePath);
