@@ -545,7 +545,7 @@ namespace torreto.IxveTia.Web.UI.WebControl
 				}
 				else
 				{
-					if (_DataTextFormatString.Length>0)
+					if ((_DataTextFormatString!=null)&&(_DataTextFormatString.Length>0))
 					{
 						item.Text=string.Format(DataTextFormatString,da);
 					}
@@ -635,7 +635,7 @@ namespace torreto.IxveTia.Web.UI.WebControl
 			{
 				this._SelectedIndex=-1;
 			}
-			if (this._SelectedIndex>0)
+			if (this._SelectedIndex>=0)
 			{
 				this._Code=this._Items[this._SelectedIndex].Value;
 				this._Text=this._Items[this._SelectedIndex].Text;
@@ -799,12 +799,12 @@ namespace torreto.IxveTia.Web.UI.WebControl
                         RendComboAttribute(writer, "name", UniqueID);
                         RendComboAttribute(writer, "class", "TextBoxNone");
                         RendComboAttribute(writer, "width", "100%");
-                        RendComboAttribute(writer, "title", Value);
+                        RendComboAttribute(writer, "title", HttpUtility.HtmlAttributeEncode(Value));
                         if (_AutoPostBack)
                         {
                             RendComboAttribute(writer, "AutoPostBack", "1");
                         }
-                        RendComboAttribute(writer, "value", _Text);
+                        RendComboAttribute(writer, "value", HttpUtility.HtmlAttributeEncode(_Text));
                         if ((!this.Editable) || (!Enabled))
                         {
                             RendComboAttribute(writer, "READONLY", "1");
@@ -939,6 +939,7 @@ namespace torreto.IxveTia.Web.UI.WebControl
 			XmlNodeList oNodLst=null;
 
 			this._Items.Clear();
+			asData=System.Security.SecurityElement.Escape(asData);
 			asData=ReplaceToXmlNode(asData,"ItemList");
 			asData=ReplaceToXmlNode(asData,"Item");
 			asData=ReplaceToXmlNode(asData,"Text");
