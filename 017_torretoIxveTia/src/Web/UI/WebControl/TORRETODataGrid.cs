@@ -197,9 +197,9 @@ namespace torreto.IxveTia.Web.UI.WebControl {
                 // non-numeric tail makes Int32.Parse throw.
                 nLen = eventArgument.Length - 16;
                 nPageIndex = Int32.Parse(eventArgument.Substring(16, nLen));
-                // Only the upper bound is checked here; the client sends the typed page minus one,
+                // Both bounds are checked here; the client sends the typed page minus one,
                 // so typing 0 arrives as -1.
-                if (nPageIndex < this.PageCount) {
+                if (nPageIndex >= 0 && nPageIndex < this.PageCount) {
                     GoToAppointmentPage(nPageIndex);
                 }
                 return;
