@@ -285,11 +285,11 @@ namespace torreto.IxveTia.Web.UI.WebControl
         #region 预显示事件
 
         /// <summary>
-        /// base.OnPreRender is not called, so any PreRender handlers attached to this control do
-        /// not run.
+        /// Runs base.OnPreRender first, so PreRender handlers attached to this control run.
         /// </summary>
         protected override void OnPreRender(EventArgs e)
         {
+            base.OnPreRender(e);
             // 設定檢核條件
             this.Attributes["DataType"] = System.ComponentModel.TypeDescriptor.GetConverter(this._DataType).ConvertToString(this._DataType);
             if (this.RegularExpress.Length > 0)
@@ -359,13 +359,13 @@ namespace torreto.IxveTia.Web.UI.WebControl
             {
                 case enumTextBoxDataType.Http:
                     MaxLength = 100;
-                    ClientEventAdd("ondblclick", "var sValue = this.value; if((sValue == null) || (sValue == '')) return; if(sValue.indexOf('http://') < 0) sValue = 'http://' + sValue;window.open(sValue,'_blank')");
+                    ClientEventAdd("ondblclick", "var sValue = this.value; if((sValue == null) || (sValue == '')) return; if(sValue.toLowerCase().indexOf('http://') != 0) sValue = 'http://' + sValue;window.open(sValue,'_blank')");
                     Style["cursor"] = "hand";
                     Style["TEXT-DECORATION"] = "underline";
                     break;
                 case enumTextBoxDataType.Email:
                     MaxLength = 50;
-                    ClientEventAdd("ondblclick", "var sValue = this.value; if ((sValue == null) || (sValue == '')) return; if(sValue.indexOf('mailto:') < 0) sValue = 'mailto:' + sValue;window.open(sValue,'_blank')");
+                    ClientEventAdd("ondblclick", "var sValue = this.value; if ((sValue == null) || (sValue == '')) return; if(sValue.toLowerCase().indexOf('mailto:') != 0) sValue = 'mailto:' + sValue;window.open(sValue,'_blank')");
                     Style["cursor"] = "hand";
                     Style["TEXT-DECORATION"] = "underline";
                     break;
