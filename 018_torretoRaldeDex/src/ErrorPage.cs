@@ -30,7 +30,7 @@ namespace torreto.RaldeDex
 
 			if(string.Empty != szErrorText)
 			{
-				this.ErrorMessage.InnerHtml = szErrorText;
+				this.ErrorMessage.InnerText = szErrorText;
 				return;
 			}
 
