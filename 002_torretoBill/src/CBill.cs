@@ -469,7 +469,7 @@ namespace torreto.Bill
             if (nCount > 0)//1
             {
                 sTemp = SqlConvert.ToSqlString(sOutArray[0]);
-                sSQL = "szID like " + sTemp;
+                sSQL = ("null" != sTemp && "''" != sTemp) ? "szID like " + sTemp : "1 = 1";
             }
 
             if (nCount > 1)//2

@@ -346,7 +346,7 @@ namespace torreto.Material
             if (iCount > 0)
             {
                 sTemp = SqlConvert.ToSqlString(ss[0]);
-                sSql = "tblMaterial.szID like " + sTemp;
+                sSql = ("null" != sTemp && "''" != sTemp) ? "tblMaterial.szID like " + sTemp : "1 = 1";
             }
             if (iCount > 1)
             {

@@ -304,7 +304,7 @@ namespace torreto.Material
             if (nCount > 0)
             {
                 sValue = SqlConvert.ToSqlString(sFilter[0]);
-                sTemp = "szID like " + sValue;
+                sTemp = ("null" != sValue && "''" != sValue) ? "szID like " + sValue : "1 = 1";
             }
             if (nCount > 1)
             {

@@ -674,7 +674,7 @@ namespace torreto.Stock
             if (0 < nCount)
             {
                 sTemp = SqlConvert.ToSqlString(sParameter[0]);
-                sWhere = "tblStockOut.szID like " + sTemp;
+                sWhere = ("null" != sTemp && "''" != sTemp) ? "tblStockOut.szID like " + sTemp : "1 = 1";
             }
 
             // 材料ID

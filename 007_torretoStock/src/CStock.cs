@@ -601,7 +601,7 @@ namespace torreto.Stock
 
 			if (iItemCount > 0){
 				sTmpString = SqlConvert.ToSqlString(sItemString[0]);
-				sSqlString = "tblStockIn.szID like " + sTmpString;
+				sSqlString = ("null" != sTmpString && "''" != sTmpString) ? "tblStockIn.szID like " + sTmpString : "1 = 1";
 			}
 
 			if (iItemCount > 1){

@@ -196,7 +196,7 @@ namespace torreto.TORRETOMain
 			if(iIndex > 0)
 			{
 				sTemp = SqlConvert.ToSqlString(sArValue[0]);
-				sQueryFilter = "szID like " + sTemp;
+				sQueryFilter = ("null" != sTemp && "''" != sTemp) ? "szID like " + sTemp : "1 = 1";
 			}
 			if(iIndex > 1)
 			{
@@ -257,7 +257,7 @@ namespace torreto.TORRETOMain
 			if(iIndex > 0)
 			{
 				sTemp = SqlConvert.ToSqlString(sArValue[0]);
-				sQueryFilter = "szID like " + sTemp;
+				sQueryFilter = ("null" != sTemp && "''" != sTemp) ? "szID like " + sTemp : "1 = 1";
 			}
 			if(iIndex > 1)
 			{

@@ -316,7 +316,7 @@ namespace torreto.TORRETOMain
                 if (i > 0)
                 {
                     sTempValue = SqlConvert.ToSqlString(sQueryFilterValueArray[0]);
-                    sQueryFilter = "szDataID like " + sTempValue;
+                    sQueryFilter = ("null" != sTempValue && "''" != sTempValue) ? "szDataID like " + sTempValue : "1 = 1";
                 }
 
                 if (i > 1)

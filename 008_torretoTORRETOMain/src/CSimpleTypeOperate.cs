@@ -230,7 +230,7 @@ namespace torreto.TORRETOMain
                 if (i > 0)
                 {
                     sTempValue = SqlConvert.ToSqlString(sQueryFilterValueArray[0]);
-                    sQueryFilter = "szTypeID like " + sTempValue;
+                    sQueryFilter = ("null" != sTempValue && "''" != sTempValue) ? "szTypeID like " + sTempValue : "1 = 1";
                 }
 
                 if (i > 1)

@@ -330,7 +330,7 @@ namespace torreto.TORRETOMain
                 if (i > 0)
                 {
                     sTempValue = SqlConvert.ToSqlString(sQueryFilterValueArray[0]);
-                    sQueryFilter = "szID like " + sTempValue;
+                    sQueryFilter = ("null" != sTempValue && "''" != sTempValue) ? "szID like " + sTempValue : "1 = 1";
                 }
 
                 if (i > 1)
