@@ -94,6 +94,7 @@ namespace MMS.Tests
 			Func<string, IEnumerable<string>> Query = s => c.Query(Dir + "FG_GoodsList.aspx", s).Rows("dg_GoodsList").Select(r => r[0]);
 			Assert.Equal(new[] { "GS1" }, Query("GS%\t改名款\t2000-01-01\t2099-12-31\t00000000"));
 			Assert.Empty(Query("GS%\t改名款\t\t\t12345678"));
+			Assert.Equal(new[] { "GS1" }, Query("\t改名款\t\t\t"));
 
 			var v = c.Click(List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonView1", "dg_GoodsList", "GS1");
 			Assert.Equal("改名款", v.Fields["tb_Name"]);

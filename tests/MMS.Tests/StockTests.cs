@@ -175,6 +175,7 @@ namespace MMS.Tests
 			Func<string, string> Ids = s => string.Join(",", c.Query(Dir + "FS_NowStockList.aspx", s).Rows("dg_NowStockList").Select(x => x[0]));
 			Assert.Equal("MSNA,MSNC,MSNK", Ids("MSN%\t\t"));
 			Assert.Equal("MSNA,MSNK", Ids("%\tMSNA,MSNK\t"));
+			Assert.Equal("MSNA,MSNK", Ids("\tMSNA,MSNK\t"));
 			Assert.Equal("MSNA,MSNC,MSNK", Ids("MSN%\t\t00000000"));
 			Assert.Equal("", Ids("MSN%\t\t99999999"));
 

@@ -46,6 +46,7 @@ namespace MMS.Tests
 			c.Get(Dir + "EmployeeQuery.aspx").Combo("ddl_DepartmentID", "00000002");
 			Assert.Equal(sID, c.Query(l, sID, "", "", "00000002").Rows().Single()[0]);
 			Assert.Empty(c.Query(l, sID, "", "", "00000001").Rows());
+			Assert.Equal(sID, c.Query(l, "", "SD员工甲").Rows().Single()[0]);
 			l = c.Post(c.Click(l, "TORRETOButtonEdit1"), "TORRETOButtonOk1", F("tb_Name", "SD员工乙"));
 			var v = c.Click(c.Query(l, sID), "TORRETOButtonView1");
 			Assert.Equal("SD员工乙", v.Fields["tb_Name"]);
@@ -196,6 +197,7 @@ namespace MMS.Tests
 			var p = o.Get(Dir + "OnlineUserList.aspx");
 			int nPages = int.Parse(Regex.Match(p.Html, @"页/共<font color = '#ff0000'>(\d+)</font>页").Groups[1].Value);
 			if (nPages > 1) p = o.Post(p, "dg_OnlineUserList", null, "ChangePageIndex:" + (nPages - 1));
+			Assert.Equal(p.Rows(), o.Post(p, "dg_OnlineUserList", null, "ChangePageIndex:-1").Rows());
 			var r = p.Rows().Last();
 			Assert.Equal(new[] { p.Rows().Count.ToString(), "SDOnline", "系统管理员" }, r.Take(3));
 		}
