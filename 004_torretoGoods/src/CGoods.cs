@@ -94,7 +94,7 @@ namespace torreto.Goods
             {
                 // Query failures report the data layer's error text. A missing row sets its own
                 // message instead.
-                LastError = ((TORRETO)Sqlca).LastError;
+                LastError = Sqlca.LastError;
                 bRet = false;
             }
 
@@ -168,7 +168,7 @@ namespace torreto.Goods
                 bExist = Sqlca.ExecuteNonQuery(sSql);
                 if (false == bExist)
                 {
-                    LastError = ((TORRETO)Sqlca).LastError;
+                    LastError = Sqlca.LastError;
                     return false;
                 }
 
@@ -249,7 +249,7 @@ namespace torreto.Goods
             // Only the error from the last attempt is reported.
             if (false == bExist)
             {
-                LastError = ((TORRETO)Sqlca).LastError;
+                LastError = Sqlca.LastError;
                 return false;
             }
 
@@ -343,7 +343,7 @@ namespace torreto.Goods
             }
             else
             {
-                LastError = ((TORRETO)Sqlca).LastError;
+                LastError = Sqlca.LastError;
                 bRet = false;
             }
 
@@ -412,13 +412,13 @@ namespace torreto.Goods
                 // The upload gets the style ID as its file name and returns the stored name
                 // through the same reference. That name is what the picture URL is built from.
                 sMaxID = sID;
-                sWebFilePath = ((Page)page).MapPath("~/Data/Picture/Goods/");
+                sWebFilePath = page.MapPath("~/Data/Picture/Goods/");
 
                 bRet = true;
                 bExist = ft.UpLoadFile(InputFile, sWebFilePath, ref sMaxID, ref nRows, bRet);
                 if (!bExist)
                 {
-                    LastError = ((TORRETO)ft).LastError;
+                    LastError = ft.LastError;
                     return false;
                 }
 
@@ -459,14 +459,14 @@ namespace torreto.Goods
                 bExist = Sqlca.Open();
                 if (!bExist)
                 {
-                    LastError = ((TORRETO)Sqlca).LastError;
+                    LastError = Sqlca.LastError;
                     return false;
                 }
 
                 bExist = Sqlca.BeginTransaction();
                 if (false == bExist)
                 {
-                    LastError = ((TORRETO)Sqlca).LastError;
+                    LastError = Sqlca.LastError;
                     Sqlca.Close();
                     return false;
                 }
@@ -474,7 +474,7 @@ namespace torreto.Goods
                 bExist = Sqlca.ExecuteNonQuery(sSql);
                 if (false == bExist)
                 {
-                    LastError = ((TORRETO)Sqlca).LastError;
+                    LastError = Sqlca.LastError;
                     Sqlca.RollbackTransaction();
                     Sqlca.Close();
                     return false;
@@ -486,7 +486,7 @@ namespace torreto.Goods
                 bExist = this.CheckIn("tblGoods", sID);
                 if (false == bExist)
                 {
-                    LastError = ((TORRETO)Sqlca).LastError;
+                    LastError = Sqlca.LastError;
                     Sqlca.RollbackTransaction();
                     Sqlca.Close();
                     return false;
@@ -495,7 +495,7 @@ namespace torreto.Goods
                 bExist = Sqlca.CommitTransaction();
                 if (false == bExist)
                 {
-                    LastError = ((TORRETO)Sqlca).LastError;
+                    LastError = Sqlca.LastError;
                     Sqlca.Close();
                     return false;
                 }
@@ -530,14 +530,14 @@ namespace torreto.Goods
                     bExist = Sqlca.Open();
                     if (!bExist)
                     {
-                        LastError = ((TORRETO)Sqlca).LastError;
+                        LastError = Sqlca.LastError;
                         return false;
                     }
 
                     bExist = Sqlca.BeginTransaction();
                     if (false == bExist)
                     {
-                        LastError = ((TORRETO)Sqlca).LastError;
+                        LastError = Sqlca.LastError;
                         Sqlca.Close();
                         return false;
                     }
@@ -545,7 +545,7 @@ namespace torreto.Goods
                     bExist = Sqlca.ExecuteNonQuery(sSql);
                     if (false == bExist)
                     {
-                        LastError = ((TORRETO)Sqlca).LastError;
+                        LastError = Sqlca.LastError;
                         Sqlca.RollbackTransaction();
                         Sqlca.Close();
                         return false;
@@ -556,7 +556,7 @@ namespace torreto.Goods
                     bExist = Sqlca.GetDataTable(sSql, ref dtGoodsItem);
                     if (!bExist)
                     {
-                        LastError = ((TORRETO)Sqlca).LastError;
+                        LastError = Sqlca.LastError;
                         Sqlca.RollbackTransaction();
                         Sqlca.Close();
                         return false;
@@ -573,7 +573,7 @@ namespace torreto.Goods
                         bExist = this.GetMaxID(ref sMaxID);
                         if (!bExist)
                         {
-                            LastError = ((TORRETO)Sqlca).LastError;
+                            LastError = Sqlca.LastError;
                             Sqlca.RollbackTransaction();
                             Sqlca.Close();
                             return false;
@@ -602,7 +602,7 @@ namespace torreto.Goods
                         bExist = Sqlca.ExecuteNonQuery(sSql);
                         if (false == bExist)
                         {
-                            LastError = ((TORRETO)Sqlca).LastError;
+                            LastError = Sqlca.LastError;
                             Sqlca.RollbackTransaction();
                             Sqlca.Close();
                             return false;
@@ -612,7 +612,7 @@ namespace torreto.Goods
                     bExist = Sqlca.CommitTransaction();
                     if (false == bExist)
                     {
-                        LastError = ((TORRETO)Sqlca).LastError;
+                        LastError = Sqlca.LastError;
                         Sqlca.Close();
                         return false;
                     }
@@ -626,7 +626,7 @@ namespace torreto.Goods
                     bExist = Sqlca.ExecuteNonQuery(sSql);
                     if (false == bExist)
                     {
-                        LastError = ((TORRETO)Sqlca).LastError;
+                        LastError = Sqlca.LastError;
                         return false;
                     }
                 }
