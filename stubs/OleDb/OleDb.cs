@@ -1,6 +1,6 @@
 // 替身 (stand-in): SQL Server 的 OLE DB 提供程序 (SQLOLEDB) 的替身, 通过 Mono.Data.Sqlite 把语句交给 SQLite, 并不是真正的 OLE DB 或 SQL Server。
 // Stand-in for SQL Server's OLE DB provider (SQLOLEDB) over SQLite; not the real thing.
-// Only the System.Data.OleDb members that WTCDBFactory / WTCDB (017) reach are served; the server side is in SqlServerStandIn.cs.
+// Only the System.Data.OleDb members that WTCDBFactory / WTCDB (torreto/IxveTia/Data/DB) reach are served; the server side is in SqlServerStandIn.cs.
 using System;
 using System.Data;
 using System.Data.Common;

@@ -84,7 +84,7 @@ namespace CreateWebDir.Tests
 		// before anything is written); such a start is tried again, up to three times.
 		private Process Start(string sArgs, bool bWait = false)
 		{
-			string sExe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../001_CreateWebDir/bin/CreateWebDir.exe"));
+			string sExe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../CreateWebDir/bin/CreateWebDir.exe"));
 			for(int i = 0; ; i++)
 			{
 				ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + sExe + "\" " + sArgs);
