@@ -631,7 +631,7 @@ namespace torreto.IxveTia.Web.UI
 				if (myState[2] != null)
 					_nvcSysParam = myState[2] as NameValueCollection;
 				if (myState[3] != null)
-					_sConnectString = string.Empty;
+					_sConnectString = (string)myState[3];
 				if (myState[4] != null)
 					_enumConnectType =(enumConnectType)myState[4];
 				if (myState[5] != null)
