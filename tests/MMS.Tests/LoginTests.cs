@@ -122,10 +122,28 @@ namespace MMS.Tests
 		public void HelpListsTheTableAndFindsTheChosenRow()
 		{
 			var c = site.Login();
-			var p = c.Get("TORRETO/RaldeDex/TORRETOHelp.aspx?asTableName=tblSimpleData&asIDField=szDataID&asNameField=szName&asSql=szTypeID%3D'Department'");
-			Assert.Equal(new[] { "00000001", "00000002", "00000003", "00000004", "00000005" }, Codes(p));
-			p = c.Post(p, null, new Dictionary<string, string> { { "tb_FilterValue", "技术" } });
+			var q = c.Get("MMS/Stock/FS_InStockQuery.aspx");
+			var p = c.Get(HelpUrl(q, "tb_PositionID", null));
+			Assert.Equal(new[] { "00000001", "00000002", "00000003" }, Codes(p));
+			p = c.Post(p, null, new Dictionary<string, string> { { "tb_FilterValue", "辅料" } });
 			Assert.Equal(new[] { "00000002" }, Codes(p));
+			// 帮助页只执行本会话的页面上帮助框给出的查询
+			site.Sql("insert or ignore into tblOriginal (szID, szName) values ('CH41', '帮助面料')");
+			Assert.Contains("CH41", Codes(c.Get(HelpUrl(q, "tb_OMID_Help", null))));
+			Assert.Empty(Codes(c.Get(HelpUrl(q, "tb_OMID_Help", "select szID, szName from tblEmployee"))));
+		}
+
+		/// <summary>按帮助框的属性拼出帮助页地址, 同 TORRETO.js 的 TORRETOTextBoxHelp; sSqlString 不为 null 时替换其查询语句</summary>
+		static string HelpUrl(WebPage p, string sBoxID, string sSqlString)
+		{
+			string sTag = p.Tag(sBoxID), sUrl = "TORRETO/RaldeDex/TORRETOHelp.aspx?";
+			foreach (var s in new[] { "TableName", "IDField", "NameField", "SqlFilter", "SqlString", "MultiSelect" })
+			{
+				string sValue = System.Net.WebUtility.HtmlDecode(Regex.Match(sTag, @"\b" + s + @"=""([^""]*)""").Groups[1].Value);
+				if ("SqlString" == s && null != sSqlString) sValue = sSqlString;
+				sUrl += (s == "TableName" ? "" : "&") + "as" + (s == "SqlFilter" ? "Sql" : s) + "=" + Uri.EscapeDataString(sValue);
+			}
+			return sUrl;
 		}
 
 		static string[] Codes(WebPage p)

@@ -99,6 +99,15 @@ namespace torreto.RaldeDex
 			szFilterValue = tb_FilterValue.Text;
 
 			//
+			// 只执行本会话的页面上帮助框(TORRETOTextBoxHelp)给出的查询
+			//
+			if(null == this.Session["TORRETOHelp\t" + GetParam("asTableName") + "\t" + GetParam("asIDField") + "\t" + GetParam("asNameField") + "\t" + this.SQLFilter + "\t" + szSqlString])
+			{
+				this.CloseWebForm();
+				return;
+			}
+
+			//
 			// 如果传递进来的SQL语名不为空
 			// 说明不是直接查询表，而是查询SQL语句的执行结果
 			// 此时只查询传递进来的SQL语句

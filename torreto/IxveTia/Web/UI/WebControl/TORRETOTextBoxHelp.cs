@@ -212,6 +212,8 @@ namespace torreto.IxveTia.Web.UI.WebControl
             this.Attributes["SqlString"] = this._sSqlString;
             this.Attributes["HelpTitle"] = this._sTitle;
             this.Attributes["DisplayField"] = result;
+            // 帮助页(TORRETOHelp)只执行本会话的页面上帮助框给出的查询
+            this.Page.Session["TORRETOHelp\t" + this.TableName + "\t" + this.IDField + "\t" + this.NameField + "\t" + this.SqlFilter + "\t" + this.SqlString] = true;
 
             if (IsMultiSelect == true)
             {
