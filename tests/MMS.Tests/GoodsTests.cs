@@ -103,8 +103,8 @@ namespace MMS.Tests
 			p = c.Click(List(c, "FG_GoodsList.aspx", "GS1"), "TORRETOButtonCopy1", "dg_GoodsList", "GS1");
 			Assert.Equal("GS1", p.Fields["tb_ID"]);
 			Assert.DoesNotContain("readonly", p.Tag("tb_ID"));
-			p = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "GS2" } });
-			var l = c.Open(c.Click(List(c, "FG_GoodsList.aspx", "GS2"), "TORRETOButtonDataSet1", "dg_GoodsList", "GS2"));
+			p = c.Post(p, "TORRETOButtonOk1", new Dictionary<string, string> { { "tb_ID", "GS+2" } });
+			var l = c.Open(c.Click(List(c, "FG_GoodsList.aspx", "GS+2"), "TORRETOButtonDataSet1", "dg_GoodsList", "GS+2"));
 			Assert.Equal(new[] { "材料GD1&丙", "1.00*120.00(厘米)", "2" }, l.Rows("dg_GoodsItemList").Single().Skip(3).Take(3));
 
 			// 删除在浏览器中被演示版挡住, 这里按确认后的提交来试

@@ -690,20 +690,14 @@ namespace torreto.IxveTia.Web.UI
 		{
 			int nCount = 0;
 			int i = 0;
-			bool bDecodePre = false;
 
 			nCount = this.Request.QueryString.Count;
 			if(i < nCount)
 			{
 				_nvcSysParam = new NameValueCollection();
-				//解决Response.Redirect(url+"&"+param)方式从服务端提交,upload页面通过this.Request.Path得到的地址栏是经过UrlEncode后的字符串后
-				//后台Request.QueryString会有问题的问题.
-				//编码问题:aspx打开,客户端面上的参数,http提交按UTF8编码(无论html的编码设置),
-				//如按GB2312(从客户端html页的编码角度考虑)传送到服务端,将出现服务端无法转换.
-				bDecodePre = (this.Request.ContentType.ToLower() != "application/x-www-form-urlencoded");
+				//Request.QueryString 中的参数值已经解码, 不再解码
 				for(i=0; i<nCount; i++){
-					_nvcSysParam[this.Request.QueryString.AllKeys[i]]
-						= (bDecodePre? this.Server.UrlDecode(this.Request.QueryString[i]) : this.Request.QueryString[i]);
+					_nvcSysParam[this.Request.QueryString.AllKeys[i]] = this.Request.QueryString[i];
 				}
 			}
 		}
